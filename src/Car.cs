@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the description, then moves the player 4 tiles.
+/// </summary>
+public class Car : WayBlock {
+    public override void effect(Role role, object[] paras=null) {
+        base.effect(role, null);
+        Utils.getGameManager().move(role.playerId, 4);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+//神灯
+public class LampofAladdin : WayBlock {
+    public override void effect(Role role, object[] paras=null) {
+        base.effect(role, null);
+    }
+}

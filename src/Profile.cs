@@ -1,0 +1,32 @@
+using UnityEngine;
+using System;
+using JumpSpace;
+using proto;
+
+
+public class Profile : MonoBehaviour {
+  
+
+
+    // Use this for initialization
+    void Start () {
+      
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+
+        if (Time.frameCount % 50 == 0)
+        {
+
+            Resources.UnloadUnusedAssets();
+            System.GC.Collect();
+        }
+        
+
+       
+    }
+
+   
+}

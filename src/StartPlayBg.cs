@@ -1,0 +1,8 @@
+using UnityEngine;
+public class StartPlayBg : MonoBehaviour
+{
+    void Start()
+    {
+        GlobalController.instance.playBG();
+    }
+}

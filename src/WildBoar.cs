@@ -1,0 +1,8 @@
+using UnityEngine;
+//WildBoar
+public class WildBoar : WayBlock {
+    public override void effect(Role role, object[] paras=null) {
+        base.effect(role, null);
+        Utils.getGameManager().move(role.playerId, 2);
+    }
+}

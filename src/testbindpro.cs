@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no members.
+/// </summary>
+public class testbindpro : MonoBehaviour {
+
+
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty test component with no behaviour.
+/// </summary>
+public class testgetRandomName : MonoBehaviour {
+}

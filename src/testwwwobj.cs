@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Creates a pet through a loader set up in the scene.
+/// </summary>
+public class testwwwobj : MonoBehaviour {
+    public ObjUtils objUtils;
+	// Use this for initialization
+	void Start () {
+        objUtils.completeEvent += objUtils_completeEvent;
+	
+	}
+
+    private void objUtils_completeEvent(object sender, EventArgs e)
+    {
+        // Gives null unless the loader raises the event with a GameObject as sender.
+        GameObject go = sender as GameObject;
+        Instantiate(go);
+    }
+
+    void Update () {
+	
+	}
+
+
+
+    private void OnGUI()
+    {
+        if (GUI.Button(new Rect(0,0,100,100),"生成物体"))
+        {
+            objUtils.setObj("pet_1",null);
+        }
+    }
+}
