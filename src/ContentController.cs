@@ -4,7 +4,6 @@ using System.Linq;
 
 using ProtoBuf;
 
-using PluginSdkLib;
 
 using TcpLabCommon;
 

@@ -113,7 +113,7 @@ public class DmsMsgBox : MonoBehaviour {
         switch (merchandiseItem.PayMode)
         {
             case ShopController.MerchadisePayMode.Always:
-                label_payState.text = Utils.getFormatPayState(0, true);
+                label_payState.text = Utils.getFormatPayState(0, true, false);
                 btn_purchaseOrRenewal.isEnabled = false;
                 if (btn_addToMecart != null)
                 {
@@ -132,7 +132,7 @@ public class DmsMsgBox : MonoBehaviour {
                 break;
             case ShopController.MerchadisePayMode.Temporary:
                 int leftday = GameConfig.getLeftDayByPayState(merchandiseItem.payState);
-                label_payState.text = Utils.getFormatPayState(leftday, false);
+                label_payState.text = Utils.getFormatPayState(leftday, false, false);
                 btn_purchaseOrRenewal.isEnabled = true;
                 if (btn_addToMecart != null)
                 {
@@ -285,7 +285,7 @@ public class DmsMsgBox : MonoBehaviour {
             {
                 if (mcm.DetailCategroy == Flag.backgroundCategory)
                 {
-                    pc.initBg();
+                    pc.initBg(null);
                 }
                 else
                 {

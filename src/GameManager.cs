@@ -570,7 +570,7 @@ public class GameManager : MonoBehaviour
         // 从字典中得到装备情况
         Dictionary<string, string> roleDic = Utils.getDress(rolePlayerInfo.CurrentDress);
         // 通知创建工具创建指定模型以及指定装备
-        dic_generateRole[rolePlayerInfo.PlayerID].Value.GenerateMyCharacter(rolePlayerInfo.RoleID, roleDic);
+        dic_generateRole[rolePlayerInfo.PlayerID].Value.GenerateMyCharacter(rolePlayerInfo.RoleID, roleDic, true);
     }
 
     IEnumerator instanceWayBlock()

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TcpProto;
 using System.IO;
 using ProtoBuf;
 using TcpLabCommon;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-using TcpProto;
 using System.IO;
 using ProtoBuf;
 using TcpLabCommon;

@@ -70,7 +70,7 @@ public class MapItem : MonoBehaviour {
 	/// </summary>
 	public void initMaxNum() {
 		curNum = 0;
-		maxNum = Utils.getUIRoot().GetComponent<HallController>().curBattleMode == Room.BattleMode.SingleMode ? mapConfigModel.MaxSingleTS : mapConfigModel.MaxMultiTS;
+		maxNum = Utils.getUIRoot().GetComponent<HallController>().curBattleMode == Room.BattleMode.Single ? mapConfigModel.MaxSingleTS : mapConfigModel.MaxMultiTS;
 		label_maxNum.text = Utils.getFormatMapMaxTSNum(maxNum);
 		initCurNum();
 	}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using pomelo;
 
 /// <summary>
 /// Moves several roles at the same time and raises moveComplete once, only after every role in the

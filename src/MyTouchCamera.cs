@@ -17,6 +17,7 @@ public class MyTouchCamera : MonoBehaviour
 	
 	public float minOrthSize;
 	public float maxOrthSize;
+	public float normalSize;
 
 	private Vector2 oldTouchVector;
 	/// <summary>
@@ -74,6 +75,7 @@ public class MyTouchCamera : MonoBehaviour
 	}
 	
 	bool canOperate = false;
+	public bool isOperate = true;
 	void LateUpdate ()
 	{
 		transform.position = Vector3.Lerp (transform.position, wantedpos, smooth * Time.deltaTime);
@@ -107,6 +109,7 @@ public class MyTouchCamera : MonoBehaviour
 			canOperate = false;
 		}
 		
+		if(!isOperate) return;
 		if(!canOperate) return;
 		
 		if (Input.touchCount == 0) {

@@ -122,7 +122,7 @@ public class NewInRoomController : MonoBehaviour {
                 break;
             }
         }
-        if (Utils.getRoomPlayerNums(roomInfo) == 0 && !roomInfo.IsSysCre)
+        if (Utils.getRoomPlayerNums(roomInfo, false) == 0 && !roomInfo.IsSysCre)
         {
             roomController.removeARoom(roomInfo.Id);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using TcpProtocol;
 using UnityEngine;
 
 public class NewRoomController : MonoBehaviour
@@ -338,7 +337,7 @@ public class NewRoomItem : MonoBehaviour
 
     public void updateRoom(Room room)
     {
-        int curNum=Utils.getRoomPlayerNums(room);
+        int curNum=Utils.getRoomPlayerNums(room, true);
         MapConfigModel mapConfig = Utils.getMapConfigById(room.MapId);
         label_nums.text = string.Format("{0}/{1}", curNum, mapConfig.MaxPersonNum);
         label_state.text = GameConfig.getStateByRoomMode(room.MRoomState);

@@ -115,10 +115,3 @@ public class ObjUtils : MonoBehaviour
     }
 }
 
-
-public class PetEventArgs : EventArgs
-{
-    public GameObject obj;
-    public GameObject followObj;
-    public string petId;
-}

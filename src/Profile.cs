@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using JumpSpace;
-using proto;
 
 
 public class Profile : MonoBehaviour {

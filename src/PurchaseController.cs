@@ -1,6 +1,3 @@
-using Papaya.NetworkMessage;
-using Papaya.NetworkMessage.Demo;
-using Papaya.NetworkMessage.Demo2;
 using System.Collections.Generic;
 using UnityEngine;
 

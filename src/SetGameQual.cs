@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuaFramework;
 
 public class SetGameQual : MonoBehaviour {
 

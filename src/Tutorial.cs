@@ -45,7 +45,7 @@ public class Tutorial : MonoBehaviour
     public UIWidget widget_surmode;
 
     public UIWidget widget_createRoom;
-    public CreateRoomController crc;
+    public NewCreateRoomController crc;
 
     public UIWidget widget_beginGame;
     public InRoomController irc;

@@ -1964,6 +1964,12 @@ public class Utils : MonoBehaviour
 
     public static string getWebHttp()
     {
+        // 网站地址可由设置 GAME_WEB_HTTP 指定
+        string webHttp = System.Environment.GetEnvironmentVariable("GAME_WEB_HTTP");
+        if (!string.IsNullOrEmpty(webHttp))
+        {
+            return webHttp;
+        }
         if (Application.platform == RuntimePlatform.Android)
         {
             return "http://203.0.113.10/android/";

@@ -4,15 +4,15 @@ using UnityEngine;
 /// Button that cycles the camera through Normal, Follow, Free and back to Normal.
 /// </summary>
 public class ViewController : MonoBehaviour {
-    CameraController.ViewState curviewState;
+    NewCameraController.ViewState curviewState;
     public UIButton btn_changeViewState;
 
-    CameraController mCameraController;
-    public CameraController MCameraController {
+    NewCameraController mCameraController;
+    public NewCameraController MCameraController {
         get {
             if (mCameraController==null) {
                 // Cached lazily because Camera.main may not exist when this object is created.
-                mCameraController = Camera.main.GetComponent<CameraController>();
+                mCameraController = Camera.main.GetComponent<NewCameraController>();
             }
             return mCameraController;
         }
@@ -23,31 +23,31 @@ public class ViewController : MonoBehaviour {
     /// button sprite so they stay in step.
     /// </summary>
     public void changeViewState() {
-        if (curviewState==CameraController.ViewState.Normal) {
-            curviewState=CameraController.ViewState.Follow;
+        if (curviewState==NewCameraController.ViewState.Normal) {
+            curviewState=NewCameraController.ViewState.Follow;
             MCameraController.setView(curviewState);
             initCameraBtn();
         }
-        else if (curviewState==CameraController.ViewState.Follow) {
-            curviewState=CameraController.ViewState.Free;
+        else if (curviewState==NewCameraController.ViewState.Follow) {
+            curviewState=NewCameraController.ViewState.Free;
             MCameraController.setView(curviewState);
             initCameraBtn();
         }
-        else if (curviewState == CameraController.ViewState.Free) {
-            curviewState = CameraController.ViewState.Normal;
+        else if (curviewState == NewCameraController.ViewState.Free) {
+            curviewState = NewCameraController.ViewState.Normal;
             MCameraController.setView(curviewState);
             initCameraBtn();
         }
     }
 
     void initCameraBtn() {
-        if (curviewState == CameraController.ViewState.Normal) {
+        if (curviewState == NewCameraController.ViewState.Normal) {
             btn_changeViewState.normalSprite = Flag.gudingshijiaoName;
         }
-        else if (curviewState == CameraController.ViewState.Follow) {
+        else if (curviewState == NewCameraController.ViewState.Follow) {
             btn_changeViewState.normalSprite = Flag.suodingshijiaoName;
         }
-        else if (curviewState == CameraController.ViewState.Free) {
+        else if (curviewState == NewCameraController.ViewState.Free) {
             btn_changeViewState.normalSprite = Flag.youdongshijiaoName;
         }
     }

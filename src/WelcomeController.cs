@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.IO;
 using System;
-using proto;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;

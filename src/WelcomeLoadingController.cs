@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using proto;
 using System.Collections.Generic;
 
 public class WelcomeLoadingController : MonoBehaviour {

@@ -30,7 +30,7 @@ public class testcameracontroller : MonoBehaviour {
 
     void initCamera()
     {
-        NewTouchCamera newTouchCamera = Camera.main.GetComponent<NewTouchCamera>();
+        MyTouchCamera newTouchCamera = Camera.main.GetComponent<MyTouchCamera>();
 
 
         //先取水平方向 海报宽

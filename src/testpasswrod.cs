@@ -1,4 +1,5 @@
 using UnityEngine;
+using StarkFramework.Helper;
 
 public class testpasswrod : MonoBehaviour {
 

@@ -4,13 +4,18 @@ using DG.Tweening;
 /// <summary>
 /// Places the touch camera at a fixed x/z offset from curRole and keeps the camera's own height.
 /// </summary>
-public class CameraController : MonoBehaviour
+public class NewCameraController : MonoBehaviour
 {
 
     public float offsetX;
     public float offsetZ = 43;
     public float smooth = 2;
     public GameObject curRole;
+
+    // 正常缩放时看到的海报宽，海报（地图）的宽和高
+    public float normalSize = 7.2f;
+    public float width = 20.48f;
+    public float height = 16.93f;
 
 
     private MyTouchCamera mmyTouchCamera;
@@ -105,5 +110,36 @@ public class CameraController : MonoBehaviour
         this.curRole = curRole;
         // Setting the property again reapplies the current state, so Normal snaps to the new role.
         MviewState = mviewState;
+    }
+
+    /// <summary>
+    /// Fits the touch camera to the map: fully zoomed out it shows the map's width, pans stay
+    /// inside the map, and the first zoom (when the role arrives) goes to normalSize.
+    /// </summary>
+    public void initCamera()
+    {
+        Camera camera = Camera.main;
+        MmyTouchCamera.normalSize = normalSize / camera.aspect * 0.5f;
+        MmyTouchCamera.maxOrthSize = width / camera.aspect * 0.5f;
+        MmyTouchCamera.distanceMinX = MmyTouchCamera.maxOrthSize * camera.aspect;
+        MmyTouchCamera.distanceMaxX = -MmyTouchCamera.distanceMinX;
+        MmyTouchCamera.distanceMinZ = height * 0.5f;
+        MmyTouchCamera.distanceMaxZ = -MmyTouchCamera.distanceMinZ;
+        MmyTouchCamera.firstScale = MmyTouchCamera.normalSize;
+        camera.orthographicSize = MmyTouchCamera.maxOrthSize;
+        MmyTouchCamera.wantedscale = MmyTouchCamera.maxOrthSize;
+    }
+
+    /// <summary>
+    /// The player's pan and zoom; following a role goes on either way.
+    /// </summary>
+    public void enableOperate()
+    {
+        MmyTouchCamera.isOperate = true;
+    }
+
+    public void disableOperate()
+    {
+        MmyTouchCamera.isOperate = false;
     }
 }

@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.IO;
+using ProtoBuf;
+using TcpLabCommon;
+using UnityEngine;
+
+/// <summary>
+/// The wardrobe panel on the UIRoot, with the four packages (src/ContentController.cs holds
+/// UsedContentController and UsedItem). It asks the server once per role for the owned content and
+/// hands it to ContentManager, the packages, their used-content slots and the shop tabs.
+/// </summary>
+public class ContentController : PackagesController
+{
+    public Package petPackage;
+    public DmsMsgBox usedItemMsgBox;
+    public UIPanel contentPanel;
+
+    private ShopController shopController;
+
+    /// <summary>
+    /// Runs after every Awake, so the shop tabs exist. Content kept from an earlier visit of the
+    /// hall by this role is shown again instead of asked for.
+    /// </summary>
+    void Start()
+    {
+        shopController = GetComponent<ShopController>();
+        NetManager.getInstance().registMsg(MSGType.MSGResGetAllDress, onMSGResGetAllDress);
+        NetManager.getInstance().registMsg(MSGType.MSGResGetAllMotion, onMSGResGetAllMotion);
+        NetManager.getInstance().registMsg(MSGType.MSGResGetAllSound, onMSGResGetAllSound);
+        NetManager.getInstance().registMsg(MSGType.MSGResGetAllPet, onMSGResGetAllPet);
+
+        initOrRequest(Flag.dressBeginToBuy, initDress, MSGSend.sendMSGReqGetAllDress);
+        initOrRequest(Flag.motionBeginToBuy, initMotion, MSGSend.sendMSGReqGetAllMotion);
+        initOrRequest(Flag.soundBeginToBuy, initSound, MSGSend.sendMSGReqGetAllSound);
+        initOrRequest(Flag.petBeginToBuy, initPet, MSGSend.sendMSGReqGetAllPet);
+    }
+
+    void initOrRequest(string category, System.Action<List<Content>> init, System.Action request)
+    {
+        List<Content> ls_content = ContentManager.getInstance().getContentsByCategory(GlobalController.rolePlayerInfo.RoleID, category);
+        if (ls_content == null)
+        {
+            request();
+            return;
+        }
+        init(ls_content);
+    }
+
+    public void showContent()
+    {
+        contentPanel.gameObject.SetActive(true);
+    }
+
+    public void hideContent()
+    {
+        contentPanel.gameObject.SetActive(false);
+    }
+
+    void onMSGResGetAllDress(object obj)
+    {
+        using (MemoryStream ms = (MemoryStream)obj)
+        {
+            MSGResGetAllDress msg = Serializer.Deserialize<MSGResGetAllDress>(ms);
+            if (msg.msgFlag != "SUCCESS")
+            {
+                Debug.Log(msg.msgFlag);
+                return;
+            }
+            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_dress);
+            initDress(msg.ls_dress);
+        }
+    }
+
+    void onMSGResGetAllMotion(object obj)
+    {
+        using (MemoryStream ms = (MemoryStream)obj)
+        {
+            MSGResGetAllMotion msg = Serializer.Deserialize<MSGResGetAllMotion>(ms);
+            if (msg.msgFlag != "SUCCESS")
+            {
+                Debug.Log(msg.msgFlag);
+                return;
+            }
+            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_motion);
+            initMotion(msg.ls_motion);
+        }
+    }
+
+    void onMSGResGetAllSound(object obj)
+    {
+        using (MemoryStream ms = (MemoryStream)obj)
+        {
+            MSGResGetAllSound msg = Serializer.Deserialize<MSGResGetAllSound>(ms);
+            if (msg.msgFlag != "SUCCESS")
+            {
+                Debug.Log(msg.msgFlag);
+                return;
+            }
+            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_sound);
+            initSound(msg.ls_sound);
+        }
+    }
+
+    void onMSGResGetAllPet(object obj)
+    {
+        using (MemoryStream ms = (MemoryStream)obj)
+        {
+            MSGResGetAllPet msg = Serializer.Deserialize<MSGResGetAllPet>(ms);
+            if (msg.msgFlag != "SUCCESS")
+            {
+                Debug.Log(msg.msgFlag);
+                return;
+            }
+            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_pet);
+            initPet(msg.ls_pet);
+        }
+    }
+
+    void initDress(List<Content> ls_content)
+    {
+        initPackage(dressPackage, ls_content);
+        shopController.updateDressContentItems(ls_content);
+    }
+
+    void initMotion(List<Content> ls_content)
+    {
+        initPackage(motionPackage, ls_content);
+        shopController.updateMotionContentItems(ls_content);
+    }
+
+    void initSound(List<Content> ls_content)
+    {
+        initPackage(soundPackage, ls_content);
+        shopController.updateSoundContentItems(ls_content);
+    }
+
+    void initPet(List<Content> ls_content)
+    {
+        initPackage(petPackage, ls_content);
+        shopController.updatePetContentItems(ls_content);
+    }
+
+    /// <summary>
+    /// A null list (nothing owned) is passed on as it is; every receiver ignores it.
+    /// </summary>
+    void initPackage(Package package, List<Content> ls_content)
+    {
+        package.init(ls_content);
+        package.curUsedContentController.init(ls_content);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class SceneManager
+{
+    public static void LoadLevel(string sceneName)
+    {
+        Application.LoadLevel(sceneName);
+    }
+}

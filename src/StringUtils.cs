@@ -1,0 +1,7 @@
+public static class StringUtils
+{
+    public static bool isMyself(this string playerId)
+    {
+        return Utils.isMyself(playerId);
+    }
+}

@@ -1,0 +1,6 @@
+namespace TcpLabCommon
+{
+    public interface ISerializeHelper
+    {
+    }
+}

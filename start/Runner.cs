@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Start
+{
+    /// <summary>
+    /// The engine's part: sets the game's folders, builds the scenes, runs the frames, prints the
+    /// screen's texts as they change and carries out the player's commands.
+    /// </summary>
+    public class Runner
+    {
+        public readonly TextWriter Out;
+        public readonly bool NewSet;
+        private readonly Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
+
+        public Runner(string home, bool newSet, TextWriter output)
+        {
+            Out = output;
+            NewSet = newSet;
+            PlayerLoop.Reset();
+            string bin = AppContext.BaseDirectory;
+            PlayerLoop.DataPath = Path.Combine(home, "Data");
+            PlayerLoop.PersistentDataPath = Path.Combine(home, "persistent");
+            PlayerLoop.StreamingAssetsPath = Path.Combine(bin, "StreamingAssets");
+            Directory.CreateDirectory(PlayerLoop.DataPath);
+            Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
+            Scenes.Register(this);
+        }
+
+        public void Boot()
+        {
+            PlayerLoop.LoadScene(Scenes.Warning);
+            Frame();
+        }
+
+        public void Frame()
+        {
+            PlayerLoop.Frame();
+            printChanges();
+            Thread.Sleep(4);
+        }
+
+        public void RunFor(double seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+                Frame();
+        }
+
+        /// <summary>Runs frames until the condition holds or the time is up.</summary>
+        public bool RunUntil(Func<bool> done, double seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                if (done())
+                    return true;
+                Frame();
+            }
+            return done();
+        }
+
+        private void printChanges()
+        {
+            foreach (GameObject go in PlayerLoop.Objects.ToList())
+            {
+                UILabel label = go == null ? null : go.GetComponent<UILabel>();
+                if (label == null || !go.activeInHierarchy)
+                    continue;
+                string text = label.text ?? "";
+                string old;
+                if (shown.TryGetValue(label, out old) && old == text)
+                    continue;
+                shown[label] = text;
+                if (text.Length > 0)
+                    Out.WriteLine(go.name + ": " + text);
+            }
+        }
+
+        public static GameObject Find(string name)
+        {
+            GameObject found = null;
+            foreach (GameObject go in PlayerLoop.Objects)
+            {
+                if (go == null || !go.activeInHierarchy || (go.name != name && path(go) != name && !path(go).EndsWith("/" + name)))
+                    continue;
+                found = go;
+                if (go.name == name)
+                    break;
+            }
+            return found;
+        }
+
+        private static string path(GameObject go)
+        {
+            return go.transform.parent == null ? go.name : path(go.transform.parent.gameObject) + "/" + go.name;
+        }
+
+        /// <summary>Carries out one command; false for quit.</summary>
+        public bool Execute(string line)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return true;
+            string rest = line.Trim().Substring(words[0].Length).Trim();
+            try
+            {
+                switch (words[0])
+                {
+                    case "quit":
+                        PlayerLoop.Quit();
+                        return false;
+                    case "wait":
+                        RunFor(double.Parse(words[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "ui":
+                        listUi();
+                        break;
+                    case "click":
+                        click(rest);
+                        break;
+                    case "input":
+                        input(words[1], rest.Substring(words[1].Length).Trim());
+                        break;
+                    case "call":
+                        call(words[1], words.Skip(2).ToArray());
+                        break;
+                    case "tap":
+                        tap(rest);
+                        break;
+                    case "drag":
+                        drag(words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
+                        break;
+                    case "pause":
+                        PlayerLoop.Pause(true);
+                        break;
+                    case "resume":
+                        PlayerLoop.Pause(false);
+                        break;
+                    default:
+                        Out.WriteLine("? unknown command " + words[0]);
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                Out.WriteLine("? " + words[0] + ": " + (e.InnerException ?? e).Message);
+            }
+            Frame();
+            return true;
+        }
+
+        private GameObject need(string name)
+        {
+            GameObject go = Find(name);
+            if (go == null)
+                throw new ArgumentException("no active object " + name);
+            return go;
+        }
+
+        private void listUi()
+        {
+            foreach (GameObject go in PlayerLoop.Objects.ToList())
+            {
+                if (go == null || !go.activeInHierarchy)
+                    continue;
+                UILabel label = go.GetComponent<UILabel>();
+                UIInput inputField = go.GetComponent<UIInput>();
+                UIButton button = go.GetComponent<UIButton>();
+                UIToggle toggle = go.GetComponent<UIToggle>();
+                UISprite sprite = go.GetComponent<UISprite>();
+                if (inputField != null)
+                    Out.WriteLine(path(go) + " input \"" + inputField.value + "\"");
+                else if (toggle != null)
+                    Out.WriteLine(path(go) + " toggle " + toggle.value);
+                else if (button != null)
+                    Out.WriteLine(path(go) + " button " + (button.isEnabled ? "enabled" : "disabled"));
+                else if (label != null)
+                    Out.WriteLine(path(go) + " label \"" + label.text + "\"");
+                else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+                    Out.WriteLine(path(go) + " sprite " + sprite.spriteName);
+            }
+        }
+
+        private void click(string name)
+        {
+            need(name).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        private void input(string name, string text)
+        {
+            UIInput field = need(name).GetComponent<UIInput>();
+            field.value = text;
+            EventDelegate.Execute(field.onSubmit);
+        }
+
+        private void call(string target, string[] args)
+        {
+            int dot = target.LastIndexOf('.');
+            string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+            Type type = typeof(Flag).Assembly.GetType(typeName);
+            foreach (GameObject go in PlayerLoop.Objects.ToList())
+            {
+                Component mb = go == null || !go.activeInHierarchy ? null : go.GetComponent(type);
+                if (mb == null)
+                    continue;
+                MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                    .First(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+                object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+                m.Invoke(mb, values);
+                return;
+            }
+            throw new ArgumentException("no active " + typeName);
+        }
+
+        private void tap(string name)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(need(name).transform.position);
+            pointer(new[] { p.x, p.y });
+        }
+
+        private void drag(float[] xy)
+        {
+            pointer(xy);
+        }
+
+        private void pointer(float[] xy)
+        {
+            for (int i = 0; i + 1 < xy.Length; i += 2)
+            {
+                PlayerLoop.SetPointer(new Vector3(xy[i], xy[i + 1], 0), true);
+                Frame();
+                Frame();
+            }
+            PlayerLoop.SetPointer(new Vector3(xy[xy.Length - 2], xy[xy.Length - 1], 0), false);
+            Frame();
+        }
+    }
+}

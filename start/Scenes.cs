@@ -1,0 +1,83 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Start
+{
+    /// <summary>
+    /// One builder a scene: the objects the scene holds, with the fields the scene sets.
+    /// </summary>
+    public static partial class Scenes
+    {
+        public const string Warning = "warning";
+        public const string Login = "login";
+
+        private static Runner runner;
+
+        public static void Register(Runner r)
+        {
+            runner = r;
+            PlayerLoop.RegisterScene(Warning, buildWarning);
+            PlayerLoop.RegisterScene(Flag.WelcomeSceneName, buildWelcome);
+            PlayerLoop.RegisterScene(Flag.LoadingSceneName, buildLoading);
+        }
+
+        /// <summary>Builds a scene under a root that wakes once every field is set.</summary>
+        private static void scene(string rootName, Action<Wire, GameObject> build)
+        {
+            Wire wire = new Wire();
+            GameObject root = new GameObject(rootName);
+            root.SetActive(false);
+            GameObject generator = new GameObject("GenerateGlobal");
+            generator.SetActive(false);
+            wire.Attach<GenerateGlobal>(generator).globalPrefab = globalPrefab(wire);
+            generator.SetActive(true);
+            build(wire, root);
+            root.SetActive(true);
+        }
+
+        /// <summary>The persistent Global object (src/GenerateGlobal.cs instantiates it).</summary>
+        private static GameObject globalPrefab(Wire wire)
+        {
+            GameObject global = wire.Prefab("Global");
+            global.tag = Tags.globalName;
+            global.AddComponent<AudioSource>();
+            wire.Attach<NetManager>(global);
+            wire.Attach<ThreadEventQueueUtils>(global);
+            wire.Attach<AudioManager>(global);
+            MsgboxUtils box = wire.Add<MsgboxUtils>(global, "msgBox");
+            box.gameObject.AddComponent<UIPanel>();
+            box.gameObject.SetActive(false);
+            wire.Attach<GlobalController>(global);
+            TipUtils tip = wire.Attach<TipUtils>(global);
+            tip.tipPanel.gameObject.SetActive(false);
+            return global;
+        }
+
+        private static void buildWarning()
+        {
+            scene("UI Root", (wire, root) => wire.Add<GameWaringToWelcome>(root, "warning"));
+        }
+
+        private static void buildWelcome()
+        {
+            scene("UI Root", (wire, root) =>
+            {
+                WelcomeController welcome = wire.Add<WelcomeController>(root, "welcome");
+                welcome.welcomeLoadingController.loadingName = Login;
+                welcome.welcomeLoadingController.loading.gameObject.SetActive(false);
+            });
+        }
+
+        private static void buildLoading()
+        {
+            scene("UI Root", (wire, root) =>
+            {
+                GameObject loading = new GameObject("loading");
+                loading.transform.parent = root.transform;
+                wire.Attach<Loading>(loading);
+                wire.Attach<LoadingController>(loading);
+            });
+        }
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIWidgetContainer: the base of buttons, toggles, grids and other containers.
+using UnityEngine;
+
+public abstract class UIWidgetContainer : MonoBehaviour
+{
+}
