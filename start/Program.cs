@@ -24,7 +24,8 @@ namespace Start
                 else if (args[i] == "--home") home = args[++i];
             }
             string root = findRoot();
-            Environment.SetEnvironmentVariable("GAME_WEB_HTTP", "http://127.0.0.1:" + HttpPort + "/android/");
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_WEB_HTTP")))
+                Environment.SetEnvironmentVariable("GAME_WEB_HTTP", "http://127.0.0.1:" + HttpPort + "/android/");
             GameServer gameServer = null;
             if (server)
             {

@@ -187,6 +187,7 @@ namespace Start
                 else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
                     Out.WriteLine(path(go) + " sprite " + sprite.spriteName);
             }
+            Out.WriteLine("(end of ui)");
         }
 
         private void click(string name)

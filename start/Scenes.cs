@@ -20,7 +20,16 @@ namespace Start
             PlayerLoop.RegisterScene(Warning, buildWarning);
             PlayerLoop.RegisterScene(Flag.WelcomeSceneName, buildWelcome);
             PlayerLoop.RegisterScene(Flag.LoadingSceneName, buildLoading);
+            PlayerLoop.RegisterScene(Login, buildLogin);
+            registerAssets();
+            registerChooseRole();
+            registerHall();
+            registerMaps();
         }
+
+        static partial void registerChooseRole();
+        static partial void registerHall();
+        static partial void registerMaps();
 
         /// <summary>Builds a scene under a root that wakes once every field is set.</summary>
         private static void scene(string rootName, Action<Wire, GameObject> build)

@@ -66,6 +66,12 @@ namespace Start
             return go;
         }
 
+        /// <summary>What a tap on the button does, as the scene sets it.</summary>
+        public static void OnClick(UIButton button, MonoBehaviour target, string method)
+        {
+            button.onClick.Add(new EventDelegate(target, method));
+        }
+
         public T Find<T>() where T : Component
         {
             foreach (Component c in built)
@@ -95,7 +101,7 @@ namespace Start
 
         private object make(Type t, GameObject owner, string name)
         {
-            if (t == typeof(GameObject))
+            if (t == typeof(GameObject) && !name.ToLower().Contains("prefab"))
             {
                 GameObject go = new GameObject(name);
                 go.transform.parent = owner.transform;
@@ -103,6 +109,10 @@ namespace Start
             }
             if (t == typeof(Transform))
                 return ((GameObject)make(typeof(GameObject), owner, name)).transform;
+            if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && name.ToLower().Contains("prefab"))
+                return Add(t, prefabs, name);
+            if (t == typeof(GameObject) && name.ToLower().Contains("prefab"))
+                return Prefab(name);
             if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
             {
                 if (isProjectType(t))

@@ -70,7 +70,7 @@ public partial class GameServer
     private bool running;
 
     // the state of all areas is touched only under this lock
-    protected readonly object stateLock = new object();
+    public readonly object stateLock = new object();
     private Dictionary<MSGType, Action<Session, MemoryStream>> dic_handlers = new Dictionary<MSGType, Action<Session, MemoryStream>>();
     private Dictionary<string, object> dic_configs = new Dictionary<string, object>();
     public List<Session> ls_sessions = new List<Session>();
