@@ -31,6 +31,13 @@ namespace Start
         static partial void registerHall();
         static partial void registerMaps();
 
+        // Panels that later parts add to a scene built by another file: the hall's shop and
+        // wardrobe, its friends and chat, its tutorial, and the map scene's settings.
+        static partial void hallShop(Wire wire, GameObject uiRoot);
+        static partial void hallFriends(Wire wire, GameObject uiRoot);
+        static partial void hallTutorial(Wire wire, GameObject uiRoot);
+        static partial void mapSettings(Wire wire, GameObject uiRoot);
+
         /// <summary>Builds a scene under a root that wakes once every field is set.</summary>
         private static void scene(string rootName, Action<Wire, GameObject> build)
         {
