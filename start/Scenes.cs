@@ -41,6 +41,7 @@ namespace Start
         /// <summary>Builds a scene under a root that wakes once every field is set.</summary>
         private static void scene(string rootName, Action<Wire, GameObject> build)
         {
+            runner.Out.WriteLine("scene: " + Application.loadedLevelName);
             Wire wire = new Wire();
             GameObject root = new GameObject(rootName);
             root.SetActive(false);
@@ -65,7 +66,7 @@ namespace Start
             box.gameObject.AddComponent<UIPanel>();
             box.gameObject.SetActive(false);
             wire.Attach<GlobalController>(global);
-            TipUtils tip = wire.Attach<TipUtils>(global);
+            MyUIToolTip tip = wire.Attach<MyUIToolTip>(global);
             tip.tipPanel.gameObject.SetActive(false);
             return global;
         }
@@ -82,6 +83,7 @@ namespace Start
                 WelcomeController welcome = wire.Add<WelcomeController>(root, "welcome");
                 welcome.welcomeLoadingController.loadingName = Login;
                 welcome.welcomeLoadingController.loading.gameObject.SetActive(false);
+                wire.Add<StartPlayBg>(root, "bgm");
             });
         }
 
