@@ -32,6 +32,7 @@ public class BuffController : MonoBehaviour
 
         foreach (var item in ls_buffInfos)
         {
+            item.BuffModel = Utils.getBuffConfigModel(item.BuffId);
             addABuff(item, ownerId);
         }
 

@@ -131,5 +131,6 @@ public class ChannelItemsController : MonoBehaviour
         currentChannelItem = channelItem;
 
         MChannelState = ChannelState.Requesting;
+        MSGSend.sendMSGReqEnterHall(channelItem.channelConfigModel.Id, roleShowController.rolePlayerInfo.RoleID, roleShowController.rolePlayerInfo.Name, false);
     }
 }

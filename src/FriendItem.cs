@@ -62,7 +62,7 @@ public class FriendItem : MonoBehaviour
         {
             if (mFriendItemsController == null)
             {
-                mFriendItemsController = gameObject.GetComponentInParent<FriendItemsController>();
+                mFriendItemsController = gameObject.GetComponentsInParent<FriendItemsController>(true)[0];
             }
             return mFriendItemsController;
         }

@@ -198,9 +198,8 @@ public class FriendItemsController : MonoBehaviour {
         }
         this.ls_friends.Clear();
 
-        // The passed list replaces ls_roles even when it is null. With null the grid is left empty
-        // and ls_roles stays null.
-        this.ls_roles = ls_roles;
+        // The passed list replaces ls_roles. With null the grid is left empty.
+        this.ls_roles = ls_roles ?? new List<RolePlayerInfo>();
         if (ls_roles == null)
         {
             return;

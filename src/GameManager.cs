@@ -1548,6 +1548,7 @@ public class GameManager : MonoBehaviour
             if (mmsgShowNum.playerId.isMyself())
             {
                 this.hideScratchCard();
+                FindObjectOfType<ShowNumController>().showMyNumPanel();
                 if (Flag.isGameTutorial && this.showNumEvent != null)
                 {
                     this.showNumEvent(this, null);

@@ -87,6 +87,7 @@ public class GlobalController : MonoBehaviour
         ls_dress = null;
         ls_motions = null;
         ls_sounds = null;
+        Utils.clearHallConfig();
         timeOutManager.stopTimer();
 
     }

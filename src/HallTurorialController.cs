@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds a Tutorial reference for the hall screen; it has no behaviour of its own.
+/// Starts the hall screen's Tutorial on the first visit, and its dress step on a later one.
 /// </summary>
 public class HallTurorialController : MonoBehaviour {
 
@@ -12,7 +12,10 @@ public class HallTurorialController : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-
+        if (!PlayerPrefs.HasKey(Flag.isHallTurorial))
+            tutorial.showPlayerInfo();
+        else if (!PlayerPrefs.HasKey(Flag.isDressTurorial))
+            tutorial.showDress();
     }
 
     // Update is called once per frame

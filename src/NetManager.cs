@@ -125,7 +125,7 @@ public class NetManager : MonoBehaviour {
                 tcpRemotePacketServiceClient.connectErrorEvent -= tcpRemotePacketServiceClient_connectErrorEvent;
 
                 tcpRemotePacketServiceClient.OnReceivedPacket += new TcpAsynHandler1(tcpPacketServiceClient_OnReceivedPacket);
-                tcpRemotePacketServiceClient.connectErrorEvent += new TcpConnectError(tcpRemotePacketServiceClient_connectErrorEvent);
+                tcpRemotePacketServiceClient.connectErrorEvent += delegate { ThreadEventQueueUtils.instance.addAction(tcpRemotePacketServiceClient_connectErrorEvent); };
                 tcpRemotePacketServiceClient.ReceivePacket();
                 GlobalController.instance.timeOutManager.startTimer();
                 return true;

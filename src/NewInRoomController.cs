@@ -41,6 +41,7 @@ public class NewInRoomController : MonoBehaviour {
         NetManager.getInstance().registMsg(MSGType.MSGResPrepare, onMSGResPrepare);
         NetManager.getInstance().registMsg(MSGType.MSGResBeginGame, onMSGResBeginGame);
         NetManager.getInstance().registMsg(MSGType.MSGResExitRoom, onMSGResExitRoom);
+        NetManager.getInstance().registMsg(MSGType.MSGReqKickPlayer, onMSGReqKickPlayer);
 	}
 
     void OnDestroy()

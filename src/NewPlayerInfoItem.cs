@@ -34,6 +34,7 @@ public class NewPlayerInfoItem : MonoBehaviour {
     void instance_moneyChangedEvent(object sender, System.EventArgs e)
     {
         label_coin.text = GlobalController.myInfo.Money + string.Empty;
+        label_diamond.text = GlobalController.myInfo.Diamond + string.Empty;
     }
     #endregion
 

@@ -45,7 +45,7 @@ public class Tutorial : MonoBehaviour
     public UIWidget widget_surmode;
 
     public UIWidget widget_createRoom;
-    public NewCreateRoomController crc;
+    public CreateRoomController crc;
 
     public UIWidget widget_beginGame;
     public InRoomController irc;

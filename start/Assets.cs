@@ -20,6 +20,7 @@ namespace Start
                 string name = atlas;
                 PlayerLoop.RegisterResource("bundle/" + name, () => atlasObject(name));
             }
+            registerSounds();
         }
 
         /// <summary>Every element bundle in the game's data folder, as CharacterElementDatabase lists them.</summary>

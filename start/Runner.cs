@@ -31,6 +31,11 @@ namespace Start
             PlayerLoop.StreamingAssetsPath = Path.Combine(bin, "StreamingAssets");
             Directory.CreateDirectory(PlayerLoop.DataPath);
             Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
+            PlayerLoop.SoundPlayed += (source, clip) =>
+            {
+                if (AudioListener.volume > 0 && !source.mute)
+                    Out.WriteLine("sound: " + clip.name);
+            };
             Scenes.Register(this);
         }
 
@@ -72,8 +77,14 @@ namespace Start
             foreach (GameObject go in PlayerLoop.Objects.ToList())
             {
                 UILabel label = go == null ? null : go.GetComponent<UILabel>();
-                if (label == null || !go.activeInHierarchy)
+                if (label == null)
                     continue;
+                // a hidden label that shows again (a tooltip) is printed again
+                if (!go.activeInHierarchy)
+                {
+                    shown.Remove(label);
+                    continue;
+                }
                 string text = label.text ?? "";
                 string old;
                 if (shown.TryGetValue(label, out old) && old == text)
@@ -96,6 +107,35 @@ namespace Start
                     break;
             }
             return found;
+        }
+
+        /// <summary>
+        /// What a tap on a shown text reaches: the nearest object at or above the label that reacts
+        /// to a tap. "TEXT/CHILD": the child of that name of the nearest object above the label that
+        /// has one (a list row's own button).
+        /// </summary>
+        public static GameObject FindByText(string name)
+        {
+            int slash = name.IndexOf('/');
+            string text = slash < 0 ? name : name.Substring(0, slash);
+            foreach (GameObject go in PlayerLoop.Objects.ToList())
+            {
+                UILabel label = go == null || !go.activeInHierarchy ? null : go.GetComponent<UILabel>();
+                if (label == null || label.text != text)
+                    continue;
+                for (Transform t = go.transform; t != null; t = t.parent)
+                {
+                    if (slash >= 0)
+                    {
+                        Transform child = t.Find(name.Substring(slash + 1));
+                        if (child != null && child.gameObject.activeInHierarchy)
+                            return child.gameObject;
+                    }
+                    else if (t.GetComponentsInChildren<MonoBehaviour>(true).Any(c => c.gameObject == t.gameObject && c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+                        return t.gameObject;
+                }
+            }
+            return null;
         }
 
         private static string path(GameObject go)
@@ -159,7 +199,7 @@ namespace Start
 
         private GameObject need(string name)
         {
-            GameObject go = Find(name);
+            GameObject go = Find(name) ?? FindByText(name);
             if (go == null)
                 throw new ArgumentException("no active object " + name);
             return go;
@@ -176,6 +216,7 @@ namespace Start
                 UIButton button = go.GetComponent<UIButton>();
                 UIToggle toggle = go.GetComponent<UIToggle>();
                 UISprite sprite = go.GetComponent<UISprite>();
+                QuadTexture4Ngui quad = go.GetComponent<QuadTexture4Ngui>();
                 if (inputField != null)
                     Out.WriteLine(path(go) + " input \"" + inputField.value + "\"");
                 else if (toggle != null)
@@ -186,6 +227,8 @@ namespace Start
                     Out.WriteLine(path(go) + " label \"" + label.text + "\"");
                 else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
                     Out.WriteLine(path(go) + " sprite " + sprite.spriteName);
+                else if (quad != null && !string.IsNullOrEmpty(quad.spriteName))
+                    Out.WriteLine(path(go) + " sprite " + quad.spriteName);
             }
             Out.WriteLine("(end of ui)");
         }

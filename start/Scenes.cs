@@ -47,7 +47,7 @@ namespace Start
             root.SetActive(false);
             GameObject generator = new GameObject("GenerateGlobal");
             generator.SetActive(false);
-            wire.Attach<GenerateGlobal>(generator).globalPrefab = globalPrefab(wire);
+            wire.Attach<GenerateGlobal>(generator).globalPrefab = globalPrefab(new Wire());
             generator.SetActive(true);
             build(wire, root);
             root.SetActive(true);

@@ -80,6 +80,13 @@ namespace Start
             return null;
         }
 
+        /// <summary>Counts c among the scene's objects that fields link to and Find finds; its fields stay as they are.</summary>
+        public T Keep<T>(T c) where T : Component
+        {
+            built.Add(c);
+            return c;
+        }
+
         private static bool isProjectType(Type t)
         {
             return t.Assembly.GetName().Name == "Game";

@@ -92,11 +92,13 @@ public partial class GameServer
         initMatch();
         initShop();
         initFriends();
+        initSession();
     }
 
     partial void initMatch();
     partial void initShop();
     partial void initFriends();
+    partial void initSession();
 
     public void Start()
     {

@@ -467,6 +467,10 @@ public partial class GameServer
             MSGReqKickPlayer push = new MSGReqKickPlayer();
             push.playerId = msg.playerId;
             kicked.send(push, MSGType.MSGReqKickPlayer);
+            // out of the room as after its own exit: its client goes back to the room list
+            MSGResExitRoom exit = new MSGResExitRoom();
+            exit.msgFlag = MSGFlag.SUCCESS;
+            kicked.send(exit, MSGType.MSGResExitRoom);
         }
         removeSeat(room, msg.playerId);
     }

@@ -38,6 +38,7 @@ namespace UnityEngine
         {
             m_playing = true;
             m_startTime = Time.time;
+            PlayerLoop.soundPlayed(this, clip);
         }
 
         public void Stop()
@@ -47,6 +48,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
+            PlayerLoop.soundPlayed(this, clip);
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)

@@ -160,6 +160,17 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            for (Transform t = m_transform; t != null; t = t.parent)
+                if (includeInactive || t.gameObject.activeInHierarchy)
+                    foreach (Component c in t.gameObject.m_components)
+                        if (c is T)
+                            list.Add((T)(object)c);
+            return list.ToArray();
+        }
+
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);

@@ -49,6 +49,15 @@ namespace UnityEngine
             get { return s_objects.ToArray(); }
         }
 
+        // Raised when an AudioSource starts a clip (Play, PlayOneShot), so the start can tell what is heard.
+        public static event Action<AudioSource, AudioClip> SoundPlayed;
+
+        internal static void soundPlayed(AudioSource source, AudioClip clip)
+        {
+            if (clip != null && SoundPlayed != null)
+                SoundPlayed(source, clip);
+        }
+
         public static void SetPointer(Vector3 screenPos, bool down)
         {
             Input.enqueue(screenPos, down);
@@ -118,6 +127,7 @@ namespace UnityEngine
             Input.reset();
             Time.reset();
             AudioListener.volume = 1f;
+            SoundPlayed = null;
             RenderTexture.active = null;
         }
 

@@ -1,0 +1,263 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+/// <summary>Friends, chat and room invitations between two players in the hall.</summary>
+public class FriendsTests : IDisposable
+{
+    static System.Collections.Generic.List<Player> all = new System.Collections.Generic.List<Player>();
+    public void Dispose() { foreach (Player p in all) System.IO.File.AppendAllText("/tmp/fr12/dump.txt", "=====\n" + p.Output + "\n"); all.Clear(); }
+
+    private const string friendRow = "uiGridFriend/friendItem(Clone)/";
+    private const string foundRow = "uiGridSearchPlayer/friendItem(Clone)/";
+
+    /// <summary>A player that registers, names its role and enters the hall (the New set with one tap).</summary>
+    private static Player enterHall(World world, string name, bool newSet = false)
+    {
+        Player p = world.Player(name, newSet); all.Add(p);
+        Assert.True(p.WaitFor("scene: login", 90), p.Output);
+        Assert.True(p.WaitFor(newSet ? "label_serverName: " : "label_account: "), p.Output);
+        if (newSet)
+        {
+            p.Send("click btn_login");
+            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
+            p.Send("input input_changeName " + name);
+            p.Send("click btn_enterhall");
+        }
+        else
+        {
+            p.Send("click loginPanel/btn_login");
+            p.Send("click btn_quiceRegist");
+            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
+            p.Send("click boy");
+            p.Send("input innput_name " + name);
+            p.Send("click btn_createRole");
+            Assert.NotNull(uiLine(p, "btn_chooseRole button enabled"));
+            p.Send("click channel(Clone)");
+        }
+        Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+        return p;
+    }
+
+    /// <summary>A returning New-set player: its saved account takes it straight to the hall.</summary>
+    private static Player comeBack(World world, string name)
+    {
+        Player p = world.Player(name, true); all.Add(p);
+        Assert.True(p.WaitFor("scene: login", 90), p.Output);
+        Assert.True(p.WaitFor("label_serverName: "), p.Output);
+        p.Send("click btn_login");
+        Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+        return p;
+    }
+
+    /// <summary>The `ui` line that holds the text, once it shows.</summary>
+    private static string uiLine(Player p, string text, double seconds = 15)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
+        {
+            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
+            if (line != null || DateTime.Now > end)
+                return line;
+            Thread.Sleep(200);
+        }
+    }
+
+    private static void search(Player p, string name)
+    {
+        p.Send("click btn_friend");
+        p.Send("input input_searchFriend " + name);
+        p.Send("click btn_searchFriend");
+    }
+
+    /// <summary>a finds b by name and asks; b says yes.</summary>
+    private static void befriend(Player a, string nameA, Player b, string nameB)
+    {
+        search(a, nameB);
+        Assert.NotNull(uiLine(a, foundRow + "label_name label \"" + nameB + "\""));
+        a.Send("click btn_addFriend");
+        Assert.True(b.WaitFor("label_title: " + nameA + " " + Flag.reqAddUFriend), b.Output);
+        b.Send("call MsgboxUtils.confirm");
+        Assert.NotNull(uiLine(a, friendRow + "label_name label \"" + nameB + "\""));
+    }
+
+    private static void createRoom(Player p, string room)
+    {
+        p.Send("click btn_multi");
+        p.Send("click btn_right");
+        p.Send("wait 1");
+        p.Send("input input_roomName " + room);
+        p.Send("click btn_createRoom");
+        Assert.True(p.WaitFor("label_roomName: " + room), p.Output);
+    }
+
+    [Fact]
+    public void theFriendListShowsEachFriendGoingAndComing()
+    {
+        using (World world = new World())
+        {
+            enterHall(world, "alice1", true).Dispose();
+            Player p2 = enterHall(world, "bobby2", true);
+            search(p2, "alice");
+            Assert.NotNull(uiLine(p2, foundRow + "label_onLine label \"离线\""));
+            p2.Send("click btn_addFriend");
+            Assert.NotNull(uiLine(p2, foundRow + "btn_addFriend button disabled"));
+
+            Player p1 = comeBack(world, "alice1");
+            Assert.True(p1.WaitFor("label_title: bobby2 " + Flag.reqAddUFriend), p1.Output);
+            p1.Send("call MsgboxUtils.confirm");
+            p1.Send("click btn_friend");
+            Assert.NotNull(uiLine(p1, friendRow + "label_name label \"bobby2\""));
+            Assert.NotNull(uiLine(p1, friendRow + "label_onLine label \"在线\""));
+            Assert.NotNull(uiLine(p2, friendRow + "label_name label \"alice1\""));
+            Assert.NotNull(uiLine(p2, friendRow + "label_onLine label \"在线\""));
+
+            p2.Dispose();
+            Assert.True(p1.WaitFor("label_onLine: 离线"), p1.Output);
+            Assert.NotNull(uiLine(p1, friendRow + "btn_invite button disabled"));
+            comeBack(world, "bobby2");
+            Assert.True(p1.WaitFor("label_onLine: 在线"), p1.Output);
+        }
+    }
+
+    [Fact]
+    public void aPlayerIsFoundByRoleNameOrTheServerSaysThereIsNone()
+    {
+        using (World world = new World())
+        {
+            Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
+            search(p1, "bobby");
+            Assert.NotNull(uiLine(p1, foundRow + "label_name label \"bobby2\""));
+            Assert.NotNull(uiLine(p1, foundRow + "label_onLine label \"在线\""));
+            Assert.NotNull(uiLine(p1, foundRow + "btn_addFriend button enabled"));
+            p1.Send("input input_searchFriend nobody");
+            p1.Send("click btn_searchFriend");
+            Assert.True(p1.WaitFor("label_title: " + MSGFlag.PLAYERNOTEXIST), p1.Output);
+            Assert.DoesNotContain(p1.Ui(), l => l.Contains("friendItem(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void aFriendRequestFromARoomSeatIsAcceptedAndBothListsFollow()
+    {
+        using (World world = new World())
+        {
+            Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
+            createRoom(p1, "room01");
+            p2.Send("click btn_next");
+            Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_name label \"room01\""));
+            p2.Send("click roomItem(Clone)");
+            Assert.NotNull(uiLine(p1, "seat2/label_name label \"bobby2\""));
+            p1.Send("click seat2");
+            p1.Send("click btn_addFriend");
+            Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p2.Output);
+            p2.Send("call MsgboxUtils.confirm");
+            p2.Send("click btn_friend");
+            Assert.NotNull(uiLine(p2, friendRow + "label_name label \"alice1\""));
+            p1.Send("click btn_friend");
+            Assert.NotNull(uiLine(p1, friendRow + "label_name label \"bobby2\""));
+            p1.Send("click seat2");
+            p1.Send("click btn_addFriend");
+            Assert.True(p1.WaitFor("label_title: " + Flag.hasBeFrind), p1.Output);
+        }
+    }
+
+    [Fact]
+    public void aRefusedFriendRequestLeavesBothListsEmpty()
+    {
+        using (World world = new World())
+        {
+            Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
+            search(p1, "bobby2");
+            Assert.NotNull(uiLine(p1, foundRow + "label_name label \"bobby2\""));
+            p1.Send("click btn_addFriend");
+            Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p1.Output + "\n=====\n" + p2.Output);
+            p2.Send("call MsgboxUtils.cancel");
+            p2.Send("click btn_friend");
+            p2.Send("wait 2");
+            Assert.DoesNotContain(p2.Ui(), l => l.Contains("friendItem(Clone)"));
+            p1.Send("click btn_myFriends");
+            Assert.DoesNotContain(p1.Ui(), l => l.Contains("friendItem(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void aDeletedFriendLeavesBothListsAndThePrivateChat()
+    {
+        using (World world = new World())
+        {
+            Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
+            befriend(p1, "alice1", p2, "bobby2");
+            p2.Send("click btn_showChat");
+            p2.Send("click btn_privateChat");
+            p1.Send("click " + friendRow + "btn_delFriend");
+            Assert.Null(uiLine(p1, friendRow, 2));
+            p2.Send("wait 1");
+            p2.Send("input privateChat/input_msg still there?");
+            Assert.True(p2.WaitFor("label_title: 请选择私聊的好友"), p2.Output);
+            search(p2, "alice1");
+            Assert.NotNull(uiLine(p2, foundRow + "btn_addFriend button enabled"));
+            p2.Send("click btn_myFriends");
+            Assert.DoesNotContain(p2.Ui(), l => l.Contains(friendRow));
+        }
+    }
+
+    [Fact]
+    public void chatLinesReachTheHallTheFriendAndTheRoomAndAreCountedUntilRead()
+    {
+        using (World world = new World())
+        {
+            Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
+            befriend(p1, "alice1", p2, "bobby2");
+            p1.Send("click btn_showChat");
+            p1.Send("input hallChat/input_msg hello all");
+            Assert.True(p1.WaitFor("label_msg(Clone): [FF3300]我[-]: hello all"), p1.Output);
+            Assert.True(p2.WaitFor("label_totalNoLook: 1"), p2.Output);
+            p2.Send("click btn_showChat");
+            Assert.True(p2.WaitFor("label_msg(Clone): [FF3300]alice1[-]: hello all"), p2.Output);
+            Assert.NotNull(uiLine(p2, "label_totalNoLook label \"\""));
+
+            p1.Send("click btn_privateChat");
+            p1.Send("input privateChat/input_msg psst");
+            Assert.True(p2.WaitFor("label_privateChatNoLook: 1"), p2.Output);
+            p2.Send("click btn_privateChat");
+            Assert.True(p2.WaitFor("label_msg(Clone): [FFFF33]alice1[-]: psst"), p2.Output);
+            Assert.NotNull(uiLine(p2, "label_privateChatNoLook label \"\""));
+
+            createRoom(p1, "room01");
+            p2.Send("click btn_next");
+            Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_name label \"room01\""));
+            p2.Send("click roomItem(Clone)");
+            Assert.NotNull(uiLine(p1, "seat2/label_name label \"bobby2\""));
+            p2.Send("input roomChat/input_msg ready?");
+            Assert.True(p1.WaitFor("label_msg(Clone): [FFFF33]bobby2[-]: ready?"), p1.Output);
+        }
+    }
+
+    [Fact]
+    public void anInvitedFriendLeavesItsRoomForTheInvitersOnYesAndStaysOnNo()
+    {
+        using (World world = new World())
+        {
+            Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
+            befriend(p1, "alice1", p2, "bobby2");
+            p2.Send("click btn_quickJoinRoom");
+            Assert.True(p2.WaitFor("label_roomName: "), p2.Output);
+            createRoom(p1, "room01");
+            p1.Send("click " + friendRow + "btn_invite");
+            Assert.True(p2.WaitFor("label_title: alice1 邀请你加入房间?"), p2.Output);
+            p2.Send("call MsgboxUtils.cancel");
+            p2.Send("wait 2");
+            Assert.Null(uiLine(p2, "label_roomName label \"room01\"", 1));
+            Assert.NotNull(uiLine(p1, "seat2/label_name label \"\""));
+
+            p1.Send("click " + friendRow + "btn_invite");
+            Assert.True(p2.WaitFor("label_title: alice1 邀请你加入房间?"), p2.Output);
+            p2.Send("call MsgboxUtils.confirm");
+            Assert.True(p2.WaitFor("label_roomName: room01"), p2.Output);
+            Assert.NotNull(uiLine(p1, "seat2/label_name label \"bobby2\""));
+            lock (world.server.stateLock)
+                Assert.Single(world.server.dic_rooms.Values, r => r.room.PlayInfos.Any(s => s.Name == "bobby2"));
+        }
+    }
+}

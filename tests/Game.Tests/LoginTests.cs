@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+/// <summary>Log in, register, choose a role, enter the hall: the login and choose-role scenes, both sets.</summary>
+public class LoginTests
+{
+    private static Player boot(World world, string name = "p1", bool newSet = false)
+    {
+        Player p = world.Player(name, newSet);
+        arrive(p, "login", 60);
+        return p;
+    }
+
+    /// <summary>Waits for the scene, then for a frame of it, so that its scripts have started.</summary>
+    private static void arrive(Player p, string scene, double seconds = 30)
+    {
+        Assert.True(p.WaitFor("scene: " + scene, seconds), p.Output);
+        p.Ui();
+    }
+
+    private static void quickRegist(Player p)
+    {
+        p.Send("click loginPanel/btn_login");
+        p.Send("click btn_quiceRegist");
+        arrive(p, "chooseRole");
+    }
+
+    /// <summary>The `ui` line that holds the text, once it shows.</summary>
+    private static string uiLine(Player p, string text, double seconds = 10)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
+        {
+            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
+            if (line != null || DateTime.Now > end)
+                return line;
+            Thread.Sleep(200);
+        }
+    }
+
+    private static void enterHallAsNewPlayer(Player p)
+    {
+        p.Send("click btn_login");
+        arrive(p, "chooseRole");
+        p.Send("click btn_random");
+        p.Send("click btn_enterhall");
+        arrive(p, "hall");
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void aPickedServerIsShownAndRememberedAtTheNextLogin(bool newSet)
+    {
+        using (World world = new World())
+        {
+            string serverXml = Path.Combine(world.webRoot, "android", "server.xml");
+            string xml = File.ReadAllText(serverXml);
+            int from = xml.IndexOf("<ServerConfigModels>"), to = xml.IndexOf("</ServerConfigModels>") + "</ServerConfigModels>".Length;
+            File.WriteAllText(serverXml, xml.Insert(to, xml.Substring(from, to - from).Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器")));
+
+            Player p = boot(world, newSet: newSet);
+            Assert.Contains("UI Root/showServerItem/label_serverName label \"备用服务器\"", p.Ui());
+            p.Send("click showServerItem");
+            p.Send("click serverItem(Clone)");
+            Assert.Contains("UI Root/showServerItem/label_serverName label \"本地服务器\"", p.Ui());
+            if (newSet)
+            {
+                p.Send("click btn_login");
+                arrive(p, "chooseRole");
+            }
+            else
+                quickRegist(p);
+            p.Dispose();
+
+            p = boot(world, newSet: newSet);
+            Assert.Contains("UI Root/showServerItem/label_serverName label \"本地服务器\"", p.Ui());
+        }
+    }
+
+    [Fact]
+    public void registeringChecksTheRulesThenLogsIn()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world);
+            p.Send("click loginPanel/btn_login");
+            p.Send("input input_account abc");
+            p.Send("click btn_regist");
+            Assert.True(p.WaitFor("label_title: " + Flag.accountNotAllow), p.Output);
+            p.Send("input input_account alice01");
+            p.Send("input input_password 123");
+            p.Send("click btn_regist");
+            Assert.True(p.WaitFor("label_title: " + Flag.passwordNotAllow), p.Output);
+            p.Send("input input_password secret01");
+            p.Send("input input_confirmPassword secret01");
+            p.Send("click btn_regist");
+            arrive(p, "chooseRole");
+            Assert.Contains("alice01", File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
+        }
+    }
+
+    [Fact]
+    public void quickRegisterMakesUpAnAccountAndLogsIn()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world);
+            quickRegist(p);
+            Assert.Matches("[A-Za-z]{4}[0-9]{6}", File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
+        }
+    }
+
+    [Fact]
+    public void aSavedAccountLogsInWithOneClick()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world);
+            p.Send("click loginPanel/btn_login");
+            p.Send("input input_account bob0001");
+            p.Send("input input_password secret01");
+            p.Send("input input_confirmPassword secret01");
+            p.Send("click btn_regist");
+            arrive(p, "chooseRole");
+            p.Dispose();
+
+            p = boot(world);
+            Assert.Contains("UI Root/loginPanel/label_account label \"bob0001\"", p.Ui());
+            p.Send("click loginPanel/btn_login");
+            arrive(p, "chooseRole");
+        }
+    }
+
+    [Fact]
+    public void aSecondRegistrationOfAnAccountIsRefused()
+    {
+        using (World world = new World())
+        {
+            Player p1 = world.Player("p1"), p2 = world.Player("p2");
+            foreach (Player p in new[] { p1, p2 })
+            {
+                arrive(p, "login", 60);
+                p.Send("click loginPanel/btn_login");
+                p.Send("input input_account carol01");
+                p.Send("input input_password secret01");
+                p.Send("input input_confirmPassword secret01");
+            }
+            p1.Send("click btn_regist");
+            arrive(p1, "chooseRole");
+            p2.Send("click btn_regist");
+            Assert.True(p2.WaitFor("label_title: " + MSGFlag.ACCOUNTHASEXIST), p2.Output);
+        }
+    }
+
+    [Fact]
+    public void aWrongPasswordOrAnUnknownAccountIsRefused()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world);
+            quickRegist(p);
+            p.Dispose();
+            p = boot(world);
+            p.Send("click btn_changeAccount");
+            p.Send("input input_password wrong999");
+            p.Send("click registPanel/btn_login");
+            Assert.True(p.WaitFor("label_title: " + MSGFlag.PASSWORDWRONG), p.Output);
+            p.Send("input input_account nobody01");
+            p.Send("click registPanel/btn_login");
+            Assert.True(p.WaitFor("label_title: " + MSGFlag.NOUSER), p.Output);
+        }
+    }
+
+    [Fact]
+    public void oneTapRegistersAGuestAndAReturningPlayerGoesStraightToTheHall()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world, newSet: true);
+            enterHallAsNewPlayer(p);
+            Assert.Matches("[0-9a-f]{8}-[0-9a-f]{4}-", File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
+            p.Dispose();
+
+            p = boot(world, newSet: true);
+            p.Send("click btn_login");
+            arrive(p, "hall");
+            Assert.DoesNotContain("scene: chooseRole", p.Output);
+        }
+    }
+
+    [Fact]
+    public void aRoleIsBrowsedNamedAndCreated()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world);
+            quickRegist(p);
+            p.Send("click girl");
+            Assert.True(p.WaitFor("label_roleDes: " + world.server.getRoleConfig("girl").RoleDes), p.Output);
+            p.Send("click boy");
+            Assert.True(p.WaitFor("label_roleDes: " + world.server.getRoleConfig("boy").RoleDes), p.Output);
+            p.Send("click btn_createRole");
+            Assert.True(p.WaitFor("label_title: " + Flag.nameIsWrong), p.Output);
+            p.Send("click btn_random");
+            string name = p.Ui().First(l => l.Contains("innput_name input")).Split('"')[1];
+            p.Send("click btn_createRole");
+            Assert.NotNull(uiLine(p, "roleChannel/btn_chooseRole button enabled"));
+            Assert.Equal(name, world.server.getAccountByName(name).info.Dic_allRolesInfo["boy"].Name);
+        }
+    }
+
+    [Fact]
+    public void aTakenRoleNameIsRefused()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world);
+            quickRegist(p);
+            p.Send("click boy");
+            p.Send("input innput_name 小明明");
+            p.Send("click btn_createRole");
+            Assert.NotNull(uiLine(p, "roleChannel/btn_chooseRole button enabled"));
+            p.Send("click btn_chooseRole");
+            p.Send("click girl");
+            p.Send("input innput_name 小明明");
+            p.Send("click btn_createRole");
+            Assert.True(p.WaitFor("label_title: " + MSGFlag.NAMEHASEXIST), p.Output);
+        }
+    }
+
+    [Fact]
+    public void theChannelsShowTheirLoadAndOneLeadsIntoTheHall()
+    {
+        using (World world = new World())
+        {
+            Player p1 = world.Player("p1", newSet: true), p2 = world.Player("p2");
+            arrive(p1, "login", 60);
+            enterHallAsNewPlayer(p1);
+            arrive(p2, "login", 60);
+            quickRegist(p2);
+            p2.Send("click boy");
+            p2.Send("click btn_random");
+            p2.Send("click btn_createRole");
+            Assert.NotNull(uiLine(p2, "roleChannel/btn_chooseRole button enabled"));
+            List<string> ui = p2.Ui();
+            Assert.Single(ui, l => l.EndsWith("sprite star_bright"));
+            Assert.True(ui.FindIndex(l => l.EndsWith("sprite star_bright")) < ui.FindIndex(l => l.EndsWith("channelName label \"" + world.server.channels()[1].Name + "\"")));
+            p2.Send("click channel(Clone)");
+            arrive(p2, "hall");
+        }
+    }
+
+    [Fact]
+    public void aNewPlayerNamesItselfAndEntersTheHall()
+    {
+        using (World world = new World())
+        {
+            Player p = boot(world, newSet: true);
+            p.Send("click btn_login");
+            arrive(p, "chooseRole");
+            p.Send("click btn_enterhall");
+            Assert.True(p.WaitFor("label_title: " + Flag.pleaseSetName), p.Output);
+            p.Send("input input_changeName admin1");
+            p.Send("click btn_enterhall");
+            Assert.True(p.WaitFor("label_title: " + Flag.nameIsWrong), p.Output);
+            p.Send("click btn_next");
+            Assert.True(p.WaitFor("label_roleDes: " + world.server.getRoleConfig("girl").RoleDes), p.Output);
+            p.Send("input input_changeName 小红红");
+            p.Send("click btn_enterhall");
+            arrive(p, "hall");
+            Assert.Equal("girl", world.server.getAccountByName("小红红").info.RoleID);
+        }
+    }
+}

@@ -1,0 +1,182 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+/// <summary>
+/// What holds in every scene (money pushed by the server, keep-alive, a dropped connection, the
+/// music), the match's settings, and the tutorials.
+/// </summary>
+public class SessionTests
+{
+    private static Player inHall(World world, string name = "p1", bool newSet = true)
+    {
+        Player p = world.Player(name, newSet);
+        Assert.True(p.WaitFor("scene: login", 60), p.Output);
+        toHall(p, newSet);
+        return p;
+    }
+
+    private static void toHall(Player p, bool newSet)
+    {
+        if (newSet)
+        {
+            p.Send("click btn_login");
+            Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
+            p.Send("click btn_random");
+            p.Send("click btn_enterhall");
+        }
+        else
+        {
+            p.Send("click loginPanel/btn_login");
+            p.Send("click btn_quiceRegist");
+            Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
+            p.Send("click boy");
+            p.Send("click btn_random");
+            p.Send("click btn_createRole");
+            Assert.NotNull(uiLine(p, "roleChannel/btn_chooseRole button enabled"));
+            p.Send("click channel(Clone)");
+        }
+        Assert.True(p.WaitFor("scene: hall"), p.Output);
+    }
+
+    /// <summary>A single-player match (new set) against the server's AI players, from the hall.</summary>
+    private static void toMatch(Player p)
+    {
+        p.Send("click btn_single");
+        p.Send("input input_roomName 单人房间");
+        p.Send("click btn_createRoom");
+        Assert.NotNull(uiLine(p, "btn_begin button enabled"));
+        p.Send("click btn_begin");
+        Assert.True(p.WaitFor("scene: map_forest_"), p.Output);
+    }
+
+    /// <summary>The `ui` line that holds the text, once it shows.</summary>
+    private static string uiLine(Player p, string text, double seconds = 15)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
+        {
+            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
+            if (line != null || DateTime.Now > end)
+                return line;
+            Thread.Sleep(200);
+        }
+    }
+
+    /// <summary>The server's session of the only player who logged in.</summary>
+    private static Session session(World world)
+    {
+        lock (world.server.stateLock)
+            return world.server.ls_sessions.Single(s => s.account != null);
+    }
+
+    private static DateTime verifiedAt(World world, Session s)
+    {
+        lock (world.server.stateLock)
+            return s.verifiedAt;
+    }
+
+    [Fact]
+    public void moneyPushedByTheServerShowsOnTheLabels()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world);
+            Assert.True(p.WaitFor("label_coin: 2000"), p.Output);
+            Session s = session(world);
+            lock (world.server.stateLock)
+            {
+                s.account.info.Money = 2345;
+                s.account.info.Diamond = 67;
+                world.server.sendMoney(s.account);
+            }
+            Assert.True(p.WaitFor("label_coin: 2345"), p.Output);
+            Assert.True(p.WaitFor("label_diamond: 67"), p.Output);
+        }
+    }
+
+    [Fact]
+    public void aQuietClientSaysItIsStillThere()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world);
+            Session s = session(world);
+            DateTime quiet = DateTime.Now;
+            for (DateTime end = DateTime.Now.AddSeconds(75); verifiedAt(world, s) == default(DateTime) && DateTime.Now < end; )
+                Thread.Sleep(500);
+            Assert.True(verifiedAt(world, s) - quiet > TimeSpan.FromSeconds(25), p.Output);
+        }
+    }
+
+    [Fact]
+    public void inAMatchTheOthersSeeAPlayerLeaveTheScreenAndComeBack()
+    {
+        using (World world = new World())
+        {
+            Player p1 = inHall(world, "p1"), p2 = inHall(world, "p2");
+            p1.Send("click btn_multi");
+            p1.Send("click btn_create");
+            p1.Send("input input_roomName 双人房间");
+            p1.Send("click btn_createRoom");
+            Assert.True(p1.WaitFor("label_roomName: 双人房间"), p1.Output);
+            p2.Send("click btn_multi");
+            p2.Send("click btn_roomList");
+            p2.Send("wait 1");
+            p2.Send("click roomItem(Clone)");
+            p2.Send("wait 1");
+            p2.Send("click btn_begin");
+            p1.Send("wait 1");
+            p1.Send("click btn_begin");
+            Assert.True(p1.WaitFor("scene: map_forest_", 60), p1.Output);
+            Assert.True(p2.WaitFor("scene: map_forest_", 60), p2.Output);
+            Session s1;
+            lock (world.server.stateLock)
+                s1 = world.server.ls_sessions.First(s => s.account != null);
+            DateTime before = verifiedAt(world, s1);
+
+            p1.Send("pause");
+            Assert.NotNull(uiLine(p2, "player1/sprite_trusteeship sprite trusteeship"));
+            p1.Send("resume");
+            for (DateTime end = DateTime.Now.AddSeconds(10); p2.Ui().Any(l => l.Contains("player1/sprite_trusteeship")) && DateTime.Now < end; )
+                Thread.Sleep(200);
+            Assert.DoesNotContain(p2.Ui(), l => l.Contains("player1/sprite_trusteeship"));
+            Assert.True(verifiedAt(world, s1) > before, p1.Output);
+        }
+    }
+
+    [Fact]
+    public void aDroppedConnectionSaysSoAndGoesBackToTheStart()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world);
+            Assert.True(p.WaitFor("label_coin: "), p.Output);
+            lock (world.server.stateLock)
+                session(world).close();
+            Assert.True(p.WaitFor("label_title: " + Flag.connectClose), p.Output);
+            p.Send("call MsgboxUtils.confirm");
+            Assert.True(p.WaitFor("scene: welcome"), p.Output);
+            Assert.True(p.WaitFor("scene: login", 60), p.Output);
+            p.Send("click btn_login");
+            Assert.True(p.WaitFor("scene: hall"), p.Output);
+        }
+    }
+
+    [Fact]
+    public void eachSceneHasItsMusicAndTheRolesTheirVoices()
+    {
+        using (World world = new World())
+        {
+            Player p = world.Player("p1", true);
+            Assert.True(p.WaitFor("sound: bgSound", 60), p.Output);
+            Assert.True(p.WaitFor("scene: login", 60), p.Output);
+            toHall(p, true);
+            Assert.True(p.WaitFor("sound: hall"), p.Output);
+            toMatch(p);
+            Assert.True(p.WaitFor("sound: map_forest_"), p.Output);
+            Assert.True(p.WaitFor("~", 60), p.Output);
+        }
+    }
+}
