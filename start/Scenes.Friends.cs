@@ -44,20 +44,20 @@ namespace Start
             total.label_num.gameObject.name = "label_totalNoLook";
             total.ls_nlcs.AddRange(counters);
 
-            // the hall holds the in-room panel of its own set only
+            // the in-room panel of the hall's set talks to the room channel
             InRoomController inRoom = wire.Find<InRoomController>();
-            NewInRoomController newInRoom = wire.Find<NewInRoomController>();
-            chat.inRoomController = runner.NewSet ? null : inRoom;
-            chat.newInRoomController = runner.NewSet ? newInRoom : null;
-            if (chat.inRoomController != null)
+            if (inRoom != null)
             {
-                chat.inRoomController.chatController = chat;
-                chat.inRoomController.roomChatController = chat.roomChatSendController;
+                chat.inRoomController = inRoom;
+                inRoom.chatController = chat;
+                inRoom.roomChatController = chat.roomChatSendController;
             }
-            if (chat.newInRoomController != null)
+            NewInRoomController newInRoom = wire.Find<NewInRoomController>();
+            if (newInRoom != null)
             {
-                chat.newInRoomController.chatController = chat;
-                chat.newInRoomController.roomChatController = chat.roomChatSendController;
+                chat.newInRoomController = newInRoom;
+                newInRoom.chatController = chat;
+                newInRoom.roomChatController = chat.roomChatSendController;
             }
             return chat;
         }

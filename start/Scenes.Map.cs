@@ -294,7 +294,7 @@ namespace Start
             Wire.OnClick(mapButton(expressions.gameObject, "btn_expression"), expressions, "operateExpression");
         }
 
-        /// <summary>What the match loads through Resources: blocks, buffs, names, emotes, shadows, ranges, effects.</summary>
+        /// <summary>What the match loads through Resources (blocks, buffs, names, emotes, shadows, ranges, effects) and its motion clips.</summary>
         private static void registerMapAssets()
         {
             PlayerLoop.RegisterResource(GlobalController.scenePath, () => new GameObject("sceneprefab"));
@@ -337,6 +337,12 @@ namespace Start
             }
             PlayerLoop.RegisterResource(GlobalController.shadowPath, () => new GameObject("shadow"));
             PlayerLoop.RegisterResource(GlobalController.attackrangePath + Flag.attackrangeName, () => new GameObject(Flag.attackrangeName));
+            // the roles' motions (motions/<role>@<motion>.assetbundle) are clips
+            foreach (string file in Directory.GetFiles(Path.Combine(Program.findRoot(), "data", "StreamingAssets", "resources", "motions")))
+            {
+                string key = Path.GetFileNameWithoutExtension(file);
+                PlayerLoop.RegisterResource("bundle/" + key, () => new AnimationClip { name = key, length = 1 });
+            }
             foreach (string fx in new[] { "fx_trail", "fx_origin" })
             {
                 string name = fx;

@@ -51,11 +51,13 @@ namespace Start
             if (hall != null)
             {
                 shop.roomPanel = hall.roomPanel;
+                shop.btn_leaveRoom = wire.Find<InRoomController>().btn_exitRoom;
             }
             if (newHall != null)
             {
                 shop.roomPanel = newHall.waitingroomPanel;
                 shop.functionPanel = newHall.functionPanel;
+                shop.btn_leaveRoom = wire.Find<NewInRoomController>().btn_exitRoom;
             }
             wire.Fill(shop);
             Wire.OnClick(shopButton(panel, "btn_meccart"), shop.meccartItemsController, "showMeccartPanel");

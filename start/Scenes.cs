@@ -67,6 +67,8 @@ namespace Start
             box.gameObject.SetActive(false);
             wire.Attach<GlobalController>(global);
             MyUIToolTip tip = wire.Attach<MyUIToolTip>(global);
+            tip.label_title.transform.parent = tip.tipPanel.transform;
+            tip.background.transform.parent = tip.tipPanel.transform;
             tip.tipPanel.gameObject.SetActive(false);
             return global;
         }

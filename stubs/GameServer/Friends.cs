@@ -8,14 +8,11 @@ using TcpLabCommon;
 
 public partial class GameServer
 {
-    /// <summary>
-    /// A friend request not answered yet; shownTo is the connection it was last given to.
-    /// </summary>
+    // a friend request not answered yet
     private class FriendRequest
     {
         public RolePlayerInfo from;
         public RolePlayerInfo to;
-        public Session shownTo;
     }
 
     // the friends of each role (by roleKey); both roles list each other
@@ -182,14 +179,13 @@ public partial class GameServer
         session.send(res, MSGType.MSGResMyFriend);
     }
 
-    // the requests to this role that this connection has not been given yet
+    // the requests to this role not answered yet: also those pushed while its hall was still loading
     private void onMSGReqOffLineFriend(Session session, MSGReqOffLineFriend msg)
     {
         MSGResOffLineFriend res = new MSGResOffLineFriend();
         res.msgFlag = session.role == null ? MSGFlag.FAIL : MSGFlag.SUCCESS;
-        foreach (FriendRequest request in ls_friendRequests.Where(item => item.to == session.role && item.shownTo != session))
+        foreach (FriendRequest request in ls_friendRequests.Where(item => item.to == session.role))
         {
-            request.shownTo = session;
             res.ls_addFriends.Add(requestMessage(request));
         }
         session.send(res, MSGType.MSGResOffLineFriend);
@@ -225,7 +221,6 @@ public partial class GameServer
         Session target = roleSession(to);
         if (target != null)
         {
-            request.shownTo = target;
             target.send(requestMessage(request), MSGType.MSGReqAddFriend);
         }
     }

@@ -33,6 +33,8 @@ public class MatchBoard
     }
 
     public const int laneLength = 5;
+    // the road tile the game's tutorial places its bomb on (src/GameTurorial.cs: way 11008): the join
+    public const int tutorialBombWay = 11008;
 
     public List<Tile> ls_tiles = new List<Tile>();
     public Dictionary<string, Tile> dic_begins = new Dictionary<string, Tile>();
@@ -69,6 +71,7 @@ public class MatchBoard
         }
         // the lanes join, the road forks at (0, 0) and joins again at (0, 4)
         join = board.add(0, -2, null);
+        join.id = tutorialBombWay;
         foreach (Tile laneEnd in ls_laneEnds)
         {
             link(laneEnd, join);
@@ -410,6 +413,10 @@ public partial class GameServer
             room.gameInfo.Dic_blocks[ls_free[i].id] = new KeyValuePair<string, string>(mapBlocks[random.Next(mapBlocks.Length)].Id, string.Empty);
         }
         match.curTime = 1 + room.room.TimeSphereNum;
+        if (room.gameInfo.IsTutorial)
+        {
+            beginTutorial(match);
+        }
     }
 
     private void onMSGReady(Session session, MSGReady msg)
@@ -436,6 +443,7 @@ public partial class GameServer
         {
             match.dic_orders[playerId] = ls_numbers[i++];
         }
+        orderTutorial(match);
         if (match.curTime != 1)
         {
             MSGUpdateTimeSphere times = new MSGUpdateTimeSphere();
@@ -536,6 +544,7 @@ public partial class GameServer
             return;
         }
         int steps = random.Next(minNum, maxNum + 1);
+        steps = tutorialNumber(match, playerId, steps);
         int add = ls_buffs.Where(item => item.config.Category == "step").Sum(item => item.config.Strength);
         steps = Math.Max(1, steps + add);
         if (ls_buffs.Any(item => item.config.Category == "turnround"))
@@ -748,6 +757,7 @@ public partial class GameServer
         MSGUseChoose msg = new MSGUseChoose();
         msg.playerId = match.current;
         msg.ls_chooses = chooses().Select(item => item.Id).ToList();
+        msg.ls_chooses = tutorialChooses(match, msg.ls_chooses);
         msg.title = "偶遇 " + match.getPlayer(met).Name;
         msg.chooseId = match.chooseId;
         msg.chooseType = "meet";

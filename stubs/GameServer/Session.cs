@@ -1,5 +1,7 @@
-// Stand-in for the game's server: a session's own events (keep-alive, the app sent to the background and back)
+// Stand-in for the game's server: a session's own events (keep-alive, the app sent to the background and back) and the tutorial match
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using TcpLabCommon;
 
 public partial class Session
@@ -43,4 +45,108 @@ public partial class GameServer
             playLater(match);
         }
     }
+
+    #region the tutorial match
+    // the numbers the tutorial match deals each seat, turn by turn, for the steps of
+    // src/GameTurorial.cs: the player (P1, first in the order) places the bomb on the join in
+    // turn 2, slows P2 (the nearest) in turn 3 and lands on the car, takes the conman card in
+    // turn 7, picks 4 in turn 8 to meet P3, and meets the tiger in turn 9; no one else lands on
+    // a taken tile, the bomb or the tiger meanwhile. Then the match goes on as any other.
+    private static readonly Dictionary<string, int[]> dic_tutorialNumbers = new Dictionary<string, int[]>
+    {
+        { "P1", new[] { 2, 1, 1, 1, 1, 1, 1, 1, 1 } },
+        { "P2", new[] { 1, 1, 1, 1, 4, 2, 1, 1 } },
+        { "P3", new[] { 1, 1, 2, 3, 5, 2, 2, 1 } },
+        { "P4", new[] { 1, 1, 2, 2, 3, 4, 2, 3 } },
+    };
+    // the player's steps from its begin tile to the car and to the tiger
+    private const int tutorialCar = 4;
+    private const int tutorialTiger = 17;
+    private const int tutorialGiftDays = 3;
+
+    // the numbers still to deal in a tutorial match, by player
+    private Dictionary<Match, Dictionary<string, Queue<int>>> dic_tutorials = new Dictionary<Match, Dictionary<string, Queue<int>>>();
+
+    // a tutorial match: the car and the tiger in place of the map's blocks, the numbers of the
+    // script, and the players' gift of a trial outfit for the wardrobe step that follows
+    private void beginTutorial(Match match)
+    {
+        Dictionary<string, Queue<int>> dic_numbers = new Dictionary<string, Queue<int>>();
+        foreach (KeyValuePair<string, string> path in match.gameInfo.Dic_path)
+        {
+            dic_numbers[path.Key] = new Queue<int>(dic_tutorialNumbers[path.Value]);
+        }
+        dic_tutorials[match] = dic_numbers;
+        MatchBoard.Tile begin = match.board.dic_begins["P1"];
+        match.gameInfo.Dic_blocks.Clear();
+        match.gameInfo.Dic_blocks[MatchBoard.walk(begin, tutorialCar, null).id] = new KeyValuePair<string, string>("bcar", string.Empty);
+        match.gameInfo.Dic_blocks[MatchBoard.walk(begin, tutorialTiger, null).id] = new KeyValuePair<string, string>("btiger", string.Empty);
+        foreach (RolePlayerInfo player in match.gameInfo.PlayInfos.Where(item => !item.IsAI))
+        {
+            giveTrialOutfit(getAccountById(player.PlayerID), player.RoleID);
+        }
+    }
+
+    private bool isTutorial(Match match)
+    {
+        Dictionary<string, Queue<int>> dic_numbers;
+        return dic_tutorials.TryGetValue(match, out dic_numbers) && dic_numbers.Values.Any(item => item.Count > 0);
+    }
+
+    // the seats play in their order, the player first
+    private void orderTutorial(Match match)
+    {
+        if (!isTutorial(match))
+        {
+            return;
+        }
+        foreach (KeyValuePair<string, string> path in match.gameInfo.Dic_path)
+        {
+            match.dic_orders[path.Key] = int.Parse(path.Value.Substring(1));
+        }
+    }
+
+    private int tutorialNumber(Match match, string playerId, int steps)
+    {
+        Dictionary<string, Queue<int>> dic_numbers;
+        if (!dic_tutorials.TryGetValue(match, out dic_numbers) || dic_numbers[playerId].Count == 0)
+        {
+            return steps;
+        }
+        return dic_numbers[playerId].Dequeue();
+    }
+
+    // the tutorial offers what a met player can be made to suffer; the player picks one
+    private List<string> tutorialChooses(Match match, List<string> ls_chooses)
+    {
+        if (!isTutorial(match))
+        {
+            return ls_chooses;
+        }
+        return chooses().Where(item => item.Target == 1 && item.MProperty == "bad").Select(item => item.Id).ToList();
+    }
+
+    // one dress of each category of the role's dresses, rented for a few days
+    private void giveTrialOutfit(Account account, string roleId)
+    {
+        foreach (IGrouping<string, MerchaniseConfigModel> category in config<DressConfigs>(Flag.configPath + roleId + "_" + Flag.dressXMLName).DressConfigModels.GroupBy(item => item.Categroy))
+        {
+            MerchaniseConfigModel mcm = category.ElementAt(random.Next(category.Count()));
+            Content content = getContent(account, roleId, mcm.BigCategroy, mcm.Categroy);
+            if (content == null)
+            {
+                content = new Content();
+                content.Category = mcm.BigCategroy;
+                content.DetailCategory = mcm.Categroy;
+                content.All = mcm.Id;
+                getRoleContents(account, roleId).Add(content);
+            }
+            else if (!content.All.Split(',').Contains(mcm.Id))
+            {
+                content.All = content.All + "," + mcm.Id;
+            }
+            content.PayState = GameConfig.getFormatDays(content.PayState, mcm.Id, tutorialGiftDays);
+        }
+    }
+    #endregion
 }

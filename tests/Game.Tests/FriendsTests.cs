@@ -4,18 +4,15 @@ using System.Threading;
 using Xunit;
 
 /// <summary>Friends, chat and room invitations between two players in the hall.</summary>
-public class FriendsTests : IDisposable
+public class FriendsTests
 {
-    static System.Collections.Generic.List<Player> all = new System.Collections.Generic.List<Player>();
-    public void Dispose() { foreach (Player p in all) System.IO.File.AppendAllText("/tmp/fr12/dump.txt", "=====\n" + p.Output + "\n"); all.Clear(); }
-
     private const string friendRow = "uiGridFriend/friendItem(Clone)/";
     private const string foundRow = "uiGridSearchPlayer/friendItem(Clone)/";
 
     /// <summary>A player that registers, names its role and enters the hall (the New set with one tap).</summary>
     private static Player enterHall(World world, string name, bool newSet = false)
     {
-        Player p = world.Player(name, newSet); all.Add(p);
+        Player p = world.Player(name, newSet);
         Assert.True(p.WaitFor("scene: login", 90), p.Output);
         Assert.True(p.WaitFor(newSet ? "label_serverName: " : "label_account: "), p.Output);
         if (newSet)
@@ -37,13 +34,14 @@ public class FriendsTests : IDisposable
             p.Send("click channel(Clone)");
         }
         Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+        Assert.True(p.WaitFor("label_name: " + name), p.Output);
         return p;
     }
 
     /// <summary>A returning New-set player: its saved account takes it straight to the hall.</summary>
     private static Player comeBack(World world, string name)
     {
-        Player p = world.Player(name, true); all.Add(p);
+        Player p = world.Player(name, true);
         Assert.True(p.WaitFor("scene: login", 90), p.Output);
         Assert.True(p.WaitFor("label_serverName: "), p.Output);
         p.Send("click btn_login");
@@ -171,7 +169,7 @@ public class FriendsTests : IDisposable
             search(p1, "bobby2");
             Assert.NotNull(uiLine(p1, foundRow + "label_name label \"bobby2\""));
             p1.Send("click btn_addFriend");
-            Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p1.Output + "\n=====\n" + p2.Output);
+            Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p2.Output);
             p2.Send("call MsgboxUtils.cancel");
             p2.Send("click btn_friend");
             p2.Send("wait 2");

@@ -39,13 +39,6 @@ public class HallTests
         arrive(p, "hall");
     }
 
-    // TEMP
-    private static void dump(string test, params Player[] ps)
-    {
-        for (int i = 0; i < ps.Length; i++)
-            System.IO.File.WriteAllText("/tmp/h9/dump-" + test + "-" + i + ".txt", ps[i].Output);
-    }
-
     private static Player inHall(World world, string name, bool newSet)
     {
         Player p = world.Player(name, newSet);
@@ -137,7 +130,6 @@ public class HallTests
             viewer.Send("click btn_preview");
             Assert.NotNull(uiLine(viewer, "\"room06\""));
             Assert.Equal(6, listed(viewer).Count);
-            dump("theRoomListPagesForwardAndBack", viewer);
         }
     }
 
@@ -172,7 +164,6 @@ public class HallTests
                 Assert.Equal(Room.GameMode.team, room.MGameMode);
                 Assert.Equal(Room.BattleMode.Single, room.MBattleMode);
             }
-            dump("aSinglePlayerRoomIsCreatedWithItsMapModeAndCheckedTimeSpheres", p);
         }
     }
 
@@ -186,8 +177,9 @@ public class HallTests
             enterHall(p2, "guest01", false);
             createOld(p1, "open01");
             joinFromList(p2, "open01", false);
-            Assert.True(p2.WaitFor("label_roomName: open01"), p2.Output);
+            Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
             p2.Send("click btn_exitRoom");
+            Assert.NotNull(uiLine(p1, "seat2/label_name label \"\""));
             p1.Send("click btn_exitRoom");
             Assert.NotNull(uiLine(p1, "roomPanel/btn_multi"));
             Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_name label \"open01\""));
@@ -199,8 +191,7 @@ public class HallTests
             joinFromList(p2, "lock01", false);
             p2.Send("input input_password 1234");
             Assert.True(p2.WaitFor("label_roomName: lock01"), p2.Output);
-            Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
-            dump("aRoomIsJoinedFromTheListWithItsPasswordAndAVanishedOneLeavesTheList", p1, p2);
+            Assert.NotNull(uiLine(p1, "seat2/label_name label \"guest01\""));
         }
     }
 
@@ -217,7 +208,6 @@ public class HallTests
             p2.Send("input input_password 4321");
             Assert.True(p2.WaitFor("label_title: " + MSGFlag.PASSWORDWRONG), p2.Output);
             Assert.NotNull(uiLine(p2, "roomPanel/btn_multi"));
-            dump("aWrongPasswordIsRefused", p1, p2);
         }
     }
 
@@ -239,7 +229,6 @@ public class HallTests
             p2.Send("input input_searchRoom 999");
             p2.Send("click btn_searchRoom");
             Assert.True(p2.WaitFor("label_title: " + Flag.roomIsNotExist), p2.Output);
-            dump("aRoomIsFoundByItsNumber", p1, p2);
         }
     }
 
@@ -259,7 +248,6 @@ public class HallTests
             Assert.NotNull(uiLine(p2, "grid_searchRoom/roomItem(Clone)/label_nums label \"2/2\""));
             p2.Send("click roomItem(Clone)");
             Assert.True(p2.WaitFor("label_title: " + MSGFlag.ROOMISFULL), p2.Output);
-            dump("aFullRoomIsRefused", p1, p2);
         }
     }
 
@@ -275,7 +263,6 @@ public class HallTests
             p2.Send("click btn_quickJoinRoom");
             Assert.True(p2.WaitFor("label_roomName: room01"), p2.Output);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
-            dump("quickJoinSeatsThePlayerInAWaitingRoom", p1, p2);
         }
     }
 
@@ -297,7 +284,6 @@ public class HallTests
             string map = world.server.getMapConfig(1).Pic_Name;
             foreach (Player p in new[] { p1, p2 })
                 Assert.True(p.WaitFor("scene: loading") && p.WaitFor("scene: " + map, 60), p.Output);
-            dump("aReadyRoomIsStartedAndEveryPlayerLoadsTheMap", p1, p2);
         }
     }
 
@@ -316,7 +302,6 @@ public class HallTests
             p1.Send("click btn_begin");
             Assert.False(p1.WaitFor("scene: loading", 3), p1.Output);
             Assert.False(p2.WaitFor("scene: loading", 1), p2.Output);
-            dump("theOwnerCannotStartWhileAPlayerIsNotReady", p1, p2);
         }
     }
 
@@ -339,7 +324,6 @@ public class HallTests
             Assert.Empty(listed(p1));
             lock (world.server.stateLock)
                 Assert.Empty(world.server.dic_rooms);
-            dump("leavingTheRoomReturnsToTheListAndAnEmptiedRoomIsGone", p1, p2);
         }
     }
 
@@ -365,7 +349,6 @@ public class HallTests
                 Assert.NotNull(uiLine(kicked.Item1, kicked.Item3));
                 Assert.NotNull(uiLine(p1, kicked.Item2 + "/label_name label \"\""));
             }
-            dump("theOwnerKicksPlayersBackToTheList", p1, p2, p3);
         }
     }
 
@@ -393,7 +376,6 @@ public class HallTests
             p1.Send("click btn_lookInfo");
             Assert.NotNull(uiLine(p1, "playerInfoItem/label_name label \"guest01\""));
             Assert.NotNull(uiLine(p1, "playerInfoItem/btn_close button enabled"));
-            dump("aSeatFollowsItsPlayersNewOutfitAndShowsItsInfo", p1, p2);
         }
     }
 
@@ -412,7 +394,6 @@ public class HallTests
             p2.Send("click btn_changeRole");
             foreach (Player p in new[] { p1, p2 })
                 arrive(p, "chooseRole");
-            dump("theChannelBadgeTheCompetitionButtonAndLeavingTheHall", p1, p2);
         }
     }
 }

@@ -40,7 +40,7 @@ public class MatchTests
     {
         bool seen = next(p, seconds, text) != null;
         System.IO.File.WriteAllText("/tmp/h10/out-" + p.home.GetHashCode() + ".txt", p.Output); // TEMP
-        Assert.True(seen, p.Output);
+        Assert.True(seen, "no " + text + " in:\n" + p.Output);
     }
 
     /// <summary>A new player (the New set) in the hall.</summary>
@@ -109,6 +109,7 @@ public class MatchTests
             see(p, "scene: " + map1, 60);
             order(p, 2);
         }
+        Assert.True(SpinWait.SpinUntil(() => server(world, m => m.ls_turnOrder.Count) == 2, 20000));
         return new[] { p1, p2 };
     }
 
@@ -309,6 +310,13 @@ public class MatchTests
         p.Send("click " + card);
         p.Send("tap " + target);
         see(p, "使用了 " + name);
+        see(p, "label_card: ");
+    }
+
+    /// <summary>Whether a `ui` line that matches shows within the time.</summary>
+    private static bool shows(Player p, Func<string, bool> match, double seconds = 10)
+    {
+        return SpinWait.SpinUntil(() => p.Ui().Any(match), TimeSpan.FromSeconds(seconds));
     }
 
     [Fact]
@@ -329,23 +337,22 @@ public class MatchTests
                     int ahead = server(world, m => m.dic_positions[me].ls_next[0].id);
                     useProp(p, "bombCard", "way" + ahead, "炸弹卡");
                     Assert.Equal(new KeyValuePair<string, string>("bbomb", me), server(world, m => m.gameInfo.Dic_blocks[ahead]));
-                    List<string> ui = p.Ui();
-                    Assert.Contains(ui, l => l.EndsWith("/picture sprite bbomb"));
-                    Assert.DoesNotContain(ui, l => l.Contains("grid/bombCard/"));
+                    Assert.True(shows(p, l => l.EndsWith("/picture sprite bbomb")), p.Output);
+                    Assert.DoesNotContain(p.Ui(), l => l.Contains("grid/bombCard/"));
                     used.Add("bombCard");
                 }
                 else if (!used.Contains("snailCard") && inRange(at(world, me), at(world, ai), 10))
                 {
                     useProp(p, "snailCard", pawn(world, ai), "蜗牛卡");
                     Assert.True(server(world, m => m.hasBuff(ai, "step", false)));
-                    Assert.Contains(p.Ui(), l => l.Contains("player2/buffs/grid/buff(Clone)/sprite_buff sprite snail"));
+                    Assert.True(shows(p, l => l.Contains("player2/buffs/grid/buff(Clone)/sprite_buff sprite snail")), p.Output);
                     used.Add("snailCard");
                 }
                 else if (!used.Contains("safeCard"))
                 {
                     useProp(p, "safeCard", pawn(world, me), "护盾卡");
                     Assert.True(server(world, m => m.hasBuff(me, "defend", false)));
-                    Assert.Contains(p.Ui(), l => l.Contains("player1/buffs/grid/buff(Clone)/sprite_buff sprite safe"));
+                    Assert.True(shows(p, l => l.Contains("player1/buffs/grid/buff(Clone)/sprite_buff sprite safe")), p.Output);
                     used.Add("safeCard");
                 }
                 p.Send("wait 1");
@@ -383,7 +390,7 @@ public class MatchTests
             p.Send("wait 1");
             p.Send(scratchCard);
             myTurn(p);
-            Assert.Contains(p.Ui(), l => l.EndsWith("num3/label_num3 label \"3\""));
+            Assert.True(shows(p, l => l.EndsWith("num3/label_num3 label \"3\"")), p.Output);
             MatchBoard.Tile from = at(world, me);
             MatchBoard.Tile target = server(world, m => m.board.ls_tiles.FirstOrDefault(t => t.isTimeSphere && !m.usedSpheres.Contains(t.id) && stepsTo(from, t) > 0)) ?? from.ls_next[0];
             bool pawnThere = server(world, m => m.dic_positions.Values.Contains(target));
@@ -420,12 +427,11 @@ public class MatchTests
             a.Send("wait 1");
             a.Send(scratchCard);
             myTurn(b);
-            Assert.Contains(b.Ui(), l => l.Contains(bItem + "/buffs/grid/buff(Clone)/sprite_buff sprite snail"));
+            Assert.True(shows(b, l => l.Contains(bItem + "/buffs/grid/buff(Clone)/sprite_buff sprite snail")), b.Output);
             useProp(b, "changeBadCard", pawn(world, bId), "净化卡");
             Assert.False(server(world, m => m.hasBuff(bId, "step", false)));
-            Thread.Sleep(1000);
             foreach (Player p in ps)
-                Assert.DoesNotContain(p.Ui(), l => l.Contains("sprite_buff sprite snail"));
+                Assert.True(SpinWait.SpinUntil(() => !p.Ui().Any(l => l.Contains("sprite_buff sprite snail")), 10000), p.Output);
         }
     }
 
@@ -454,7 +460,7 @@ public class MatchTests
                 MatchBoard.Tile from = at(world, ids[i]), other = at(world, ids[1 - i]);
                 int steps = stepsTo(from, other);
                 if (steps == 0)
-                    steps = stepsTo(from, board.getTile(board.fork.id - 2)) > 0 ? stepsTo(from, board.getTile(board.fork.id - 2)) : stepsTo(from, board.fork);
+                    steps = stepsTo(from, board.ls_crossings[0]) > 0 ? stepsTo(from, board.ls_crossings[0]) : stepsTo(from, board.fork);
                 ps[i].Send("click num" + steps);
                 Thread.Sleep(4000);
             }
@@ -496,7 +502,7 @@ public class MatchTests
             string me = playerId(world, "tester01");
             MatchBoard.Tile from = at(world, me);
             p.Send("click btn_trusteeship");
-            Assert.True(SpinWait.SpinUntil(() => p.Ui().Any(l => l.EndsWith("sprite_myselftrusteeShip sprite trusteeship")), 10000));
+            Assert.True(shows(p, l => l.EndsWith("sprite_myselftrusteeShip sprite trusteeship")), p.Output);
             Assert.True(SpinWait.SpinUntil(() => at(world, me) != from, 30000));
             Assert.Null(next(p, 1, "label_card: "));
             p.Send("click btn_trusteeship");
@@ -514,7 +520,7 @@ public class MatchTests
             see(p, "roleName: tester01");
             p.Send("click btn_expression");
             p.Send("click expression2");
-            Assert.True(SpinWait.SpinUntil(() => p.Ui().Any(l => l == "exp_2(Clone) sprite exp_2"), 5000), p.Output);
+            Assert.True(shows(p, l => l.EndsWith("/exp_2(Clone) sprite exp_2"), 3), p.Output);
         }
     }
 

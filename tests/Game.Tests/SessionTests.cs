@@ -125,9 +125,9 @@ public class SessionTests
             p2.Send("click btn_roomList");
             p2.Send("wait 1");
             p2.Send("click roomItem(Clone)");
-            p2.Send("wait 1");
+            Assert.NotNull(uiLine(p2, "btn_begin button enabled"));
             p2.Send("click btn_begin");
-            p1.Send("wait 1");
+            Assert.NotNull(uiLine(p1, "seat2/sprite_prepare sprite prepare"));
             p1.Send("click btn_begin");
             Assert.True(p1.WaitFor("scene: map_forest_", 60), p1.Output);
             Assert.True(p2.WaitFor("scene: map_forest_", 60), p2.Output);
@@ -177,6 +177,72 @@ public class SessionTests
             toMatch(p);
             Assert.True(p.WaitFor("sound: map_forest_"), p.Output);
             Assert.True(p.WaitFor("~", 60), p.Output);
+        }
+    }
+
+    [Fact]
+    public void theMatchSettingsMuteTurnTheViewZoomAndCoolTheCardButtonDown()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world);
+            toMatch(p);
+            Assert.True(p.WaitFor("sound: "), p.Output);
+            p.Send("click btn_setting");
+            p.Send("click btn_sound");
+            Assert.NotNull(uiLine(p, "btn_sound/spriteSound sprite mute"));
+            int muted = p.Output.Length;
+            p.Send("click btn_changeViewState");
+            Assert.NotNull(uiLine(p, "sprite_view sprite " + Flag.suodingshijiaoName));
+            p.Send("click btn_changeViewState");
+            Assert.NotNull(uiLine(p, "sprite_view sprite " + Flag.youdongshijiaoName));
+            p.Send("click btn_zoomIn");
+            Assert.NotNull(uiLine(p, "gameInfoController/btn_zoom button enabled"));
+            p.Send("click btn_changeCard");
+            Assert.True(p.WaitFor("label_num: 换牌(29)s"), p.Output);
+            Assert.NotNull(uiLine(p, "btn_changeCard button disabled"));
+            Assert.DoesNotContain("sound: ", p.Output.Substring(muted));
+        }
+    }
+
+    [Fact]
+    public void theHallTutorialWalksThroughTheHallToTheFirstMatchOnce()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world, "p1", false);
+            Assert.True(p.WaitFor("label_des: 欢迎来到开心刮刮乐"), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 可以[FFD700]←[-]或者[FFD700]→[-]旋转角色"), p.Output);
+            p.Send("click trigger_shadow");
+            Assert.True(p.WaitFor("label_des: 这是当前大厅的[FFD700]房间列表[-]"), p.Output);
+            Assert.Contains(Flag.isHallTurorial, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 点击[FFD700]人机对战[-]"), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 这里可以选择游戏地图"), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_name: [FFD700]欢乐广场"), p.Output);
+            Assert.True(p.WaitFor("label_des: 当前游戏模式[FFD700]生存模式[-]"), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 点击[FFD700]创建房间[-]"), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 所有玩家准备好后便可以[FFD700]开始游戏[-]"), p.Output);
+            Assert.True(p.WaitFor("label_mapName: 欢乐广场"), p.Output);
+            p.Send("wait 1");
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("scene: map_forest_2", 60), p.Output);
+            p.Dispose();
+
+            p = world.Player("p1", false);
+            Assert.True(p.WaitFor("scene: login", 60), p.Output);
+            p.Send("click loginPanel/btn_login");
+            Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
+            Assert.NotNull(uiLine(p, "channel(Clone)"));
+            p.Send("click channel(Clone)");
+            Assert.True(p.WaitFor("scene: hall"), p.Output);
+            Assert.True(p.WaitFor("label_coin: "), p.Output);
+            Assert.DoesNotContain(p.Ui(), l => l.Contains("欢迎来到开心刮刮乐"));
         }
     }
 }

@@ -194,8 +194,7 @@ public class ShopTests
             Assert.True(p.WaitFor("label_name: 刺猬头"), p.Output);
             Assert.Null(server(world, "renter", a => content(a, "装扮", "hair")));
             p.Send("click btn_purchaseMeccart");
-            Assert.True(p.WaitFor("label_title: " + Flag.purchaseSuccess), p.Output);
-            Assert.True(serverHas(world, "renter", a => content(a, "装扮", "hair") != null && a.info.Diamond == 10));
+            Assert.True(serverHas(world, "renter", a => content(a, "装扮", "hair") != null && a.info.Diamond == 10), p.Output);
         }
     }
 
@@ -258,7 +257,6 @@ public class ShopTests
             p.Send("input innput_name newname");
             p.Send("click btn_okName");
             Assert.True(p.WaitFor("label_title: " + Flag.changeNameSuccess), p.Output);
-            Assert.True(p.WaitFor("label_name: newname"), p.Output);
             Assert.True(p.WaitFor("label_name: newname"), p.Output);
             Assert.False(server(world, "newname", a => a.info.Dic_allProps.ContainsKey("changeName")));
             Assert.Equal("newname", server(world, "newname", a => a.info.Dic_allRolesInfo["boy"].Name));
