@@ -134,6 +134,9 @@ namespace Start
                 c.label_showGameState = wire.Find<UIManager>().label_state;
                 c.propcontainer_widget = widget(wire.Find<MyPropItemsController>().gameObject);
             });
+            // a prop card of the hand and a number of the number panel are widgets the tutorial frames
+            widget(wire.Find<MyPropItemsController>().myPropItemPrefab.gameObject);
+            widget(tutorial.mshowNum.gameObject);
             tutorial.tipscrollview_widget.gameObject.SetActive(false);
             tutorial.scrollview_widget.gameObject.SetActive(false);
             tutorialPanels(tutorial.panel1, tutorial.panel2, tutorial.panel3, tutorial.texture_shadow, tutorial.trigger_shadow, tutorial.sprtie_border, tutorial.sprite_arrows, tutorial.sprtie_des, tutorial.label_des, tutorial.trigger_border);

@@ -86,7 +86,7 @@ public class MatchBoard
         board.ls_crossings.AddRange(new[] { join, fork, rejoin });
         // the rest of the road goes up, then right along the top
         Tile tail = rejoin;
-        int left = map.Step / 2 - laneLength - 7;
+        int left = map.Step / 2 - laneLength - 6;
         for (int i = 0; i < left; i++)
         {
             tail = i < 3 ? board.add(0, 5 + i, tail) : board.add(i - 2, 7, tail);
@@ -317,8 +317,6 @@ public partial class GameServer
         on<MSGReqUseExpression>(MSGType.MSGReqUseExpression, onMSGReqUseExpression);
         on<MSGReqLeaveGame>(MSGType.MSGReqLeaveGame, onMSGReqLeaveGame);
         on<MSGPlayerTimeOut>(MSGType.MSGPlayerTimeOut, onMSGPlayerTimeOut);
-        on<MSGPlayerScreenOut>(MSGType.MSGPlayerScreenOut, (session, msg) => { });
-        on<MSGPlayerScreenIn>(MSGType.MSGPlayerScreenIn, (session, msg) => { });
         sessionClosed += session =>
         {
             Match match = ls_matches.FirstOrDefault(item => item.getPlayer(session.playerId) != null);
@@ -815,7 +813,7 @@ public partial class GameServer
     }
 
     // the winner's team wins; the losers pay for the steps they are behind (in the escape mode
-    // only the last one), times the doubling spheres met, and the winners share it (Utils.getModeDes)
+    // only the last one), times the doubling spheres met, and the winners share it (Utils.getFormatDesByMode)
     private void finish(Match match, string winner)
     {
         MSGResVictory res = new MSGResVictory();

@@ -139,6 +139,7 @@ public partial class GameServer
                 content.Category = mcm.BigCategroy;
                 content.DetailCategory = mcm.Categroy;
                 content.All = mcm.Id;
+                content.PayState = string.Empty;
                 getRoleContents(account, roleId).Add(content);
             }
             else if (!content.All.Split(',').Contains(mcm.Id))

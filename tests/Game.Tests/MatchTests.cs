@@ -39,7 +39,6 @@ public class MatchTests
     private void see(Player p, string text, double seconds = 30)
     {
         bool seen = next(p, seconds, text) != null;
-        System.IO.File.WriteAllText("/tmp/h10/out-" + p.home.GetHashCode() + ".txt", p.Output); // TEMP
         Assert.True(seen, "no " + text + " in:\n" + p.Output);
     }
 
@@ -64,6 +63,7 @@ public class MatchTests
         p.Send("input input_roomName room01");
         p.Send("click btn_createRoom");
         see(p, "label_roomName: room01");
+        Assert.True(shows(p, l => l.Contains("inRoomPanel/btn_begin button enabled")), p.Output);
         p.Send("click btn_begin");
         see(p, "scene: " + map1, 60);
         return p;
@@ -98,11 +98,12 @@ public class MatchTests
         see(p1, "label_roomName: room01");
         p2.Send("click btn_multi");
         p2.Send("click btn_roomList");
-        p2.Send("wait 1");
+        p2.Send("click btn_next");
+        Assert.True(shows(p2, l => l.Contains("roomItem(Clone)/label_name label \"room01\"")), p2.Output);
         p2.Send("click roomItem(Clone)");
         see(p1, "label_name: guest01");
         p2.Send("click btn_begin");
-        p1.Send("wait 1");
+        Assert.True(shows(p1, l => l.Contains("inRoomPanel/btn_begin button enabled")), p1.Output);
         p1.Send("click btn_begin");
         foreach (Player p in new[] { p1, p2 })
         {
@@ -256,30 +257,19 @@ public class MatchTests
     {
         using (World world = new World())
         {
-            Player p1 = inHall(world, "owner01"), p2 = inHall(world, "guest01");
-            p1.Send("click btn_multi");
-            p1.Send("click btn_create");
-            p1.Send("input input_roomName room01");
-            p1.Send("click btn_createRoom");
-            see(p1, "label_roomName: room01");
-            p2.Send("click btn_multi");
-            p2.Send("click btn_roomList");
-            p2.Send("wait 1");
-            p2.Send("click roomItem(Clone)");
-            see(p1, "label_name: guest01");
-            p2.Send("click btn_begin");
-            p1.Send("wait 1");
-            p1.Send("click btn_begin");
-            foreach (Player p in new[] { p1, p2 })
-            {
-                see(p, "scene: " + map1, 60);
-                order(p, 2);
-            }
+            Player[] ps = twoPlayerMatch(world);
+            Player p1 = ps[0], p2 = ps[1];
             Dictionary<string, string[]> scores2 = null;
-            Thread t = new Thread(() => scores2 = playToTheScores(p2));
+            Exception failed = null;
+            Thread t = new Thread(() =>
+            {
+                try { scores2 = playToTheScores(p2); }
+                catch (Exception e) { failed = e; }
+            });
             t.Start();
             Dictionary<string, string[]> scores1 = playToTheScores(p1);
             t.Join();
+            Assert.Null(failed);
             Assert.Equal(scores1["owner01"], scores2["owner01"]);
             Assert.Equal(scores1["guest01"], scores2["guest01"]);
             Assert.NotEqual(scores1["owner01"][0], scores1["guest01"][0]);

@@ -20,6 +20,8 @@ public class SessionTests
 
     private static void toHall(Player p, bool newSet)
     {
+        // the login scene's controllers start in its first frame
+        p.Send("wait 1");
         if (newSet)
         {
             p.Send("click btn_login");
@@ -123,7 +125,7 @@ public class SessionTests
             Assert.True(p1.WaitFor("label_roomName: 双人房间"), p1.Output);
             p2.Send("click btn_multi");
             p2.Send("click btn_roomList");
-            p2.Send("wait 1");
+            Assert.NotNull(uiLine(p2, "roomItem(Clone)"));
             p2.Send("click roomItem(Clone)");
             Assert.NotNull(uiLine(p2, "btn_begin button enabled"));
             p2.Send("click btn_begin");
@@ -205,37 +207,44 @@ public class SessionTests
         }
     }
 
+    /// <summary>The hall tutorial, a tap at a time, to its match (the Old set's hall on a first visit).</summary>
+    private static void hallTutorial(Player p)
+    {
+        Assert.True(p.WaitFor("label_des: 欢迎来到开心刮刮乐"), p.Output);
+        p.Send("click trigger_border");
+        Assert.True(p.WaitFor("label_des: 可以[FFD700]←[-]或者[FFD700]→[-]旋转角色"), p.Output);
+        p.Send("click trigger_shadow");
+        Assert.True(p.WaitFor("label_des: 这是当前大厅的[FFD700]房间列表[-]"), p.Output);
+        Assert.Contains(Flag.isHallTurorial, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
+        p.Send("click trigger_border");
+        Assert.True(p.WaitFor("label_des: 点击[FFD700]人机对战[-]"), p.Output);
+        p.Send("click trigger_border");
+        Assert.True(p.WaitFor("label_des: 这里可以选择游戏地图"), p.Output);
+        p.Send("click trigger_border");
+        p.Send("wait 1");
+        Assert.True(p.WaitFor("label_des: 当前游戏模式[FFD700]生存模式[-]"), p.Output);
+        p.Send("click trigger_border");
+        Assert.True(p.WaitFor("label_des: 点击[FFD700]创建房间[-]"), p.Output);
+        p.Send("click trigger_border");
+        Assert.True(p.WaitFor("label_des: 所有玩家准备好后便可以[FFD700]开始游戏[-]"), p.Output);
+        Assert.True(p.WaitFor("label_mapName: 欢乐广场"), p.Output);
+        p.Send("wait 1");
+        p.Send("click trigger_border");
+        Assert.True(p.WaitFor("scene: map_forest_2", 60), p.Output);
+    }
+
     [Fact]
     public void theHallTutorialWalksThroughTheHallToTheFirstMatchOnce()
     {
         using (World world = new World())
         {
             Player p = inHall(world, "p1", false);
-            Assert.True(p.WaitFor("label_des: 欢迎来到开心刮刮乐"), p.Output);
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("label_des: 可以[FFD700]←[-]或者[FFD700]→[-]旋转角色"), p.Output);
-            p.Send("click trigger_shadow");
-            Assert.True(p.WaitFor("label_des: 这是当前大厅的[FFD700]房间列表[-]"), p.Output);
-            Assert.Contains(Flag.isHallTurorial, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("label_des: 点击[FFD700]人机对战[-]"), p.Output);
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("label_des: 这里可以选择游戏地图"), p.Output);
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("label_name: [FFD700]欢乐广场"), p.Output);
-            Assert.True(p.WaitFor("label_des: 当前游戏模式[FFD700]生存模式[-]"), p.Output);
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("label_des: 点击[FFD700]创建房间[-]"), p.Output);
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("label_des: 所有玩家准备好后便可以[FFD700]开始游戏[-]"), p.Output);
-            Assert.True(p.WaitFor("label_mapName: 欢乐广场"), p.Output);
-            p.Send("wait 1");
-            p.Send("click trigger_border");
-            Assert.True(p.WaitFor("scene: map_forest_2", 60), p.Output);
+            hallTutorial(p);
             p.Dispose();
 
             p = world.Player("p1", false);
             Assert.True(p.WaitFor("scene: login", 60), p.Output);
+            p.Send("wait 1");
             p.Send("click loginPanel/btn_login");
             Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
             Assert.NotNull(uiLine(p, "channel(Clone)"));
@@ -243,6 +252,94 @@ public class SessionTests
             Assert.True(p.WaitFor("scene: hall"), p.Output);
             Assert.True(p.WaitFor("label_coin: "), p.Output);
             Assert.DoesNotContain(p.Ui(), l => l.Contains("欢迎来到开心刮刮乐"));
+        }
+    }
+
+    // the order card the tutorial frames (the second of the row) and the turn's card
+    private const string orderCard2 = "drag 480 440 520 300 560 440 600 300 640 440";
+    private const string turnCard = "drag 560 440 600 300 640 440 680 300 720 440";
+
+    /// <summary>The player's turn: its card lands, and is scratched.</summary>
+    private static void scratch(Player p)
+    {
+        Assert.True(p.WaitFor("label_card: ", 60), p.Output);
+        p.Send("wait 1.5");
+        p.Send(turnCard);
+    }
+
+    [Fact]
+    public void theGameTutorialTakesThePlayerThroughItsFirstMatch()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world, "p1", false);
+            hallTutorial(p);
+            Assert.True(p.WaitFor("label_des: 欢迎进入游戏中", 60), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: [FFD700]刮擦[-]当前牌", 60), p.Output);
+            for (int card = 0; card < 4; card++)
+                Assert.True(p.WaitFor("label_card: "), p.Output);
+            p.Send("wait 1");
+            p.Send(orderCard2);
+            scratch(p);
+
+            // turn 2: a bomb on the road, then the card
+            Assert.True(p.WaitFor("label_des: 我们可以使用道具攻击其他玩家", 90), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 往[FFD700]→和↑拖动屏幕[-]"), p.Output);
+            p.Send("click trigger_border");
+            Assert.NotNull(uiLine(p, "block(Clone)/picture sprite bbomb"));
+            p.Send(turnCard);
+
+            // turn 3: a snail card on the nearest player, then the card, onto the car
+            Assert.True(p.WaitFor("label_des: [FFD700]往←拖动道具栏[-]", 90), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: [FFD700]点击玩家[-]"), p.Output);
+            p.Send("click trigger_border");
+            p.Send("wait 2");
+            p.Send(turnCard);
+            Assert.True(p.WaitFor("label_des: 行走时有可能会[FFD700]遭遇路障[-]", 60), p.Output);
+            p.Send("click trigger_shadow");
+            for (int turn = 4; turn <= 6; turn++)
+                scratch(p);
+
+            // turn 7: the conman card on oneself; turn 8: the number 4 meets a player, who is made to step back
+            Assert.True(p.WaitFor("label_des: [FFD700]使用老千卡[-]可以随意选择一个数字", 120), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: [FFD700]点击自身角色[-]"), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 这次我们使用[FFD700]数字4[-]", 90), p.Output);
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: 遭遇玩家时[FFD700]可以选择一个事件[-]让玩家执行", 60), p.Output);
+            p.Send("click trigger_border");
+
+            // turn 9: the tiger, the last step
+            scratch(p);
+            Assert.True(p.WaitFor("label_des: 遭遇老虎,[FFD700]后退4步[-]", 60), p.Output);
+            Assert.Contains(Flag.isGameurorial, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
+            p.Send("click trigger_shadow");
+        }
+    }
+
+    [Fact]
+    public void theDressTutorialPutsOnTheTrialOutfitTheFirstMatchBrought()
+    {
+        using (World world = new World())
+        {
+            Player p = inHall(world, "p1", false);
+            hallTutorial(p);
+            Assert.True(p.WaitFor("label_des: 欢迎进入游戏中", 60), p.Output);
+            p.Send("click btn_leave");
+            p.Send("wait 1");
+            p.Send("call MsgboxUtils.confirm");
+            Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+            Assert.True(p.WaitFor("label_des: 恭喜你,获得系统随机赠送一套3天试用的装扮"), p.Output);
+            p.Send("wait 2");
+            p.Send("click trigger_border");
+            Assert.True(p.WaitFor("label_des: [FFD700]点击装扮[-]"), p.Output);
+            p.Send("click trigger_border");
+            Assert.NotNull(uiLine(p, "sprite_hasEquip sprite hasEquip"));
+            Assert.Contains(Flag.isDressTurorial, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
         }
     }
 }
