@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Xunit;
+
+// Each test starts processes of the start; run one test at a time so that they keep their pace.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// A test's world: the stand-in server and web host on free loopback ports, with server.xml
