@@ -58,62 +58,48 @@ public class ContentController : PackagesController
 
     void onMSGResGetAllDress(object obj)
     {
-        using (MemoryStream ms = (MemoryStream)obj)
-        {
-            MSGResGetAllDress msg = Serializer.Deserialize<MSGResGetAllDress>(ms);
-            if (msg.msgFlag != "SUCCESS")
-            {
-                Debug.Log(msg.msgFlag);
-                return;
-            }
-            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_dress);
-            initDress(msg.ls_dress);
-        }
+        MSGResGetAllDress msg = deserialize<MSGResGetAllDress>(obj);
+        received(msg.msgFlag, msg.ls_dress, initDress);
     }
 
     void onMSGResGetAllMotion(object obj)
     {
-        using (MemoryStream ms = (MemoryStream)obj)
-        {
-            MSGResGetAllMotion msg = Serializer.Deserialize<MSGResGetAllMotion>(ms);
-            if (msg.msgFlag != "SUCCESS")
-            {
-                Debug.Log(msg.msgFlag);
-                return;
-            }
-            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_motion);
-            initMotion(msg.ls_motion);
-        }
+        MSGResGetAllMotion msg = deserialize<MSGResGetAllMotion>(obj);
+        received(msg.msgFlag, msg.ls_motion, initMotion);
     }
 
     void onMSGResGetAllSound(object obj)
     {
-        using (MemoryStream ms = (MemoryStream)obj)
-        {
-            MSGResGetAllSound msg = Serializer.Deserialize<MSGResGetAllSound>(ms);
-            if (msg.msgFlag != "SUCCESS")
-            {
-                Debug.Log(msg.msgFlag);
-                return;
-            }
-            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_sound);
-            initSound(msg.ls_sound);
-        }
+        MSGResGetAllSound msg = deserialize<MSGResGetAllSound>(obj);
+        received(msg.msgFlag, msg.ls_sound, initSound);
     }
 
     void onMSGResGetAllPet(object obj)
     {
+        MSGResGetAllPet msg = deserialize<MSGResGetAllPet>(obj);
+        received(msg.msgFlag, msg.ls_pet, initPet);
+    }
+
+    T deserialize<T>(object obj)
+    {
         using (MemoryStream ms = (MemoryStream)obj)
         {
-            MSGResGetAllPet msg = Serializer.Deserialize<MSGResGetAllPet>(ms);
-            if (msg.msgFlag != "SUCCESS")
-            {
-                Debug.Log(msg.msgFlag);
-                return;
-            }
-            ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, msg.ls_pet);
-            initPet(msg.ls_pet);
+            return Serializer.Deserialize<T>(ms);
         }
+    }
+
+    /// <summary>
+    /// The owned content of one kind: kept for this role, then shown.
+    /// </summary>
+    void received(string msgFlag, List<Content> ls_content, System.Action<List<Content>> init)
+    {
+        if (msgFlag != "SUCCESS")
+        {
+            Debug.Log(msgFlag);
+            return;
+        }
+        ContentManager.getInstance().addContents(GlobalController.rolePlayerInfo.RoleID, ls_content);
+        init(ls_content);
     }
 
     void initDress(List<Content> ls_content)

@@ -27,6 +27,8 @@ public class CreateRoomController : MonoBehaviour
         room.Name = roomNamePassController.getRoomName();
         room.Password = roomNamePassController.getPassword();
         room.MBattleMode = hallController.curBattleMode;
+        // the first single-player match after the hall tutorial is the game tutorial
+        room.IsTutorial = room.MBattleMode == Room.BattleMode.Single && PlayerPrefs.HasKey(Flag.isHallTurorial) && !PlayerPrefs.HasKey(Flag.isGameurorial);
         // the reply (HallController.onMSGResCreateRoom) stops the waiting animation
         hallController.showAndBeginAni();
         MSGSend.sendMSGReqCreateRoom(room);

@@ -44,6 +44,8 @@ namespace Start
             runner.Boot();
             while (true)
             {
+                // as on a device, a command (a tap) comes in a frame of its own, after a new scene's Start
+                runner.Frame();
                 string command;
                 if (commands.TryTake(out command))
                 {
@@ -52,8 +54,6 @@ namespace Start
                 }
                 else if (commands.IsCompleted)
                     break;
-                else
-                    runner.Frame();
             }
             if (gameServer != null)
                 gameServer.Stop();

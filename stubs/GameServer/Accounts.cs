@@ -24,7 +24,6 @@ public partial class GameServer
 
     private void initAccounts()
     {
-        on<MSGVerifyConnect>(MSGType.MSGVerifyConnect, (session, msg) => { });
         on<MSGReqRegist>(MSGType.MSGReqRegist, onMSGReqRegist);
         on<MSGReqLogin>(MSGType.MSGReqLogin, onMSGReqLogin);
         on<MSGReqCreateRole>(MSGType.MSGReqCreateRole, onMSGReqCreateRole);

@@ -309,38 +309,7 @@ public partial class GameServer
         {
             return;
         }
-        ServerRoom room;
-        dic_rooms.TryGetValue(msg.roomId, out room);
-        MSGResJoinRoom res = new MSGResJoinRoom();
-        if (room == null)
-        {
-            res.msgFlag = MSGFlag.ROOMNOTEXIST;
-        }
-        else if (session.room == room)
-        {
-            res.msgFlag = MSGFlag.PLAYERHASEXIST;
-        }
-        else if (room.room.MRoomState == Room.RoomState.Playing)
-        {
-            res.msgFlag = MSGFlag.GAMEHASBEGIN;
-        }
-        else if (!hasFreeSeat(room))
-        {
-            res.msgFlag = MSGFlag.ROOMISFULL;
-        }
-        else
-        {
-            leaveRoom(session);
-            takeSeat(room, session);
-            sendJoinRoom(session, room);
-            return;
-        }
-        if (room != null)
-        {
-            res.roomInfo = room.room;
-            res.channelId = room.channelId;
-        }
-        session.send(res, MSGType.MSGResJoinRoom);
+        joinRoom(session, msg.roomId, null, false);
     }
 
     // chat comes over UDP with no connection: the sender is the online player it names, and the

@@ -42,7 +42,7 @@ public partial class GameServer
         sessionClosed += leaveRoom;
     }
 
-    // Match.cs: a match has begun in the room (room.gameInfo is set, the replies are sent)
+    // Match.cs: a match begins in the room (room.gameInfo is set; its blocks go out with MSGResBeginGame)
     partial void onBeginGame(ServerRoom room);
 
     #region helpers
@@ -291,8 +291,14 @@ public partial class GameServer
 
     private void onMSGReqJoinRoom(Session session, MSGReqJoinRoom msg)
     {
+        joinRoom(session, msg.roomID, msg.password, true);
+    }
+
+    // seats the player in the room, or answers why not (an invitation skips the password)
+    private void joinRoom(Session session, int roomId, string password, bool checkPassword)
+    {
         ServerRoom room;
-        dic_rooms.TryGetValue(msg.roomID, out room);
+        dic_rooms.TryGetValue(roomId, out room);
         MSGResJoinRoom res = new MSGResJoinRoom();
         if (room == null)
         {
@@ -306,7 +312,7 @@ public partial class GameServer
         {
             res.msgFlag = MSGFlag.GAMEHASBEGIN;
         }
-        else if (room.password != null && room.password != msg.password)
+        else if (checkPassword && room.password != null && room.password != password)
         {
             res.msgFlag = MSGFlag.PASSWORDWRONG;
         }
@@ -418,6 +424,7 @@ public partial class GameServer
         gameInfo.PlayInfos = ls_players.ToArray();
         room.gameInfo = gameInfo;
         room.room.MRoomState = Room.RoomState.Playing;
+        onBeginGame(room);
         MSGResBeginGame res = new MSGResBeginGame();
         res.msgFlag = MSGFlag.SUCCESS;
         res.gameInfo = gameInfo;
@@ -427,7 +434,6 @@ public partial class GameServer
         {
             seat.IsPrepare = seat.IsAI;
         }
-        onBeginGame(room);
     }
 
     // the teams of a seat, as the room's seats show them (NewPlayerItemsController.init)

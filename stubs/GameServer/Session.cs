@@ -67,7 +67,7 @@ public partial class GameServer
     // the numbers still to deal in a tutorial match, by player
     private Dictionary<Match, Dictionary<string, Queue<int>>> dic_tutorials = new Dictionary<Match, Dictionary<string, Queue<int>>>();
 
-    // a tutorial match: the car and the tiger in place of the map's blocks, the numbers of the
+    // a tutorial match (on the hall tutorial's map, the second, with four seats): the car and the tiger in place of the map's blocks, the numbers of the
     // script, and the players' gift of a trial outfit for the wardrobe step that follows
     private void beginTutorial(Match match)
     {
@@ -89,8 +89,7 @@ public partial class GameServer
 
     private bool isTutorial(Match match)
     {
-        Dictionary<string, Queue<int>> dic_numbers;
-        return dic_tutorials.TryGetValue(match, out dic_numbers) && dic_numbers.Values.Any(item => item.Count > 0);
+        return dic_tutorials.ContainsKey(match);
     }
 
     // the seats play in their order, the player first
@@ -113,7 +112,12 @@ public partial class GameServer
         {
             return steps;
         }
-        return dic_numbers[playerId].Dequeue();
+        steps = dic_numbers[playerId].Dequeue();
+        if (dic_numbers.Values.All(item => item.Count == 0))
+        {
+            dic_tutorials.Remove(match);
+        }
+        return steps;
     }
 
     // the tutorial offers what a met player can be made to suffer; the player picks one

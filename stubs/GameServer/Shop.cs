@@ -21,34 +21,14 @@ public partial class GameServer
     partial void initShop()
     {
         on<MSGReqPurchase>(MSGType.MSGReqPurchase, onMSGReqPurchase);
-        on<MSGReqGetAllDress>(MSGType.MSGReqGetAllDress, (session, msg) =>
-        {
-            MSGResGetAllDress res = new MSGResGetAllDress();
-            res.msgFlag = MSGFlag.SUCCESS;
-            res.ls_dress = getContents(session, Flag.dressBeginToBuy);
-            session.send(res, MSGType.MSGResGetAllDress);
-        });
-        on<MSGReqGetAllMotion>(MSGType.MSGReqGetAllMotion, (session, msg) =>
-        {
-            MSGResGetAllMotion res = new MSGResGetAllMotion();
-            res.msgFlag = MSGFlag.SUCCESS;
-            res.ls_motion = getContents(session, Flag.motionBeginToBuy);
-            session.send(res, MSGType.MSGResGetAllMotion);
-        });
-        on<MSGReqGetAllSound>(MSGType.MSGReqGetAllSound, (session, msg) =>
-        {
-            MSGResGetAllSound res = new MSGResGetAllSound();
-            res.msgFlag = MSGFlag.SUCCESS;
-            res.ls_sound = getContents(session, Flag.soundBeginToBuy);
-            session.send(res, MSGType.MSGResGetAllSound);
-        });
-        on<MSGReqGetAllPet>(MSGType.MSGReqGetAllPet, (session, msg) =>
-        {
-            MSGResGetAllPet res = new MSGResGetAllPet();
-            res.msgFlag = MSGFlag.SUCCESS;
-            res.ls_pet = getContents(session, Flag.petBeginToBuy);
-            session.send(res, MSGType.MSGResGetAllPet);
-        });
+        on<MSGReqGetAllDress>(MSGType.MSGReqGetAllDress, (session, msg) => session.send(
+            new MSGResGetAllDress { msgFlag = MSGFlag.SUCCESS, ls_dress = getContents(session, Flag.dressBeginToBuy) }, MSGType.MSGResGetAllDress));
+        on<MSGReqGetAllMotion>(MSGType.MSGReqGetAllMotion, (session, msg) => session.send(
+            new MSGResGetAllMotion { msgFlag = MSGFlag.SUCCESS, ls_motion = getContents(session, Flag.motionBeginToBuy) }, MSGType.MSGResGetAllMotion));
+        on<MSGReqGetAllSound>(MSGType.MSGReqGetAllSound, (session, msg) => session.send(
+            new MSGResGetAllSound { msgFlag = MSGFlag.SUCCESS, ls_sound = getContents(session, Flag.soundBeginToBuy) }, MSGType.MSGResGetAllSound));
+        on<MSGReqGetAllPet>(MSGType.MSGReqGetAllPet, (session, msg) => session.send(
+            new MSGResGetAllPet { msgFlag = MSGFlag.SUCCESS, ls_pet = getContents(session, Flag.petBeginToBuy) }, MSGType.MSGResGetAllPet));
         on<MSGReqUseContent>(MSGType.MSGReqUseContent, onMSGReqUseContent);
         on<MSGReqUnLoadContent>(MSGType.MSGReqUnLoadContent, onMSGReqUnLoadContent);
         on<MSGReqContentRandom>(MSGType.MSGReqContentRandom, onMSGReqContentRandom);

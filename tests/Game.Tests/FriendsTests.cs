@@ -13,27 +13,7 @@ public class FriendsTests
     private static Player enterHall(World world, string name, bool newSet = false)
     {
         Player p = world.Player(name, newSet);
-        Assert.True(p.WaitFor("scene: login", 90), p.Output);
-        Assert.True(p.WaitFor(newSet ? "label_serverName: " : "label_account: "), p.Output);
-        if (newSet)
-        {
-            p.Send("click btn_login");
-            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
-            p.Send("input input_changeName " + name);
-            p.Send("click btn_enterhall");
-        }
-        else
-        {
-            p.Send("click loginPanel/btn_login");
-            p.Send("click btn_quiceRegist");
-            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
-            p.Send("click boy");
-            p.Send("input innput_name " + name);
-            p.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p, "btn_chooseRole button enabled"));
-            p.Send("click channel(Clone)");
-        }
-        Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+        p.EnterHall(name, newSet);
         Assert.True(p.WaitFor("label_name: " + name), p.Output);
         return p;
     }
@@ -49,18 +29,6 @@ public class FriendsTests
         return p;
     }
 
-    /// <summary>The `ui` line that holds the text, once it shows.</summary>
-    private static string uiLine(Player p, string text, double seconds = 15)
-    {
-        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
-        {
-            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
-            if (line != null || DateTime.Now > end)
-                return line;
-            Thread.Sleep(200);
-        }
-    }
-
     private static void search(Player p, string name)
     {
         p.Send("click btn_friend");
@@ -72,11 +40,11 @@ public class FriendsTests
     private static void befriend(Player a, string nameA, Player b, string nameB)
     {
         search(a, nameB);
-        Assert.NotNull(uiLine(a, foundRow + "label_name label \"" + nameB + "\""));
+        Assert.NotNull(a.UiLine(foundRow + "label_name label \"" + nameB + "\""));
         a.Send("click btn_addFriend");
         Assert.True(b.WaitFor("label_title: " + nameA + " " + Flag.reqAddUFriend), b.Output);
         b.Send("call MsgboxUtils.confirm");
-        Assert.NotNull(uiLine(a, friendRow + "label_name label \"" + nameB + "\""));
+        Assert.NotNull(a.UiLine(friendRow + "label_name label \"" + nameB + "\""));
     }
 
     private static void createRoom(Player p, string room)
@@ -97,22 +65,22 @@ public class FriendsTests
             enterHall(world, "alice1", true).Dispose();
             Player p2 = enterHall(world, "bobby2", true);
             search(p2, "alice");
-            Assert.NotNull(uiLine(p2, foundRow + "label_onLine label \"离线\""));
+            Assert.NotNull(p2.UiLine(foundRow + "label_onLine label \"离线\""));
             p2.Send("click btn_addFriend");
-            Assert.NotNull(uiLine(p2, foundRow + "btn_addFriend button disabled"));
+            Assert.NotNull(p2.UiLine(foundRow + "btn_addFriend button disabled"));
 
             Player p1 = comeBack(world, "alice1");
             Assert.True(p1.WaitFor("label_title: bobby2 " + Flag.reqAddUFriend), p1.Output);
             p1.Send("call MsgboxUtils.confirm");
             p1.Send("click btn_friend");
-            Assert.NotNull(uiLine(p1, friendRow + "label_name label \"bobby2\""));
-            Assert.NotNull(uiLine(p1, friendRow + "label_onLine label \"在线\""));
-            Assert.NotNull(uiLine(p2, friendRow + "label_name label \"alice1\""));
-            Assert.NotNull(uiLine(p2, friendRow + "label_onLine label \"在线\""));
+            Assert.NotNull(p1.UiLine(friendRow + "label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine(friendRow + "label_onLine label \"在线\""));
+            Assert.NotNull(p2.UiLine(friendRow + "label_name label \"alice1\""));
+            Assert.NotNull(p2.UiLine(friendRow + "label_onLine label \"在线\""));
 
             p2.Dispose();
             Assert.True(p1.WaitFor("label_onLine: 离线"), p1.Output);
-            Assert.NotNull(uiLine(p1, friendRow + "btn_invite button disabled"));
+            Assert.NotNull(p1.UiLine(friendRow + "btn_invite button disabled"));
             comeBack(world, "bobby2");
             Assert.True(p1.WaitFor("label_onLine: 在线"), p1.Output);
         }
@@ -125,9 +93,9 @@ public class FriendsTests
         {
             Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
             search(p1, "bobby");
-            Assert.NotNull(uiLine(p1, foundRow + "label_name label \"bobby2\""));
-            Assert.NotNull(uiLine(p1, foundRow + "label_onLine label \"在线\""));
-            Assert.NotNull(uiLine(p1, foundRow + "btn_addFriend button enabled"));
+            Assert.NotNull(p1.UiLine(foundRow + "label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine(foundRow + "label_onLine label \"在线\""));
+            Assert.NotNull(p1.UiLine(foundRow + "btn_addFriend button enabled"));
             p1.Send("input input_searchFriend nobody");
             p1.Send("click btn_searchFriend");
             Assert.True(p1.WaitFor("label_title: " + MSGFlag.PLAYERNOTEXIST), p1.Output);
@@ -143,17 +111,17 @@ public class FriendsTests
             Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
             createRoom(p1, "room01");
             p2.Send("click btn_next");
-            Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_name label \"room01\""));
+            Assert.NotNull(p2.UiLine("roomItem(Clone)/label_name label \"room01\""));
             p2.Send("click roomItem(Clone)");
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"bobby2\""));
             p1.Send("click seat2");
             p1.Send("click btn_addFriend");
             Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p2.Output);
             p2.Send("call MsgboxUtils.confirm");
             p2.Send("click btn_friend");
-            Assert.NotNull(uiLine(p2, friendRow + "label_name label \"alice1\""));
+            Assert.NotNull(p2.UiLine(friendRow + "label_name label \"alice1\""));
             p1.Send("click btn_friend");
-            Assert.NotNull(uiLine(p1, friendRow + "label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine(friendRow + "label_name label \"bobby2\""));
             p1.Send("click seat2");
             p1.Send("click btn_addFriend");
             Assert.True(p1.WaitFor("label_title: " + Flag.hasBeFrind), p1.Output);
@@ -167,7 +135,7 @@ public class FriendsTests
         {
             Player p1 = enterHall(world, "alice1"), p2 = enterHall(world, "bobby2");
             search(p1, "bobby2");
-            Assert.NotNull(uiLine(p1, foundRow + "label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine(foundRow + "label_name label \"bobby2\""));
             p1.Send("click btn_addFriend");
             Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p2.Output);
             p2.Send("call MsgboxUtils.cancel");
@@ -189,12 +157,12 @@ public class FriendsTests
             p2.Send("click btn_showChat");
             p2.Send("click btn_privateChat");
             p1.Send("click " + friendRow + "btn_delFriend");
-            Assert.Null(uiLine(p1, friendRow, 2));
+            Assert.Null(p1.UiLine(friendRow, 2));
             p2.Send("wait 1");
             p2.Send("input privateChat/input_msg still there?");
             Assert.True(p2.WaitFor("label_title: 请选择私聊的好友"), p2.Output);
             search(p2, "alice1");
-            Assert.NotNull(uiLine(p2, foundRow + "btn_addFriend button enabled"));
+            Assert.NotNull(p2.UiLine(foundRow + "btn_addFriend button enabled"));
             p2.Send("click btn_myFriends");
             Assert.DoesNotContain(p2.Ui(), l => l.Contains(friendRow));
         }
@@ -213,20 +181,20 @@ public class FriendsTests
             Assert.True(p2.WaitFor("label_totalNoLook: 1"), p2.Output);
             p2.Send("click btn_showChat");
             Assert.True(p2.WaitFor("label_msg(Clone): [FF3300]alice1[-]: hello all"), p2.Output);
-            Assert.NotNull(uiLine(p2, "label_totalNoLook label \"\""));
+            Assert.NotNull(p2.UiLine("label_totalNoLook label \"\""));
 
             p1.Send("click btn_privateChat");
             p1.Send("input privateChat/input_msg psst");
             Assert.True(p2.WaitFor("label_privateChatNoLook: 1"), p2.Output);
             p2.Send("click btn_privateChat");
             Assert.True(p2.WaitFor("label_msg(Clone): [FFFF33]alice1[-]: psst"), p2.Output);
-            Assert.NotNull(uiLine(p2, "label_privateChatNoLook label \"\""));
+            Assert.NotNull(p2.UiLine("label_privateChatNoLook label \"\""));
 
             createRoom(p1, "room01");
             p2.Send("click btn_next");
-            Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_name label \"room01\""));
+            Assert.NotNull(p2.UiLine("roomItem(Clone)/label_name label \"room01\""));
             p2.Send("click roomItem(Clone)");
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"bobby2\""));
             p2.Send("input roomChat/input_msg ready?");
             Assert.True(p1.WaitFor("label_msg(Clone): [FFFF33]bobby2[-]: ready?"), p1.Output);
         }
@@ -246,14 +214,14 @@ public class FriendsTests
             Assert.True(p2.WaitFor("label_title: alice1 邀请你加入房间?"), p2.Output);
             p2.Send("call MsgboxUtils.cancel");
             p2.Send("wait 2");
-            Assert.Null(uiLine(p2, "label_roomName label \"room01\"", 1));
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"\""));
+            Assert.Null(p2.UiLine("label_roomName label \"room01\"", 1));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"\""));
 
             p1.Send("click " + friendRow + "btn_invite");
             Assert.True(p2.WaitFor("label_title: alice1 邀请你加入房间?"), p2.Output);
             p2.Send("call MsgboxUtils.confirm");
             Assert.True(p2.WaitFor("label_roomName: room01"), p2.Output);
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"bobby2\""));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"bobby2\""));
             lock (world.server.stateLock)
                 Assert.Single(world.server.dic_rooms.Values, r => r.room.PlayInfos.Any(s => s.Name == "bobby2"));
         }

@@ -14,29 +14,11 @@ public class HallTests
         p.Ui();
     }
 
-    /// <summary>A new player in the hall: the old set registers, makes a role and picks a channel; the New set taps and names itself.</summary>
+    /// <summary>A new player in the hall, its first frame there run.</summary>
     private static void enterHall(Player p, string name, bool newSet)
     {
-        arrive(p, "login", 90);
-        if (newSet)
-        {
-            p.Send("click btn_login");
-            arrive(p, "chooseRole");
-            p.Send("input input_changeName " + name);
-            p.Send("click btn_enterhall");
-        }
-        else
-        {
-            p.Send("click loginPanel/btn_login");
-            p.Send("click btn_quiceRegist");
-            arrive(p, "chooseRole");
-            p.Send("click boy");
-            p.Send("input innput_name " + name);
-            p.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p, "btn_chooseRole button enabled"));
-            p.Send("click channel(Clone)");
-        }
-        arrive(p, "hall");
+        p.EnterHall(name, newSet);
+        p.Ui();
     }
 
     private static Player inHall(World world, string name, bool newSet)
@@ -44,18 +26,6 @@ public class HallTests
         Player p = world.Player(name, newSet);
         enterHall(p, name, newSet);
         return p;
-    }
-
-    /// <summary>The `ui` line that holds the text, once it shows.</summary>
-    private static string uiLine(Player p, string text, double seconds = 15)
-    {
-        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
-        {
-            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
-            if (line != null || DateTime.Now > end)
-                return line;
-            Thread.Sleep(200);
-        }
     }
 
     private static void createOld(Player p, string room, string password = null)
@@ -92,7 +62,7 @@ public class HallTests
             p.Send("click btn_roomList");
         }
         p.Send("click btn_next");
-        Assert.NotNull(uiLine(p, "roomItem(Clone)/label_name label \"" + room + "\""));
+        Assert.NotNull(p.UiLine("roomItem(Clone)/label_name label \"" + room + "\""));
         p.Send("click roomItem(Clone)");
     }
 
@@ -122,13 +92,13 @@ public class HallTests
             enterHall(viewer, "viewer01", true);
             viewer.Send("click btn_multi");
             viewer.Send("click btn_roomList");
-            Assert.NotNull(uiLine(viewer, "\"room01\""));
+            Assert.NotNull(viewer.UiLine("\"room01\""));
             Assert.Equal(new[] { "room01", "room02", "room03", "room04", "room05", "room06" }, listed(viewer));
             viewer.Send("click btn_next");
-            Assert.NotNull(uiLine(viewer, "\"room07\""));
+            Assert.NotNull(viewer.UiLine("\"room07\""));
             Assert.Equal(new[] { "room07" }, listed(viewer));
             viewer.Send("click btn_preview");
-            Assert.NotNull(uiLine(viewer, "\"room06\""));
+            Assert.NotNull(viewer.UiLine("\"room06\""));
             Assert.Equal(6, listed(viewer).Count);
         }
     }
@@ -179,10 +149,10 @@ public class HallTests
             joinFromList(p2, "open01", false);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
             p2.Send("click btn_exitRoom");
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"\""));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"\""));
             p1.Send("click btn_exitRoom");
-            Assert.NotNull(uiLine(p1, "roomPanel/btn_multi"));
-            Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_name label \"open01\""));
+            Assert.NotNull(p1.UiLine("roomPanel/btn_multi"));
+            Assert.NotNull(p2.UiLine("roomItem(Clone)/label_name label \"open01\""));
             p2.Send("click roomItem(Clone)");
             Assert.True(p2.WaitFor("label_title: " + MSGFlag.ROOMNOTEXIST), p2.Output);
             Assert.Empty(listed(p2));
@@ -191,7 +161,7 @@ public class HallTests
             joinFromList(p2, "lock01", false);
             p2.Send("input input_password 1234");
             Assert.True(p2.WaitFor("label_roomName: lock01"), p2.Output);
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"guest01\""));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"guest01\""));
         }
     }
 
@@ -207,7 +177,7 @@ public class HallTests
             joinFromList(p2, "lock01", false);
             p2.Send("input input_password 4321");
             Assert.True(p2.WaitFor("label_title: " + MSGFlag.PASSWORDWRONG), p2.Output);
-            Assert.NotNull(uiLine(p2, "roomPanel/btn_multi"));
+            Assert.NotNull(p2.UiLine("roomPanel/btn_multi"));
         }
     }
 
@@ -224,7 +194,7 @@ public class HallTests
             p2.Send("click btn_roomList");
             p2.Send("input input_searchRoom " + roomId(world, "room01"));
             p2.Send("click btn_searchRoom");
-            Assert.NotNull(uiLine(p2, "grid_searchRoom/roomItem(Clone)/label_name label \"room01\""));
+            Assert.NotNull(p2.UiLine("grid_searchRoom/roomItem(Clone)/label_name label \"room01\""));
             p2.Send("click btn_close");
             p2.Send("input input_searchRoom 999");
             p2.Send("click btn_searchRoom");
@@ -245,7 +215,7 @@ public class HallTests
             p2.Send("click btn_roomList");
             p2.Send("input input_searchRoom " + roomId(world, "room01"));
             p2.Send("click btn_searchRoom");
-            Assert.NotNull(uiLine(p2, "grid_searchRoom/roomItem(Clone)/label_nums label \"2/2\""));
+            Assert.NotNull(p2.UiLine("grid_searchRoom/roomItem(Clone)/label_nums label \"2/2\""));
             p2.Send("click roomItem(Clone)");
             Assert.True(p2.WaitFor("label_title: " + MSGFlag.ROOMISFULL), p2.Output);
         }
@@ -278,8 +248,8 @@ public class HallTests
             joinFromList(p2, "room01", true);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
             p2.Send("click btn_begin");
-            Assert.NotNull(uiLine(p1, "seat2/sprite_prepare sprite prepare"));
-            Assert.NotNull(uiLine(p1, "inRoomPanel/btn_begin button enabled"));
+            Assert.NotNull(p1.UiLine("seat2/sprite_prepare sprite prepare"));
+            Assert.NotNull(p1.UiLine("inRoomPanel/btn_begin button enabled"));
             p1.Send("click btn_begin");
             string map = world.server.getMapConfig(1).Pic_Name;
             foreach (Player p in new[] { p1, p2 })
@@ -298,7 +268,7 @@ public class HallTests
             createNew(p1, "room01");
             joinFromList(p2, "room01", true);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
-            Assert.NotNull(uiLine(p1, "inRoomPanel/btn_begin button disabled"));
+            Assert.NotNull(p1.UiLine("inRoomPanel/btn_begin button disabled"));
             p1.Send("click btn_begin");
             Assert.False(p1.WaitFor("scene: loading", 3), p1.Output);
             Assert.False(p2.WaitFor("scene: loading", 1), p2.Output);
@@ -317,10 +287,10 @@ public class HallTests
             joinFromList(p2, "room01", false);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
             p2.Send("click btn_exitRoom");
-            Assert.NotNull(uiLine(p2, "roomItem(Clone)/label_per label \"1/4\""));
-            Assert.NotNull(uiLine(p1, "seat2/label_name label \"\""));
+            Assert.NotNull(p2.UiLine("roomItem(Clone)/label_per label \"1/4\""));
+            Assert.NotNull(p1.UiLine("seat2/label_name label \"\""));
             p1.Send("click btn_exitRoom");
-            Assert.NotNull(uiLine(p1, "roomPanel/btn_multi"));
+            Assert.NotNull(p1.UiLine("roomPanel/btn_multi"));
             Assert.Empty(listed(p1));
             lock (world.server.stateLock)
                 Assert.Empty(world.server.dic_rooms);
@@ -346,8 +316,8 @@ public class HallTests
                 p1.Send("click " + kicked.Item2);
                 p1.Send("click btn_kick");
                 Assert.True(kicked.Item1.WaitFor("label_title: " + Flag.beKicked), kicked.Item1.Output);
-                Assert.NotNull(uiLine(kicked.Item1, kicked.Item3));
-                Assert.NotNull(uiLine(p1, kicked.Item2 + "/label_name label \"\""));
+                Assert.NotNull(kicked.Item1.UiLine(kicked.Item3));
+                Assert.NotNull(p1.UiLine(kicked.Item2 + "/label_name label \"\""));
             }
         }
     }
@@ -371,11 +341,11 @@ public class HallTests
             p2.Send("click btn_wardrobe");
             p2.Send("click bg_1");
             p2.Send("click btn_closeWardrobe");
-            Assert.NotNull(uiLine(p1, "seat2/roombg sprite bg_1"));
+            Assert.NotNull(p1.UiLine("seat2/roombg sprite bg_1"));
             p1.Send("click seat2");
             p1.Send("click btn_lookInfo");
-            Assert.NotNull(uiLine(p1, "playerInfoItem/label_name label \"guest01\""));
-            Assert.NotNull(uiLine(p1, "playerInfoItem/btn_close button enabled"));
+            Assert.NotNull(p1.UiLine("playerInfoItem/label_name label \"guest01\""));
+            Assert.NotNull(p1.UiLine("playerInfoItem/btn_close button enabled"));
         }
     }
 
@@ -387,7 +357,7 @@ public class HallTests
             Player p1 = world.Player("owner01"), p2 = world.Player("guest01", true);
             enterHall(p1, "owner01", false);
             enterHall(p2, "guest01", true);
-            Assert.NotNull(uiLine(p1, "channel/star1 sprite star_bright"));
+            Assert.NotNull(p1.UiLine("channel/star1 sprite star_bright"));
             p2.Send("click btn_competition");
             Assert.True(p2.WaitFor("label_title: " + Flag.funcNotOpen), p2.Output);
             p1.Send("click btn_exitHall");

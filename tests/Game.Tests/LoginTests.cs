@@ -29,18 +29,6 @@ public class LoginTests
         arrive(p, "chooseRole");
     }
 
-    /// <summary>The `ui` line that holds the text, once it shows.</summary>
-    private static string uiLine(Player p, string text, double seconds = 10)
-    {
-        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
-        {
-            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
-            if (line != null || DateTime.Now > end)
-                return line;
-            Thread.Sleep(200);
-        }
-    }
-
     private static void enterHallAsNewPlayer(Player p)
     {
         p.Send("click btn_login");
@@ -208,7 +196,7 @@ public class LoginTests
             p.Send("click btn_random");
             string name = p.Ui().First(l => l.Contains("innput_name input")).Split('"')[1];
             p.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p, "roleChannel/btn_chooseRole button enabled"));
+            Assert.NotNull(p.UiLine("roleChannel/btn_chooseRole button enabled"));
             Assert.Equal(name, world.server.getAccountByName(name).info.Dic_allRolesInfo["boy"].Name);
         }
     }
@@ -223,7 +211,7 @@ public class LoginTests
             p.Send("click boy");
             p.Send("input innput_name 小明明");
             p.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p, "roleChannel/btn_chooseRole button enabled"));
+            Assert.NotNull(p.UiLine("roleChannel/btn_chooseRole button enabled"));
             p.Send("click btn_chooseRole");
             p.Send("click girl");
             p.Send("input innput_name 小明明");
@@ -245,7 +233,7 @@ public class LoginTests
             p2.Send("click boy");
             p2.Send("click btn_random");
             p2.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p2, "roleChannel/btn_chooseRole button enabled"));
+            Assert.NotNull(p2.UiLine("roleChannel/btn_chooseRole button enabled"));
             List<string> ui = p2.Ui();
             Assert.Single(ui, l => l.EndsWith("sprite star_bright"));
             Assert.True(ui.FindIndex(l => l.EndsWith("sprite star_bright")) < ui.FindIndex(l => l.EndsWith("channelName label \"" + world.server.channels()[1].Name + "\"")));

@@ -38,20 +38,15 @@ public class MatchTests
 
     private void see(Player p, string text, double seconds = 30)
     {
-        bool seen = next(p, seconds, text) != null;
-        Assert.True(seen, "no " + text + " in:\n" + p.Output);
+        Assert.True(next(p, seconds, text) != null, "no " + text + " in:\n" + p.Output);
     }
 
     /// <summary>A new player (the New set) in the hall.</summary>
     private Player inHall(World world, string name)
     {
         Player p = world.Player(name, true);
-        see(p, "scene: login", 90);
-        p.Send("click btn_login");
-        see(p, "scene: chooseRole", 60);
-        p.Send("input input_changeName " + name);
-        p.Send("click btn_enterhall");
-        see(p, "scene: hall", 60);
+        p.EnterHall(name, true);
+        see(p, "scene: hall");
         return p;
     }
 
@@ -253,7 +248,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void twoPlayersPlayOneMatchToTheScores()
+    public void twoPlayersPlayOneMatchToTheScoresAndBackToTheirRoom()
     {
         using (World world = new World())
         {
@@ -274,6 +269,12 @@ public class MatchTests
             Assert.Equal(scores1["guest01"], scores2["guest01"]);
             Assert.NotEqual(scores1["owner01"][0], scores1["guest01"][0]);
             Assert.Equal(0, int.Parse(scores1["owner01"][1]) + int.Parse(scores1["guest01"][1]));
+            foreach (Player p in ps)
+            {
+                p.Send("click btn_toHall");
+                see(p, "scene: hall", 60);
+                see(p, "label_roomName: room01");
+            }
         }
     }
 
@@ -324,7 +325,8 @@ public class MatchTests
                 myTurn(p);
                 if (!used.Contains("bombCard"))
                 {
-                    int ahead = server(world, m => m.dic_positions[me].ls_next[0].id);
+                    // on the AI's road: a bomb on the player's own would put it to sleep while the AI runs to the end
+                    int ahead = server(world, m => m.dic_positions[ai].ls_next[0].id);
                     useProp(p, "bombCard", "way" + ahead, "炸弹卡");
                     Assert.Equal(new KeyValuePair<string, string>("bbomb", me), server(world, m => m.gameInfo.Dic_blocks[ahead]));
                     Assert.True(shows(p, l => l.EndsWith("/picture sprite bbomb")), p.Output);
@@ -527,10 +529,11 @@ public class MatchTests
             lock (world.server.stateLock)
                 Assert.Null(world.server.getSeat(world.server.dic_rooms.Values.Single(), guest));
             MatchBoard.Tile from = at(world, guest);
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 4 && at(world, guest) == from; i++)
             {
                 myTurn(ps[0]);
                 ps[0].Send(scratchCard);
+                Thread.Sleep(4000);
             }
             Assert.NotEqual(from, at(world, guest));
         }

@@ -13,34 +13,8 @@ public class SessionTests
     private static Player inHall(World world, string name = "p1", bool newSet = true)
     {
         Player p = world.Player(name, newSet);
-        Assert.True(p.WaitFor("scene: login", 60), p.Output);
-        toHall(p, newSet);
+        p.EnterHall(null, newSet);
         return p;
-    }
-
-    private static void toHall(Player p, bool newSet)
-    {
-        // the login scene's controllers start in its first frame
-        p.Send("wait 1");
-        if (newSet)
-        {
-            p.Send("click btn_login");
-            Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
-            p.Send("click btn_random");
-            p.Send("click btn_enterhall");
-        }
-        else
-        {
-            p.Send("click loginPanel/btn_login");
-            p.Send("click btn_quiceRegist");
-            Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
-            p.Send("click boy");
-            p.Send("click btn_random");
-            p.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p, "roleChannel/btn_chooseRole button enabled"));
-            p.Send("click channel(Clone)");
-        }
-        Assert.True(p.WaitFor("scene: hall"), p.Output);
     }
 
     /// <summary>A single-player match (new set) against the server's AI players, from the hall.</summary>
@@ -49,21 +23,9 @@ public class SessionTests
         p.Send("click btn_single");
         p.Send("input input_roomName 单人房间");
         p.Send("click btn_createRoom");
-        Assert.NotNull(uiLine(p, "btn_begin button enabled"));
+        Assert.NotNull(p.UiLine("btn_begin button enabled"));
         p.Send("click btn_begin");
         Assert.True(p.WaitFor("scene: map_forest_"), p.Output);
-    }
-
-    /// <summary>The `ui` line that holds the text, once it shows.</summary>
-    private static string uiLine(Player p, string text, double seconds = 15)
-    {
-        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
-        {
-            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
-            if (line != null || DateTime.Now > end)
-                return line;
-            Thread.Sleep(200);
-        }
     }
 
     /// <summary>The server's session of the only player who logged in.</summary>
@@ -117,19 +79,20 @@ public class SessionTests
     {
         using (World world = new World())
         {
-            Player p1 = inHall(world, "p1"), p2 = inHall(world, "p2");
+            Player p1 = inHall(world, "p1");
             p1.Send("click btn_multi");
             p1.Send("click btn_create");
             p1.Send("input input_roomName 双人房间");
             p1.Send("click btn_createRoom");
             Assert.True(p1.WaitFor("label_roomName: 双人房间"), p1.Output);
+            Player p2 = inHall(world, "p2");
             p2.Send("click btn_multi");
             p2.Send("click btn_roomList");
-            Assert.NotNull(uiLine(p2, "roomItem(Clone)"));
+            Assert.NotNull(p2.UiLine("roomItem(Clone)"));
             p2.Send("click roomItem(Clone)");
-            Assert.NotNull(uiLine(p2, "btn_begin button enabled"));
+            Assert.NotNull(p2.UiLine("btn_begin button enabled"));
             p2.Send("click btn_begin");
-            Assert.NotNull(uiLine(p1, "seat2/sprite_prepare sprite prepare"));
+            Assert.NotNull(p1.UiLine("seat2/sprite_prepare sprite prepare"));
             p1.Send("click btn_begin");
             Assert.True(p1.WaitFor("scene: map_forest_", 60), p1.Output);
             Assert.True(p2.WaitFor("scene: map_forest_", 60), p2.Output);
@@ -138,8 +101,9 @@ public class SessionTests
                 s1 = world.server.ls_sessions.First(s => s.account != null);
             DateTime before = verifiedAt(world, s1);
 
+            Assert.NotNull(p2.UiLine("player1/label_name"));
             p1.Send("pause");
-            Assert.NotNull(uiLine(p2, "player1/sprite_trusteeship sprite trusteeship"));
+            Assert.NotNull(p2.UiLine("player1/sprite_trusteeship sprite trusteeship"));
             p1.Send("resume");
             for (DateTime end = DateTime.Now.AddSeconds(10); p2.Ui().Any(l => l.Contains("player1/sprite_trusteeship")) && DateTime.Now < end; )
                 Thread.Sleep(200);
@@ -174,7 +138,7 @@ public class SessionTests
             Player p = world.Player("p1", true);
             Assert.True(p.WaitFor("sound: bgSound", 60), p.Output);
             Assert.True(p.WaitFor("scene: login", 60), p.Output);
-            toHall(p, true);
+            p.EnterHall(null, true);
             Assert.True(p.WaitFor("sound: hall"), p.Output);
             toMatch(p);
             Assert.True(p.WaitFor("sound: map_forest_"), p.Output);
@@ -192,17 +156,17 @@ public class SessionTests
             Assert.True(p.WaitFor("sound: "), p.Output);
             p.Send("click btn_setting");
             p.Send("click btn_sound");
-            Assert.NotNull(uiLine(p, "btn_sound/spriteSound sprite mute"));
+            Assert.NotNull(p.UiLine("btn_sound/spriteSound sprite mute"));
             int muted = p.Output.Length;
             p.Send("click btn_changeViewState");
-            Assert.NotNull(uiLine(p, "sprite_view sprite " + Flag.suodingshijiaoName));
+            Assert.NotNull(p.UiLine("sprite_view sprite " + Flag.suodingshijiaoName));
             p.Send("click btn_changeViewState");
-            Assert.NotNull(uiLine(p, "sprite_view sprite " + Flag.youdongshijiaoName));
+            Assert.NotNull(p.UiLine("sprite_view sprite " + Flag.youdongshijiaoName));
             p.Send("click btn_zoomIn");
-            Assert.NotNull(uiLine(p, "gameInfoController/btn_zoom button enabled"));
+            Assert.NotNull(p.UiLine("gameInfoController/btn_zoom button enabled"));
             p.Send("click btn_changeCard");
             Assert.True(p.WaitFor("label_num: 换牌(29)s"), p.Output);
-            Assert.NotNull(uiLine(p, "btn_changeCard button disabled"));
+            Assert.NotNull(p.UiLine("btn_changeCard button disabled"));
             Assert.DoesNotContain("sound: ", p.Output.Substring(muted));
         }
     }
@@ -227,7 +191,7 @@ public class SessionTests
         Assert.True(p.WaitFor("label_des: 点击[FFD700]创建房间[-]"), p.Output);
         p.Send("click trigger_border");
         Assert.True(p.WaitFor("label_des: 所有玩家准备好后便可以[FFD700]开始游戏[-]"), p.Output);
-        Assert.True(p.WaitFor("label_mapName: 欢乐广场"), p.Output);
+        Assert.NotNull(p.UiLine("label_mapName label \"欢乐广场\""));
         p.Send("wait 1");
         p.Send("click trigger_border");
         Assert.True(p.WaitFor("scene: map_forest_2", 60), p.Output);
@@ -247,7 +211,7 @@ public class SessionTests
             p.Send("wait 1");
             p.Send("click loginPanel/btn_login");
             Assert.True(p.WaitFor("scene: chooseRole"), p.Output);
-            Assert.NotNull(uiLine(p, "channel(Clone)"));
+            Assert.NotNull(p.UiLine("channel(Clone)"));
             p.Send("click channel(Clone)");
             Assert.True(p.WaitFor("scene: hall"), p.Output);
             Assert.True(p.WaitFor("label_coin: "), p.Output);
@@ -288,7 +252,7 @@ public class SessionTests
             p.Send("click trigger_border");
             Assert.True(p.WaitFor("label_des: 往[FFD700]→和↑拖动屏幕[-]"), p.Output);
             p.Send("click trigger_border");
-            Assert.NotNull(uiLine(p, "block(Clone)/picture sprite bbomb"));
+            Assert.NotNull(p.UiLine("block(Clone)/picture sprite bbomb"));
             p.Send(turnCard);
 
             // turn 3: a snail card on the nearest player, then the card, onto the car
@@ -338,7 +302,7 @@ public class SessionTests
             p.Send("click trigger_border");
             Assert.True(p.WaitFor("label_des: [FFD700]点击装扮[-]"), p.Output);
             p.Send("click trigger_border");
-            Assert.NotNull(uiLine(p, "sprite_hasEquip sprite hasEquip"));
+            Assert.NotNull(p.UiLine("sprite_hasEquip sprite hasEquip"));
             Assert.Contains(Flag.isDressTurorial, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
         }
     }

@@ -17,27 +17,7 @@ public class ShopTests
             File.WriteAllText(Path.Combine(persistent, "playerprefs.txt"), Flag.loginNumFlag + "\tI\t" + loginsBefore + "\n");
         }
         Player p = world.Player(name, newSet);
-        Assert.True(p.WaitFor("label_serverName: ", 90), p.Output);
-        p.Send("wait 1");
-        if (newSet)
-        {
-            p.Send("click btn_login");
-            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
-            p.Send("input input_changeName " + name);
-            p.Send("click btn_enterhall");
-        }
-        else
-        {
-            p.Send("click loginPanel/btn_login");
-            p.Send("click btn_quiceRegist");
-            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
-            p.Send("click boy");
-            p.Send("input innput_name " + name);
-            p.Send("click btn_createRole");
-            Assert.NotNull(uiLine(p, "btn_chooseRole button enabled"));
-            p.Send("click channel(Clone)");
-        }
-        Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+        p.EnterHall(name, newSet);
         return p;
     }
 
@@ -46,17 +26,6 @@ public class ShopTests
     {
         p.Send("click btn_shop");
         Assert.True(p.WaitFor("label_name: 小猫"), p.Output);
-    }
-
-    private static string uiLine(Player p, string text, double seconds = 15)
-    {
-        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
-        {
-            string line = p.Ui().FirstOrDefault(l => l.Contains(text));
-            if (line != null || DateTime.Now > end)
-                return line;
-            Thread.Sleep(200);
-        }
     }
 
     /// <summary>Reads the server's state of an account, under its lock.</summary>
@@ -187,7 +156,7 @@ public class ShopTests
                 content(world.server.getAccountByName("renter"), "装扮", "hair").PayState = "hair_1@" + DateTime.Now.AddDays(-8) + "~7";
             p.Send("click btn_exitHall");
             Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
-            Assert.NotNull(uiLine(p, "channel(Clone)"));
+            Assert.NotNull(p.UiLine("channel(Clone)"));
             p.Send("click channel(Clone)");
             Assert.True(p.WaitFor("scene: hall", 60), p.Output);
             Assert.True(p.WaitFor("label_title: " + Flag.meccartPassTitle), p.Output);
@@ -222,7 +191,7 @@ public class ShopTests
             p.Send("click hair_1");
             p.Send("click walk_1");
             p.Send("click random_hair");
-            Assert.NotNull(uiLine(p, "hair_1/sprite_hasEquip sprite"));
+            Assert.NotNull(p.UiLine("hair_1/sprite_hasEquip sprite"));
             Assert.True(serverHas(world, "dresser", a => a.info.Dic_allRolesInfo["boy"].CurrentDress == "hair_1" && content(a, "装扮", "hair").Used == "hair_1"
                 && content(a, "装扮", "hair").IsRandom && content(a, "动作", "行走动作").Equip == "walk_1"), p.Output);
             p.Send("click btn_closeWardrobe");
@@ -231,7 +200,7 @@ public class ShopTests
             // back in the hall, the equipped motion sits in its slot, shows its days and is put to use from its box
             p.Send("click btn_exitHall");
             Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
-            Assert.NotNull(uiLine(p, "channel(Clone)"));
+            Assert.NotNull(p.UiLine("channel(Clone)"));
             p.Send("click channel(Clone)");
             Assert.True(p.WaitFor("scene: hall", 60), p.Output);
             p.Send("click btn_wardrobe");
@@ -271,7 +240,7 @@ public class ShopTests
             Player p = inHall(world, "cardless", newSet: false);
             p.Send("click btn_changeName");
             Assert.True(p.WaitFor("label_title: " + Flag.notHasChangeNamePurchase), p.Output);
-            Assert.Null(uiLine(p, "btn_okName", 2));
+            Assert.Null(p.UiLine("btn_okName", 2));
         }
     }
 
@@ -281,7 +250,7 @@ public class ShopTests
         using (World world = new World())
         {
             Player p = inHall(world, "guest", loginsBefore: Flag.loginNumShowBind - 1);
-            Assert.NotNull(uiLine(p, "btn_binding button enabled"));
+            Assert.NotNull(p.UiLine("btn_binding button enabled"));
             p.Send("input input_account guest01");
             p.Send("input input_password secret1");
             p.Send("input input_confirmpassword secret1");
@@ -298,10 +267,10 @@ public class ShopTests
         using (World world = new World())
         {
             Player p = inHall(world, "rater", loginsBefore: Flag.loginNumShowRating - 1);
-            Assert.NotNull(uiLine(p, "btn_rate button enabled"));
+            Assert.NotNull(p.UiLine("btn_rate button enabled"));
             p.Send("click btn_rate");
             Assert.True(serverHas(world, "rater", a => a.rated), p.Output);
-            Assert.Null(uiLine(p, "btn_rate", 2));
+            Assert.Null(p.UiLine("btn_rate", 2));
             Assert.Contains(Flag.isRatingBefore + "\tS\t" + Flag.yes, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
         }
     }
@@ -322,7 +291,7 @@ public class ShopTests
             p.Send("click diamond_60");
             p.Send("wait 2");
             Assert.Equal(20, server(world, "payer", a => a.info.Diamond));
-            Assert.EndsWith("label_diamond label \"20\"", uiLine(p, "shopPanel/label_diamond"));
+            Assert.EndsWith("label_diamond label \"20\"", p.UiLine("shopPanel/label_diamond"));
         }
     }
 }

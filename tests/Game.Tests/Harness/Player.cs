@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Xunit;
 
 /// <summary>
 /// One run of the start: commands go to its standard input, the screen's texts come back
@@ -77,6 +78,48 @@ public class Player : IDisposable
             int end = lines.FindLastIndex(l => l == "(end of ui)");
             return lines.Skip(from).Take(end - from).ToList();
         }
+    }
+
+    /// <summary>The `ui` line that holds the text, once it shows.</summary>
+    public string UiLine(string text, double seconds = 15)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(seconds); ; )
+        {
+            string line = Ui().FirstOrDefault(l => l.Contains(text));
+            if (line != null || DateTime.Now > end)
+                return line;
+            Thread.Sleep(200);
+        }
+    }
+
+    /// <summary>
+    /// A new player from the login scene to the hall: the New set taps and names itself; the old set
+    /// registers, makes a role (a boy) and picks a channel. With no name the role takes a random one.
+    /// </summary>
+    public void EnterHall(string name, bool newSet)
+    {
+        Assert.True(WaitFor(newSet ? "label_serverName: " : "label_account: ", 90), Output);
+        // a scene's controllers start in its first frame
+        Ui();
+        Send(newSet ? "click btn_login" : "click loginPanel/btn_login");
+        if (!newSet)
+            Send("click btn_quiceRegist");
+        Assert.True(WaitFor("scene: chooseRole", 60), Output);
+        Ui();
+        if (newSet)
+        {
+            Send(name == null ? "click btn_random" : "input input_changeName " + name);
+            Send("click btn_enterhall");
+        }
+        else
+        {
+            Send("click boy");
+            Send(name == null ? "click btn_random" : "input innput_name " + name);
+            Send("click btn_createRole");
+            Assert.NotNull(UiLine("btn_chooseRole button enabled"));
+            Send("click channel(Clone)");
+        }
+        Assert.True(WaitFor("scene: hall", 60), Output);
     }
 
     public string Output
