@@ -325,8 +325,9 @@ public class MatchTests
                 myTurn(p);
                 if (!used.Contains("bombCard"))
                 {
-                    // on the AI's road: a bomb on the player's own would put it to sleep while the AI runs to the end
-                    int ahead = server(world, m => m.dic_positions[ai].ls_next[0].id);
+                    // a free tile in range off the player's walk: its own bomb would put it to sleep while the AI runs to the end
+                    int ahead = server(world, m => m.board.ls_tiles.First(t => inRange(m.dic_positions[me], t, 10) && !m.gameInfo.Dic_blocks.ContainsKey(t.id)
+                        && !m.dic_positions.Values.Contains(t) && Enumerable.Range(1, 6).All(k => MatchBoard.walk(m.dic_positions[me], k, null) != t)).id);
                     useProp(p, "bombCard", "way" + ahead, "炸弹卡");
                     Assert.Equal(new KeyValuePair<string, string>("bbomb", me), server(world, m => m.gameInfo.Dic_blocks[ahead]));
                     Assert.True(shows(p, l => l.EndsWith("/picture sprite bbomb")), p.Output);
