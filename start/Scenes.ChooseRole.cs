@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Start
 {
@@ -62,24 +61,10 @@ namespace Start
         private static RoleShowController chooseRoleShow(Wire wire, GameObject root)
         {
             RoleShowController show = wire.Add<RoleShowController>(root, "roleShow");
-            Object.DestroyImmediate(show.currentRole);
-            show.currentRole = null;
             show.myGenerateRole = wire.Add<MyGenerateRole>(show.gameObject, "myGenerateRole");
             show.soundUtils = wire.Add<SoundUtils>(show.gameObject, "soundUtils");
             show.roleContainer = wire.Add<RoleContainer>(show.gameObject, "roleContainer");
-            Object.DestroyImmediate(show.myGenerateRole.character);
-            show.myGenerateRole.character = null;
-            show.myGenerateRole.mobjUtils.dirName = "assetbundles";
-            Object.DestroyImmediate(show.roleRotateController.showDetailController.gameObject);
-            show.roleRotateController.showDetailController = null;
-            show.roleRotateController.useClick = false;
-            show.roleContainer.animatorController = new RuntimeAnimatorController(new AnimationClip { name = "idle" });
-            foreach (RoleConfigModel role in Utils.roleConfigs.RoleConfigModels)
-            {
-                show.roleContainer.ls_roles.Add(role.RoleID);
-                show.roleContainer.vectScale.Add(Vector3.one);
-            }
-            show.loading.gameObject.SetActive(false);
+            plainRoleShow(ref show.currentRole, show.myGenerateRole, show.roleRotateController, show.roleContainer, show.loading);
             return show;
         }
 

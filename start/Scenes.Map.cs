@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Start
 {
@@ -246,21 +245,7 @@ namespace Start
                 items.ls_scoreItems.Add(item);
             }
             OnlyRoleShowController show = items.onlyRoleShowController;
-            Object.DestroyImmediate(show.currentRole);
-            show.currentRole = null;
-            Object.DestroyImmediate(show.myGenerateRole.character);
-            show.myGenerateRole.character = null;
-            show.myGenerateRole.mobjUtils.dirName = "assetbundles";
-            Object.DestroyImmediate(show.roleRotateController.showDetailController.gameObject);
-            show.roleRotateController.showDetailController = null;
-            show.roleRotateController.useClick = false;
-            show.roleContainer.animatorController = new RuntimeAnimatorController(new AnimationClip { name = "idle" });
-            foreach (RoleConfigModel role in new XmlSerializerUtils<RoleConfigs>().Deserialize(Path.Combine(Program.findRoot(), "data", "StreamingAssets", "resources", Flag.roleConfigPath)).RoleConfigModels)
-            {
-                show.roleContainer.ls_roles.Add(role.RoleID);
-                show.roleContainer.vectScale.Add(Vector3.one);
-            }
-            show.loading.gameObject.SetActive(false);
+            plainRoleShow(ref show.currentRole, show.myGenerateRole, show.roleRotateController, show.roleContainer, show.loading);
             Wire.OnClick(mapButton(panel, "btn_toHall"), score, "pressToHall");
             panel.SetActive(false);
         }

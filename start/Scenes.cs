@@ -99,5 +99,28 @@ namespace Start
                 wire.Attach<LoadingController>(loading);
             });
         }
+    
+        /// <summary>
+        /// A role figure without the prefab's figure and detail view, showing one role at a time:
+        /// the roles of role.xml at their scale, the idle clip, no spinner.
+        /// </summary>
+        private static void plainRoleShow(ref GameObject currentRole, MyGenerateRole generator, RoleRotateController rotate, RoleContainer container, NGUIAniController loading)
+        {
+            Object.DestroyImmediate(currentRole);
+            currentRole = null;
+            Object.DestroyImmediate(generator.character);
+            generator.character = null;
+            generator.mobjUtils.dirName = "assetbundles";
+            Object.DestroyImmediate(rotate.showDetailController.gameObject);
+            rotate.showDetailController = null;
+            rotate.useClick = false;
+            container.animatorController = new RuntimeAnimatorController(new AnimationClip { name = "idle" });
+            foreach (RoleConfigModel role in Utils.roleConfigs.RoleConfigModels)
+            {
+                container.ls_roles.Add(role.RoleID);
+                container.vectScale.Add(Vector3.one);
+            }
+            loading.gameObject.SetActive(false);
+        }
     }
 }

@@ -130,24 +130,27 @@ public partial class GameServer
     private void onMSGReqRegist(Session session, MSGReqRegist msg)
     {
         MSGResRegist res = new MSGResRegist();
-        if (string.IsNullOrEmpty(msg.userName))
-        {
-            res.msgFlag = MSGFlag.ACCOUNTNOTAllOW;
-        }
-        else if (string.IsNullOrEmpty(msg.password))
-        {
-            res.msgFlag = MSGFlag.PASSWORDNOTAllOW;
-        }
-        else if (dic_accounts.ContainsKey(msg.userName))
-        {
-            res.msgFlag = MSGFlag.ACCOUNTHASEXIST;
-        }
-        else
+        res.msgFlag = refuseAccount(msg.userName, msg.password);
+        if (res.msgFlag == null)
         {
             createAccount(msg.userName, msg.password, msg.guest);
             res.msgFlag = MSGFlag.SUCCESS;
         }
         session.send(res, MSGType.MSGResRegist);
+    }
+
+    // why a user name and password can make no account (registering or binding a guest), or null
+    private string refuseAccount(string userName, string password)
+    {
+        if (string.IsNullOrEmpty(userName))
+        {
+            return MSGFlag.ACCOUNTNOTAllOW;
+        }
+        if (string.IsNullOrEmpty(password))
+        {
+            return MSGFlag.PASSWORDNOTAllOW;
+        }
+        return dic_accounts.ContainsKey(userName) ? MSGFlag.ACCOUNTHASEXIST : null;
     }
 
     private void onMSGReqLogin(Session session, MSGReqLogin msg)

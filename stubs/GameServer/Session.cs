@@ -135,22 +135,7 @@ public partial class GameServer
     {
         foreach (IGrouping<string, MerchaniseConfigModel> category in config<DressConfigs>(Flag.configPath + roleId + "_" + Flag.dressXMLName).DressConfigModels.GroupBy(item => item.Categroy))
         {
-            MerchaniseConfigModel mcm = category.ElementAt(random.Next(category.Count()));
-            Content content = getContent(account, roleId, mcm.BigCategroy, mcm.Categroy);
-            if (content == null)
-            {
-                content = new Content();
-                content.Category = mcm.BigCategroy;
-                content.DetailCategory = mcm.Categroy;
-                content.All = mcm.Id;
-                content.PayState = string.Empty;
-                getRoleContents(account, roleId).Add(content);
-            }
-            else if (!content.All.Split(',').Contains(mcm.Id))
-            {
-                content.All = content.All + "," + mcm.Id;
-            }
-            content.PayState = GameConfig.getFormatDays(content.PayState, mcm.Id, tutorialGiftDays);
+            addContent(account, roleId, category.ElementAt(random.Next(category.Count())), tutorialGiftDays);
         }
     }
     #endregion

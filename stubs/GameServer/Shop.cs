@@ -97,8 +97,8 @@ public partial class GameServer
         return getRoleContents(session.account, session.role.RoleID).Where(item => item.Category == category).ToList();
     }
 
-    // adds bought content with the days of the chosen option, as the client's Utils.addContent does
-    private void addContent(Account account, string roleId, MerchaniseConfigModel mcm, int index)
+    // adds bought (or given) content for its days, as the client's Utils.addContent does
+    private void addContent(Account account, string roleId, MerchaniseConfigModel mcm, int days)
     {
         Content content = getContent(account, roleId, mcm.BigCategroy, mcm.Categroy);
         if (content == null)
@@ -107,7 +107,7 @@ public partial class GameServer
             content.Category = mcm.BigCategroy;
             content.DetailCategory = mcm.Categroy;
             content.All = mcm.Id;
-            content.PayState = GameConfig.getFormatDays(string.Empty, mcm.Id, mcm.Days[index]);
+            content.PayState = GameConfig.getFormatDays(string.Empty, mcm.Id, days);
             getRoleContents(account, roleId).Add(content);
             return;
         }
@@ -115,7 +115,7 @@ public partial class GameServer
         {
             content.All = content.All + "," + mcm.Id;
         }
-        content.PayState = GameConfig.getFormatDays(content.PayState, mcm.Id, mcm.Days[index]);
+        content.PayState = GameConfig.getFormatDays(content.PayState, mcm.Id, days);
     }
 
     // takes back every rented item of the role whose days are over, and tells the client which
@@ -238,7 +238,7 @@ public partial class GameServer
                 }
                 else
                 {
-                    addContent(account, pm.roleId, ls_mcm[i], pm.numberOrIndex);
+                    addContent(account, pm.roleId, ls_mcm[i], ls_mcm[i].Days[pm.numberOrIndex]);
                 }
             }
             res.msgFlag = MSGFlag.SUCCESS;
@@ -360,23 +360,8 @@ public partial class GameServer
     {
         Account account = session.account;
         MSGResBinding res = new MSGResBinding();
-        if (!account.info.IsGuest)
-        {
-            res.msgFlag = MSGFlag.FAIL;
-        }
-        else if (string.IsNullOrEmpty(msg.userName))
-        {
-            res.msgFlag = MSGFlag.ACCOUNTNOTAllOW;
-        }
-        else if (string.IsNullOrEmpty(msg.password))
-        {
-            res.msgFlag = MSGFlag.PASSWORDNOTAllOW;
-        }
-        else if (dic_accounts.ContainsKey(msg.userName))
-        {
-            res.msgFlag = MSGFlag.ACCOUNTHASEXIST;
-        }
-        else
+        res.msgFlag = account.info.IsGuest ? refuseAccount(msg.userName, msg.password) : MSGFlag.FAIL;
+        if (res.msgFlag == null)
         {
             dic_accounts.Remove(account.userName);
             account.userName = msg.userName;

@@ -138,7 +138,7 @@ public class HallTests
     }
 
     [Fact]
-    public void aRoomIsJoinedFromTheListWithItsPasswordAndAVanishedOneLeavesTheList()
+    public void aRoomIsJoinedFromTheListWithItsPasswordLeftAndAVanishedOneLeavesTheList()
     {
         using (World world = new World())
         {
@@ -149,9 +149,13 @@ public class HallTests
             joinFromList(p2, "open01", false);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
             p2.Send("click btn_exitRoom");
+            Assert.NotNull(p2.UiLine("roomItem(Clone)/label_per label \"1/4\""));
             Assert.NotNull(p1.UiLine("seat2/label_name label \"\""));
             p1.Send("click btn_exitRoom");
             Assert.NotNull(p1.UiLine("roomPanel/btn_multi"));
+            Assert.Empty(listed(p1));
+            lock (world.server.stateLock)
+                Assert.Empty(world.server.dic_rooms);
             Assert.NotNull(p2.UiLine("roomItem(Clone)/label_name label \"open01\""));
             p2.Send("click roomItem(Clone)");
             Assert.True(p2.WaitFor("label_title: " + MSGFlag.ROOMNOTEXIST), p2.Output);
@@ -272,28 +276,6 @@ public class HallTests
             p1.Send("click btn_begin");
             Assert.False(p1.WaitFor("scene: loading", 3), p1.Output);
             Assert.False(p2.WaitFor("scene: loading", 1), p2.Output);
-        }
-    }
-
-    [Fact]
-    public void leavingTheRoomReturnsToTheListAndAnEmptiedRoomIsGone()
-    {
-        using (World world = new World())
-        {
-            Player p1 = world.Player("owner01"), p2 = world.Player("guest01");
-            enterHall(p1, "owner01", false);
-            enterHall(p2, "guest01", false);
-            createOld(p1, "room01");
-            joinFromList(p2, "room01", false);
-            Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
-            p2.Send("click btn_exitRoom");
-            Assert.NotNull(p2.UiLine("roomItem(Clone)/label_per label \"1/4\""));
-            Assert.NotNull(p1.UiLine("seat2/label_name label \"\""));
-            p1.Send("click btn_exitRoom");
-            Assert.NotNull(p1.UiLine("roomPanel/btn_multi"));
-            Assert.Empty(listed(p1));
-            lock (world.server.stateLock)
-                Assert.Empty(world.server.dic_rooms);
         }
     }
 
