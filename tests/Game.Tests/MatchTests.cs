@@ -399,8 +399,9 @@ public class MatchTests
                 return;
             }
             see(p, "踩到炸弹");
+            // the multiplier's label may print before the bomb's line, in the same frame
             if (target.isTimeSphere)
-                see(p, "label_times: " + server(world, m => m.curTime));
+                Assert.True(SpinWait.SpinUntil(() => p.Output.Contains("label_times: " + server(world, m => m.curTime)), 10000), p.Output);
             see(p, "睡着了", 40);
         }
     }
