@@ -323,7 +323,15 @@ public class MatchTests
             while (used.Count < 3)
             {
                 myTurn(p);
-                if (!used.Contains("bombCard"))
+                // the snail first, while the AI is near: slowed early, it does not reach the end first
+                if (!used.Contains("snailCard") && inRange(at(world, me), at(world, ai), 10))
+                {
+                    useProp(p, "snailCard", pawn(world, ai), "蜗牛卡");
+                    Assert.True(server(world, m => m.hasBuff(ai, "step", false)));
+                    Assert.True(shows(p, l => l.Contains("player2/buffs/grid/buff(Clone)/sprite_buff sprite snail")), p.Output);
+                    used.Add("snailCard");
+                }
+                else if (!used.Contains("bombCard"))
                 {
                     // a free tile in range off the player's walk: its own bomb would put it to sleep while the AI runs to the end
                     int ahead = server(world, m => m.board.ls_tiles.First(t => inRange(m.dic_positions[me], t, 10) && !m.gameInfo.Dic_blocks.ContainsKey(t.id)
@@ -333,13 +341,6 @@ public class MatchTests
                     Assert.True(shows(p, l => l.EndsWith("/picture sprite bbomb")), p.Output);
                     Assert.DoesNotContain(p.Ui(), l => l.Contains("grid/bombCard/"));
                     used.Add("bombCard");
-                }
-                else if (!used.Contains("snailCard") && inRange(at(world, me), at(world, ai), 10))
-                {
-                    useProp(p, "snailCard", pawn(world, ai), "蜗牛卡");
-                    Assert.True(server(world, m => m.hasBuff(ai, "step", false)));
-                    Assert.True(shows(p, l => l.Contains("player2/buffs/grid/buff(Clone)/sprite_buff sprite snail")), p.Output);
-                    used.Add("snailCard");
                 }
                 else if (!used.Contains("safeCard"))
                 {
