@@ -50,17 +50,22 @@ public class MatchTests
         return p;
     }
 
-    /// <summary>A single-player room on the first map (the player and one AI seat), started.</summary>
-    private Player singleMatch(World world, string name)
+    /// <summary>A single-player room (the player and AI seats) on the first map or the one named on the map strip, started.</summary>
+    private Player singleMatch(World world, string name, string mapName = null, string scene = map1)
     {
         Player p = inHall(world, name);
         p.Send("click btn_single");
+        if (mapName != null)
+        {
+            p.Send("click " + mapName);
+            p.Send("wait 1");
+        }
         p.Send("input input_roomName room01");
         p.Send("click btn_createRoom");
         see(p, "label_roomName: room01");
         Assert.True(shows(p, l => l.Contains("inRoomPanel/btn_begin button enabled")), p.Output);
         p.Send("click btn_begin");
-        see(p, "scene: " + map1, 60);
+        see(p, "scene: " + scene, 60);
         return p;
     }
 
@@ -315,25 +320,26 @@ public class MatchTests
     {
         using (World world = new World())
         {
-            Player p = singleMatch(world, "tester01");
-            order(p, 2);
+            // the square's longer road and three AI seats: some AI stays near long enough for the snail
+            Player p = singleMatch(world, "tester01", "欢乐广场", "map_forest_2");
+            order(p, 4);
             string me = playerId(world, "tester01");
-            string ai = server(world, m => m.gameInfo.PlayInfos[1].PlayerID);
             List<string> used = new List<string>();
             while (used.Count < 3)
             {
                 myTurn(p);
-                // the snail first, while the AI is near: slowed early, it does not reach the end first
-                if (!used.Contains("snailCard") && inRange(at(world, me), at(world, ai), 10))
+                int near = server(world, m => Array.FindIndex(m.gameInfo.PlayInfos, i => i.PlayerID != me && inRange(m.dic_positions[me], m.dic_positions[i.PlayerID], 10)));
+                if (!used.Contains("snailCard") && near >= 0)
                 {
+                    string ai = server(world, m => m.gameInfo.PlayInfos[near].PlayerID);
                     useProp(p, "snailCard", pawn(world, ai), "蜗牛卡");
                     Assert.True(server(world, m => m.hasBuff(ai, "step", false)));
-                    Assert.True(shows(p, l => l.Contains("player2/buffs/grid/buff(Clone)/sprite_buff sprite snail")), p.Output);
+                    Assert.True(shows(p, l => l.Contains("player" + (near + 1) + "/buffs/grid/buff(Clone)/sprite_buff sprite snail")), p.Output);
                     used.Add("snailCard");
                 }
                 else if (!used.Contains("bombCard"))
                 {
-                    // a free tile in range off the player's walk: its own bomb would put it to sleep while the AI runs to the end
+                    // a free tile in range off the player's walk: its own bomb would put it to sleep while the AIs run to the end
                     int ahead = server(world, m => m.board.ls_tiles.First(t => inRange(m.dic_positions[me], t, 10) && !m.gameInfo.Dic_blocks.ContainsKey(t.id)
                         && !m.dic_positions.Values.Contains(t) && Enumerable.Range(1, 6).All(k => MatchBoard.walk(m.dic_positions[me], k, null) != t)).id);
                     useProp(p, "bombCard", "way" + ahead, "炸弹卡");
