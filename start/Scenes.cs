@@ -99,7 +99,7 @@ namespace Start
                 wire.Attach<LoadingController>(loading);
             });
         }
-    
+
         /// <summary>
         /// A role figure without the prefab's figure and detail view, showing one role at a time:
         /// the roles of role.xml at their scale, the idle clip, no spinner.

@@ -67,8 +67,9 @@ public partial class GameServer
     // the numbers still to deal in a tutorial match, by player
     private Dictionary<Match, Dictionary<string, Queue<int>>> dic_tutorials = new Dictionary<Match, Dictionary<string, Queue<int>>>();
 
-    // a tutorial match (on the hall tutorial's map, the second, with four seats): the car and the tiger in place of the map's blocks, the numbers of the
-    // script, and the players' gift of a trial outfit for the wardrobe step that follows
+    // a tutorial match (on the hall tutorial's map, the second, with four seats): the car and the
+    // tiger in place of the map's blocks, the numbers of the script, and the players' gift of a
+    // trial outfit for the wardrobe step that follows
     private void beginTutorial(Match match)
     {
         Dictionary<string, Queue<int>> dic_numbers = new Dictionary<string, Queue<int>>();

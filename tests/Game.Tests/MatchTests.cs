@@ -50,14 +50,16 @@ public class MatchTests
         return p;
     }
 
-    /// <summary>A single-player room (the player and AI seats) on the first map or the one named on the map strip, started.</summary>
-    private Player singleMatch(World world, string name, string mapName = null, string scene = map1)
+    /// <summary>A single-player room (the player and AI seats) on a map of map.xml, the first by default, started.</summary>
+    private Player singleMatch(World world, string name, int mapId = 1)
     {
+        MapConfigModel map = world.server.getMapConfig(mapId);
         Player p = inHall(world, name);
         p.Send("click btn_single");
-        if (mapName != null)
+        // the map strip starts on the first map; a tap on another map's card centres it
+        if (mapId != 1)
         {
-            p.Send("click " + mapName);
+            p.Send("click " + map.Name);
             p.Send("wait 1");
         }
         p.Send("input input_roomName room01");
@@ -65,7 +67,7 @@ public class MatchTests
         see(p, "label_roomName: room01");
         Assert.True(shows(p, l => l.Contains("inRoomPanel/btn_begin button enabled")), p.Output);
         p.Send("click btn_begin");
-        see(p, "scene: " + scene, 60);
+        see(p, "scene: " + map.Pic_Name, 60);
         return p;
     }
 
@@ -321,7 +323,7 @@ public class MatchTests
         using (World world = new World())
         {
             // the square's longer road and three AI seats: some AI stays near long enough for the snail
-            Player p = singleMatch(world, "tester01", "欢乐广场", "map_forest_2");
+            Player p = singleMatch(world, "tester01", 2);
             order(p, 4);
             string me = playerId(world, "tester01");
             List<string> used = new List<string>();
