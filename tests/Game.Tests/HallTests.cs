@@ -41,6 +41,8 @@ public class HallTests
         }
         p.Send("click btn_createRoom");
         Assert.True(p.WaitFor("label_roomName: " + room), p.Output);
+        // a frame of the opened room: its controller starts, and hears who joins
+        p.Ui();
     }
 
     private static void createNew(Player p, string room, bool single = false)
@@ -51,6 +53,8 @@ public class HallTests
         p.Send("input input_roomName " + room);
         p.Send("click btn_createRoom");
         Assert.True(p.WaitFor("label_roomName: " + room), p.Output);
+        // a frame of the opened room: its controller starts, and hears who joins
+        p.Ui();
     }
 
     /// <summary>The room list's items, refreshed; the New set opens the list first.</summary>
