@@ -173,15 +173,14 @@ public class FriendItemsController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Destroys the matching item but leaves it in ls_friends and ls_roles.
+    /// Removes the matching item as the overload above does.
     /// </summary>
     public void delAFriend(string playerId, string roleId)
     {
         FriendItem friendItem = this.ls_friends.Where(item => item.rolePlayerInfo.PlayerID == playerId && item.rolePlayerInfo.RoleID == roleId).FirstOrDefault();
         if (friendItem != null)
         {
-            NGUITools.DestroyImmediate(friendItem.gameObject);
-            this.resetPositionFriend();
+            this.delAFriend(friendItem);
         }
     }
 

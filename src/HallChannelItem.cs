@@ -38,7 +38,7 @@ public class HallChannelItem : MonoBehaviour {
 
 	// Use this for initialization
 	public void init () {
-	
+        this.label_channelName.text = GlobalController.channelConfigModel.Name;
 	}
 
     public void initBusyState()

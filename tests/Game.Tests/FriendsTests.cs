@@ -165,6 +165,9 @@ public class FriendsTests
             Assert.NotNull(p2.UiLine(foundRow + "btn_addFriend button enabled"));
             p2.Send("click btn_myFriends");
             Assert.DoesNotContain(p2.Ui(), l => l.Contains(friendRow));
+            befriend(p1, "alice1", p2, "bobby2");
+            p1.Dispose();
+            Assert.NotNull(p2.UiLine(friendRow + "label_onLine label \"离线\""));
         }
     }
 

@@ -344,6 +344,8 @@ public class HallTests
             enterHall(p1, "owner01", false);
             enterHall(p2, "guest01", true);
             Assert.NotNull(p1.UiLine("channel/star1 sprite star_bright"));
+            foreach (Player p in new[] { p1, p2 })
+                Assert.NotNull(p.UiLine("channel/label_channelName label \"" + world.server.channels()[0].Name + "\""));
             p2.Send("click btn_competition");
             Assert.True(p2.WaitFor("label_title: " + Flag.funcNotOpen), p2.Output);
             p1.Send("click btn_exitHall");
