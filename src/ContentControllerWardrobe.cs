@@ -46,9 +46,16 @@ public class ContentController : PackagesController
         init(ls_content);
     }
 
+    /// <summary>
+    /// The items' days are shown anew, so a purchase or renewal made since shows too.
+    /// </summary>
     public void showContent()
     {
         contentPanel.gameObject.SetActive(true);
+        foreach (Package package in new Package[] { dressPackage, motionPackage, soundPackage, petPackage })
+        {
+            package.refreshPayDay();
+        }
     }
 
     public void hideContent()
@@ -106,24 +113,28 @@ public class ContentController : PackagesController
     {
         initPackage(dressPackage, ls_content);
         shopController.updateDressContentItems(ls_content);
+        dressPackage.refreshPayDay();
     }
 
     void initMotion(List<Content> ls_content)
     {
         initPackage(motionPackage, ls_content);
         shopController.updateMotionContentItems(ls_content);
+        motionPackage.refreshPayDay();
     }
 
     void initSound(List<Content> ls_content)
     {
         initPackage(soundPackage, ls_content);
         shopController.updateSoundContentItems(ls_content);
+        soundPackage.refreshPayDay();
     }
 
     void initPet(List<Content> ls_content)
     {
         initPackage(petPackage, ls_content);
         shopController.updatePetContentItems(ls_content);
+        petPackage.refreshPayDay();
     }
 
     /// <summary>

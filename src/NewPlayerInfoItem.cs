@@ -60,9 +60,9 @@ public class NewPlayerInfoItem : MonoBehaviour {
         label_diamond.text = GlobalController.myInfo.Diamond + string.Empty;
         sprite_headphoto.spriteName ="h_"+ role.RoleID;
 
-        this.label_vicAndfail.text = string.Format("{0}胜{1}败", GlobalController.myInfo.VictoryNum, GlobalController.myInfo.FailNum);
+        this.label_vicAndfail.text = string.Format("{0}胜{1}败", currentRole.VictoryNum, currentRole.FailNum);
         // A zero total is handled separately to avoid dividing by zero.
-        int sumNum = GlobalController.myInfo.VictoryNum + GlobalController.myInfo.FailNum;
+        int sumNum = currentRole.VictoryNum + currentRole.FailNum;
         if (sumNum == 0)
         {
             label_Winningpercentage.text = "0.0%";

@@ -251,6 +251,8 @@ public class MatchTests
                 Assert.Equal(GameConfig.getCoin(2000, won), world.server.getAccountByName("tester01").info.Money);
                 Assert.Equal(Room.RoomState.Waiting, world.server.dic_rooms.Values.Single().room.MRoomState);
             }
+            p.Send("click btn_exitRoom");
+            Assert.True(shows(p, l => l.EndsWith("playerInfo/label_vicAndfail label \"" + (won > 0 ? "1胜0败" : "0胜1败") + "\"")), p.Output);
         }
     }
 

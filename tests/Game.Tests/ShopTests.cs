@@ -188,6 +188,7 @@ public class ShopTests
             Assert.True(p.WaitFor("label_roomName: closet"), p.Output);
 
             p.Send("click btn_wardrobe");
+            Assert.NotNull(p.UiLine("hair_1/label_leftDay label \"7天\""));
             p.Send("click hair_1");
             p.Send("click walk_1");
             p.Send("click random_hair");
