@@ -849,6 +849,11 @@ public partial class GameServer
                 account.info.Money = GameConfig.getCoin(account.info.Money, score.WinCoin);
                 account.info.VictoryNum += score.Victory ? 1 : 0;
                 account.info.FailNum += score.Victory ? 0 : 1;
+                // one who left hears no scores: its coins come as a money push
+                if (!matchSessions(match).Any(item => item.playerId == player.PlayerID))
+                {
+                    sendMoney(account);
+                }
             }
         }
         sendToMatch(match, res, MSGType.MSGResVictory);

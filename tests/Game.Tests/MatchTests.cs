@@ -549,6 +549,11 @@ public class MatchTests
                 Thread.Sleep(4000);
             }
             Assert.NotEqual(from, at(world, guest));
+            playToTheScores(ps[0]);
+            int money;
+            lock (world.server.stateLock)
+                money = world.server.getAccountByName("guest01").info.Money;
+            Assert.True(shows(ps[1], l => l.EndsWith("playerInfo/label_coin label \"" + money + "\"")), ps[1].Output);
         }
     }
 }
