@@ -169,14 +169,14 @@ namespace Start
                     case "input":
                         input(words[1], rest.Substring(words[1].Length).Trim());
                         break;
-                    case "call":
-                        call(words[1], words.Skip(2).ToArray());
-                        break;
                     case "tap":
                         tap(rest);
                         break;
                     case "drag":
-                        drag(words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
+                        pointer(points(words), 1);
+                        break;
+                    case "pinch":
+                        pointer(points(words), 2);
                         break;
                     case "pause":
                         PlayerLoop.Pause(true);
@@ -217,7 +217,10 @@ namespace Start
                 UIToggle toggle = go.GetComponent<UIToggle>();
                 UISprite sprite = go.GetComponent<UISprite>();
                 QuadTexture4Ngui quad = go.GetComponent<QuadTexture4Ngui>();
-                if (inputField != null)
+                UIPopupList popup = go.GetComponent<UIPopupList>();
+                if (popup != null)
+                    Out.WriteLine(path(go) + " popup \"" + popup.value + "\"");
+                else if (inputField != null)
                     Out.WriteLine(path(go) + " input \"" + inputField.value + "\"");
                 else if (toggle != null)
                     Out.WriteLine(path(go) + " toggle " + toggle.value);
@@ -230,6 +233,9 @@ namespace Start
                 else if (quad != null && !string.IsNullOrEmpty(quad.spriteName))
                     Out.WriteLine(path(go) + " sprite " + quad.spriteName);
             }
+            Camera main = Camera.main;
+            if (main != null && main.orthographic)
+                Out.WriteLine(path(main.gameObject) + " camera " + main.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) + " " + main.transform.position.z.ToString("0.00", CultureInfo.InvariantCulture) + " size " + main.orthographicSize.ToString("0.00", CultureInfo.InvariantCulture));
             Out.WriteLine("(end of ui)");
         }
 
@@ -245,45 +251,30 @@ namespace Start
             EventDelegate.Execute(field.onSubmit);
         }
 
-        private void call(string target, string[] args)
-        {
-            int dot = target.LastIndexOf('.');
-            string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
-            Type type = typeof(Flag).Assembly.GetType(typeName);
-            foreach (GameObject go in PlayerLoop.Objects.ToList())
-            {
-                Component mb = go == null || !go.activeInHierarchy ? null : go.GetComponent(type);
-                if (mb == null)
-                    continue;
-                MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-                    .First(x => x.Name == methodName && x.GetParameters().Length == args.Length);
-                object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-                m.Invoke(mb, values);
-                return;
-            }
-            throw new ArgumentException("no active " + typeName);
-        }
-
         private void tap(string name)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(need(name).transform.position);
-            pointer(new[] { p.x, p.y });
+            pointer(new[] { p.x, p.y }, 1);
         }
 
-        private void drag(float[] xy)
+        private static float[] points(string[] words)
         {
-            pointer(xy);
+            return words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
         }
 
-        private void pointer(float[] xy)
+        /// <summary>The fingers pressed at the first step's screen points, moved through the others, released.</summary>
+        private void pointer(float[] xy, int fingers)
         {
-            for (int i = 0; i + 1 < xy.Length; i += 2)
+            int step = 2 * fingers;
+            Vector3[] at = null;
+            for (int i = 0; i + step <= xy.Length; i += step)
             {
-                PlayerLoop.SetPointer(new Vector3(xy[i], xy[i + 1], 0), true);
+                at = Enumerable.Range(0, fingers).Select(f => new Vector3(xy[i + 2 * f], xy[i + 2 * f + 1], 0)).ToArray();
+                PlayerLoop.SetPointer(at, true);
                 Frame();
                 Frame();
             }
-            PlayerLoop.SetPointer(new Vector3(xy[xy.Length - 2], xy[xy.Length - 1], 0), false);
+            PlayerLoop.SetPointer(at, false);
             Frame();
         }
     }

@@ -83,7 +83,8 @@ namespace Start
             Camera camera = go.AddComponent<Camera>();
             camera.orthographic = true;
             camera.cullingMask = ~(1 << LayerMask.NameToLayer("UI"));
-            go.AddComponent<MyTouchCamera>();
+            // the closest zoom shows a few tiles; the rest of the bounds come from NewCameraController.initCamera
+            go.AddComponent<MyTouchCamera>().minOrthSize = 1;
             go.AddComponent<NewCameraController>().offsetZ = 0;
         }
 

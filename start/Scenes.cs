@@ -64,6 +64,8 @@ namespace Start
             wire.Attach<AudioManager>(global);
             MsgboxUtils box = wire.Add<MsgboxUtils>(global, "msgBox");
             box.gameObject.AddComponent<UIPanel>();
+            Wire.OnClick(wire.Add<UIButton>(box.gameObject, "btn_confirm"), box, "confirm");
+            Wire.OnClick(wire.Add<UIButton>(box.gameObject, "btn_cancel"), box, "cancel");
             box.gameObject.SetActive(false);
             wire.Attach<GlobalController>(global);
             MyUIToolTip tip = wire.Attach<MyUIToolTip>(global);

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIPopupList: a drop-down list of items, each with its data, and the chosen one.
+// Stand-in for NGUI's UIPopupList: a drop-down list of items, each with its data, and the chosen one;
+// a tap opens the list's entries under it, and a tap on an entry chooses it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ public class UIPopupList : UIWidgetContainer
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField] string mSelectedItem;
+    GameObject mChild;
 
     public string value
     {
@@ -35,6 +37,29 @@ public class UIPopupList : UIWidgetContainer
         {
             int index = items.IndexOf(mSelectedItem);
             return index > -1 && index < itemData.Count ? itemData[index] : null;
+        }
+    }
+
+    // a label an entry, named by its text; a tap on one chooses it and closes the list, as does another tap on the list
+    void OnClick()
+    {
+        if (mChild != null)
+        {
+            NGUITools.Destroy(mChild);
+            return;
+        }
+        mChild = NGUITools.AddChild(gameObject);
+        mChild.name = "Drop-down List";
+        foreach (string item in items)
+        {
+            GameObject entry = NGUITools.AddChild(mChild);
+            entry.name = item;
+            entry.AddComponent<UILabel>().text = item;
+            UIEventListener.Get(entry).onClick = go =>
+            {
+                NGUITools.Destroy(mChild);
+                value = item;
+            };
         }
     }
 

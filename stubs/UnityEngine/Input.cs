@@ -1,4 +1,4 @@
-// Stands in for Unity's Input, Touch and TouchPhase: one pointer fed by PlayerLoop.SetPointer, seen as the mouse and as a single touch.
+// Stands in for Unity's Input, Touch and TouchPhase: the fingers fed by PlayerLoop.SetPointer (one, or two for a pinch), the first also seen as the mouse.
 using System;
 using System.Collections.Generic;
 
@@ -23,58 +23,59 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly Queue<KeyValuePair<Vector3, bool>> s_queue = new Queue<KeyValuePair<Vector3, bool>>();
-        static Vector3 s_position;
-        static Vector3 s_lastPosition;
+        static readonly Queue<KeyValuePair<Vector3[], bool>> s_queue = new Queue<KeyValuePair<Vector3[], bool>>();
+        static Vector3[] s_positions = { Vector3.zero };
+        static Vector3[] s_lastPositions = s_positions;
         static bool s_down;
         static bool s_lastDown;
-        static Touch s_touch;
-        static int s_touchCount;
+        static Touch[] s_touches = new Touch[0];
 
-        internal static void enqueue(Vector3 position, bool down)
+        internal static void enqueue(Vector3[] positions, bool down)
         {
-            s_queue.Enqueue(new KeyValuePair<Vector3, bool>(position, down));
+            s_queue.Enqueue(new KeyValuePair<Vector3[], bool>(positions, down));
         }
 
         // Takes the next queued pointer state, one a frame, so a press and its release fall in different frames.
         internal static void advance()
         {
             s_lastDown = s_down;
-            s_lastPosition = s_position;
+            s_lastPositions = s_positions;
             if (s_queue.Count > 0)
             {
-                KeyValuePair<Vector3, bool> next = s_queue.Dequeue();
-                s_position = next.Key;
+                KeyValuePair<Vector3[], bool> next = s_queue.Dequeue();
+                s_positions = next.Key;
                 s_down = next.Value;
             }
-            s_touchCount = s_down || s_lastDown ? 1 : 0;
-            if (s_touchCount == 0)
-                return;
-            TouchPhase phase;
-            if (!s_lastDown)
-                phase = TouchPhase.Began;
-            else if (!s_down)
-                phase = TouchPhase.Ended;
-            else
-                phase = s_position != s_lastPosition ? TouchPhase.Moved : TouchPhase.Stationary;
-            s_touch = new Touch
+            s_touches = new Touch[s_down || s_lastDown ? s_positions.Length : 0];
+            for (int i = 0; i < s_touches.Length; i++)
             {
-                fingerId = 0,
-                position = s_position,
-                deltaPosition = phase == TouchPhase.Began ? Vector2.zero : (Vector2)(s_position - s_lastPosition),
-                phase = phase
-            };
+                Vector3 last = i < s_lastPositions.Length ? s_lastPositions[i] : s_positions[i];
+                TouchPhase phase;
+                if (!s_lastDown)
+                    phase = TouchPhase.Began;
+                else if (!s_down)
+                    phase = TouchPhase.Ended;
+                else
+                    phase = s_positions[i] != last ? TouchPhase.Moved : TouchPhase.Stationary;
+                s_touches[i] = new Touch
+                {
+                    fingerId = i,
+                    position = s_positions[i],
+                    deltaPosition = phase == TouchPhase.Began ? Vector2.zero : (Vector2)(s_positions[i] - last),
+                    phase = phase
+                };
+            }
         }
 
         internal static void reset()
         {
             s_queue.Clear();
-            s_position = s_lastPosition = Vector3.zero;
+            s_positions = s_lastPositions = new[] { Vector3.zero };
             s_down = s_lastDown = false;
-            s_touchCount = 0;
+            s_touches = new Touch[0];
         }
 
-        public static Vector3 mousePosition { get { return s_position; } }
+        public static Vector3 mousePosition { get { return s_positions[0]; } }
 
         public static bool GetMouseButton(int button)
         {
@@ -106,18 +107,18 @@ namespace UnityEngine
             return name == "mouse 0" && GetMouseButtonUp(0);
         }
 
-        public static int touchCount { get { return s_touchCount; } }
+        public static int touchCount { get { return s_touches.Length; } }
 
         public static Touch GetTouch(int index)
         {
-            if (index < 0 || index >= s_touchCount)
+            if (index < 0 || index >= s_touches.Length)
                 throw new ArgumentException("Index out of bounds.");
-            return s_touch;
+            return s_touches[index];
         }
 
         public static Touch[] touches
         {
-            get { return s_touchCount == 0 ? new Touch[0] : new Touch[] { s_touch }; }
+            get { return (Touch[])s_touches.Clone(); }
         }
     }
 }

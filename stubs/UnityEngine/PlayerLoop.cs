@@ -58,9 +58,10 @@ namespace UnityEngine
                 SoundPlayed(source, clip);
         }
 
-        public static void SetPointer(Vector3 screenPos, bool down)
+        // the fingers' screen points (one, or two for a pinch); the first is also the mouse
+        public static void SetPointer(Vector3[] fingers, bool down)
         {
-            Input.enqueue(screenPos, down);
+            Input.enqueue(fingers, down);
         }
 
         // One frame: time and input, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, destroys, level loads.

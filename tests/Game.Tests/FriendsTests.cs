@@ -43,7 +43,7 @@ public class FriendsTests
         Assert.NotNull(a.UiLine(foundRow + "label_name label \"" + nameB + "\""));
         a.Send("click btn_addFriend");
         Assert.True(b.WaitFor("label_title: " + nameA + " " + Flag.reqAddUFriend), b.Output);
-        b.Send("call MsgboxUtils.confirm");
+        b.Send("click msgBox/btn_confirm");
         Assert.NotNull(a.UiLine(friendRow + "label_name label \"" + nameB + "\""));
     }
 
@@ -71,7 +71,7 @@ public class FriendsTests
 
             Player p1 = comeBack(world, "alice1");
             Assert.True(p1.WaitFor("label_title: bobby2 " + Flag.reqAddUFriend), p1.Output);
-            p1.Send("call MsgboxUtils.confirm");
+            p1.Send("click msgBox/btn_confirm");
             p1.Send("click btn_friend");
             Assert.NotNull(p1.UiLine(friendRow + "label_name label \"bobby2\""));
             Assert.NotNull(p1.UiLine(friendRow + "label_onLine label \"在线\""));
@@ -117,7 +117,7 @@ public class FriendsTests
             p1.Send("click seat2");
             p1.Send("click btn_addFriend");
             Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p2.Output);
-            p2.Send("call MsgboxUtils.confirm");
+            p2.Send("click msgBox/btn_confirm");
             p2.Send("click btn_friend");
             Assert.NotNull(p2.UiLine(friendRow + "label_name label \"alice1\""));
             p1.Send("click btn_friend");
@@ -138,7 +138,7 @@ public class FriendsTests
             Assert.NotNull(p1.UiLine(foundRow + "label_name label \"bobby2\""));
             p1.Send("click btn_addFriend");
             Assert.True(p2.WaitFor("label_title: alice1 " + Flag.reqAddUFriend), p2.Output);
-            p2.Send("call MsgboxUtils.cancel");
+            p2.Send("click msgBox/btn_cancel");
             p2.Send("click btn_friend");
             p2.Send("wait 2");
             Assert.DoesNotContain(p2.Ui(), l => l.Contains("friendItem(Clone)"));
@@ -187,6 +187,9 @@ public class FriendsTests
             Assert.NotNull(p2.UiLine("label_totalNoLook label \"\""));
 
             p1.Send("click btn_privateChat");
+            p1.Send("click popupList_friend");
+            p1.Send("click Drop-down List/bobby2");
+            Assert.NotNull(p1.UiLine("popupList_friend popup \"bobby2\""));
             p1.Send("input privateChat/input_msg psst");
             Assert.True(p2.WaitFor("label_privateChatNoLook: 1"), p2.Output);
             p2.Send("click btn_privateChat");
@@ -215,14 +218,14 @@ public class FriendsTests
             createRoom(p1, "room01");
             p1.Send("click " + friendRow + "btn_invite");
             Assert.True(p2.WaitFor("label_title: alice1 邀请你加入房间?"), p2.Output);
-            p2.Send("call MsgboxUtils.cancel");
+            p2.Send("click msgBox/btn_cancel");
             p2.Send("wait 2");
             Assert.Null(p2.UiLine("label_roomName label \"room01\"", 1));
             Assert.NotNull(p1.UiLine("seat2/label_name label \"\""));
 
             p1.Send("click " + friendRow + "btn_invite");
             Assert.True(p2.WaitFor("label_title: alice1 邀请你加入房间?"), p2.Output);
-            p2.Send("call MsgboxUtils.confirm");
+            p2.Send("click msgBox/btn_confirm");
             Assert.True(p2.WaitFor("label_roomName: room01"), p2.Output);
             Assert.NotNull(p1.UiLine("seat2/label_name label \"bobby2\""));
             lock (world.server.stateLock)

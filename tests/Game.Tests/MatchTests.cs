@@ -537,7 +537,7 @@ public class MatchTests
             Player[] ps = twoPlayerMatch(world);
             string guest = playerId(world, "guest01");
             ps[1].Send("click btn_leave");
-            ps[1].Send("call MsgboxUtils.confirm");
+            ps[1].Send("click msgBox/btn_confirm");
             see(ps[1], "scene: hall", 60);
             lock (world.server.stateLock)
                 Assert.Null(world.server.getSeat(world.server.dic_rooms.Values.Single(), guest));

@@ -122,7 +122,7 @@ public class SessionTests
             lock (world.server.stateLock)
                 session(world).close();
             Assert.True(p.WaitFor("label_title: " + Flag.connectClose), p.Output);
-            p.Send("call MsgboxUtils.confirm");
+            p.Send("click msgBox/btn_confirm");
             Assert.True(p.WaitFor("scene: welcome"), p.Output);
             Assert.True(p.WaitFor("scene: login", 60), p.Output);
             p.Send("click btn_login");
@@ -295,7 +295,7 @@ public class SessionTests
             Assert.True(p.WaitFor("label_des: 欢迎进入游戏中", 60), p.Output);
             p.Send("click btn_leave");
             p.Send("wait 1");
-            p.Send("call MsgboxUtils.confirm");
+            p.Send("click msgBox/btn_confirm");
             Assert.True(p.WaitFor("scene: hall", 60), p.Output);
             Assert.True(p.WaitFor("label_des: 恭喜你,获得系统随机赠送一套3天试用的装扮"), p.Output);
             p.Send("wait 2");
