@@ -266,6 +266,8 @@ namespace Start
         private void pointer(float[] xy, int fingers)
         {
             int step = 2 * fingers;
+            if (xy.Length < step)
+                throw new ArgumentException("an X Y a finger");
             Vector3[] at = null;
             for (int i = 0; i + step <= xy.Length; i += step)
             {

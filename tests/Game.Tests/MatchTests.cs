@@ -468,6 +468,8 @@ public class MatchTests
                     steps = stepsTo(from, board.ls_crossings[0]) > 0 ? stepsTo(from, board.ls_crossings[0]) : stepsTo(from, board.fork);
                 ps[i].Send("click num" + steps);
                 Thread.Sleep(4000);
+                // a slow machine: the clients may not have reported the walk yet
+                Assert.True(SpinWait.SpinUntil(() => server(world, m => m.phase) != Match.Phase.Moving, 25000), ps[i].Output);
             }
             string chooser = server(world, m => m.chooser);
             Assert.Equal(Match.Phase.Choosing, server(world, m => m.phase));
