@@ -235,7 +235,7 @@ namespace Start
             }
             Camera main = Camera.main;
             if (main != null && main.orthographic)
-                Out.WriteLine(path(main.gameObject) + " camera " + main.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) + " " + main.transform.position.z.ToString("0.00", CultureInfo.InvariantCulture) + " size " + main.orthographicSize.ToString("0.00", CultureInfo.InvariantCulture));
+                Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} camera {1:0.00} {2:0.00} size {3:0.00}", path(main.gameObject), main.transform.position.x, main.transform.position.z, main.orthographicSize));
             Out.WriteLine("(end of ui)");
         }
 
