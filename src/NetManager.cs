@@ -236,7 +236,9 @@ public class NetManager : MonoBehaviour {
     {
         IPEndPoint udpRemoteEP = new IPEndPoint(IPAddress.Parse(remoteIp), udpRemotePort);
         udpGetNumRemoteService = new NetPacketUdpAsynService(UdpGetNumRemoteClient, udpRemoteEP);
+        udpGetNumRemoteService.OnReceivedPacket += localRemoteService_OnReceivedPacket;
         udpGetNumRemoteService.SendObject(obj, msgType);
+        udpGetNumRemoteService.ReceivePacket();
     }
 
     #endregion

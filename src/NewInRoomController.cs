@@ -27,6 +27,7 @@ public class NewInRoomController : MonoBehaviour {
     public NewHallController hallController;
     public ChatController chatController;
     public ChatSendController roomChatController;
+    public SoundUtils soundUtils;
 
     public  UIPanel coverPanel;
     public NewPlayerItemsController playerItemsController;
@@ -42,10 +43,12 @@ public class NewInRoomController : MonoBehaviour {
         NetManager.getInstance().registMsg(MSGType.MSGResBeginGame, onMSGResBeginGame);
         NetManager.getInstance().registMsg(MSGType.MSGResExitRoom, onMSGResExitRoom);
         NetManager.getInstance().registMsg(MSGType.MSGReqKickPlayer, onMSGReqKickPlayer);
+        soundUtils.sound_completeEvent += new EventHandler<MotionEventArgs>(soundUtils_soundqueue_completeEvent);
 	}
 
     void OnDestroy()
     {
+        soundUtils.sound_completeEvent -= new EventHandler<MotionEventArgs>(soundUtils_soundqueue_completeEvent);
     }
 
     /// <summary>
@@ -148,12 +151,15 @@ public class NewInRoomController : MonoBehaviour {
 
             if (msg.isjoin)
             {
+                RolePlayerInfo rpi = roomInfo.PlayInfos.Where(item => item.PlayerID == msg.operatePlayerId).FirstOrDefault();
+                setEntranceSound(msg.operatePlayerId, rpi.RoleID, msg.joinSound);
             }
         }
     }
 
     public void setEntranceSound(string playerId,string roleId,string entranceSound)
     {
+        soundUtils.setQueueSound(new MotionEventArgs() { PlayerId = playerId, RoleId = roleId, BundleName = Utils.getSound(entranceSound, "入场音", string.Empty), Origin = this });
     }
 
     /// <summary>

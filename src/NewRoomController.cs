@@ -61,6 +61,7 @@ public class NewRoomController : MonoBehaviour
                     //打开房间内界面
                     hallController.createRoom(msg.roomInfo);
                     updateRoom(msg.roomInfo);
+                    hallController.inRoomController.setEntranceSound(GlobalController.myInfo.Id, GlobalController.rolePlayerInfo.RoleID, msg.joinSound);
                     break;
                 case "房间不存在":
                     //移除不存在房间

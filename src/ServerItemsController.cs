@@ -26,6 +26,10 @@ public class ServerItemsController : MonoBehaviour
 
     void initAllCurNum()
     {
+        foreach (ServerConfigModel serverConfigModel in Flag.serverConfigs.ServerConfigModel)
+        {
+            MSGSend.sendMSGGetServerNum(serverConfigModel.RemoteUdpServerIp, serverConfigModel.UdpRemotePort);
+        }
     }
 
     void onMSGResGetServerNum(object obj)

@@ -1943,6 +1943,7 @@ public class Utils : MonoBehaviour
 
     public static void toAppstoreURL()
     {
+        Application.OpenURL(Flag.appstoreUrl);
     }
     public static string getRoleOnLHeadPhoto(string roleId)
     {//mrz-tx

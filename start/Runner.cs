@@ -36,6 +36,7 @@ namespace Start
                 if (AudioListener.volume > 0 && !source.mute)
                     Out.WriteLine("sound: " + clip.name);
             };
+            PlayerLoop.URLOpened += url => Out.WriteLine("url: " + url);
             Scenes.Register(this);
         }
 

@@ -210,6 +210,7 @@ namespace Start
 
             // the seats; the start-or-ready button is the in-room panel's
             NewInRoomController inRoom = hallKeep<NewInRoomController>(wire, inRoomPanel, "inRoom");
+            inRoom.soundUtils = loaders.sounds;
             inRoom.btn_begin = wire.Add<UIButton>(inRoomPanel, "btn_begin");
             NewPlayerItemsController players = hallPart<NewPlayerItemsController>(wire, inRoomPanel, "players", c =>
             {

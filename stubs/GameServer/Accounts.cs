@@ -1,5 +1,6 @@
 // Stand-in for the game's server: accounts, roles, channels and the hall (login and choose-role scenes)
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TcpLabCommon;
 
@@ -29,6 +30,7 @@ public partial class GameServer
         on<MSGReqCreateRole>(MSGType.MSGReqCreateRole, onMSGReqCreateRole);
         on<MSGReqGetAllChannelNum>(MSGType.MSGReqGetAllChannelNum, onMSGReqGetAllChannelNum);
         on<MSGReqGetAChannelNum>(MSGType.MSGReqGetAChannelNum, onMSGReqGetAChannelNum);
+        on<MSGReqGetServerNum>(MSGType.MSGReqGetServerNum, onMSGReqGetServerNum);
         on<MSGReqEnterHall>(MSGType.MSGReqEnterHall, onMSGReqEnterHall);
         on<MSGReqLeaveHall>(MSGType.MSGReqLeaveHall, onMSGReqLeaveHall);
         sessionClosed += session =>
@@ -229,6 +231,22 @@ public partial class GameServer
         MSGResGetAChannelNum res = new MSGResGetAChannelNum();
         res.number = sessionsInChannel(msg.channelId).Count;
         session.send(res, MSGType.MSGResGetAChannelNum);
+    }
+
+    // asked over UDP by the login screen's server list: this server's entry of the web root's
+    // server.xml (the one with its UDP port) and the players logged in now
+    private void onMSGReqGetServerNum(Session udp, MSGReqGetServerNum msg)
+    {
+        ServerConfigs serverConfigs = new XmlSerializerUtils<ServerConfigs>().Deserialize(Path.Combine(webRoot, "android", "server.xml"));
+        ServerConfigModel own = serverConfigs.ServerConfigModel.FirstOrDefault(item => item.UdpRemotePort == udpPort);
+        if (own == null)
+        {
+            return;
+        }
+        MSGResGetServerNum res = new MSGResGetServerNum();
+        res.serverId = own.Id;
+        res.currentNum = ls_sessions.Count(item => item.account != null);
+        sendUdp(res, MSGType.MSGResGetServerNum);
     }
 
     // a new player names the account here; a role the account lacks is added with its name

@@ -67,6 +67,8 @@ public partial class GameServer
 
     private TcpListener tcpListener;
     private UdpClient udpClient;
+    // the sender of the datagram being handled
+    private IPEndPoint udpSender;
     private bool running;
 
     // the state of all areas is touched only under this lock
@@ -265,8 +267,15 @@ public partial class GameServer
             {
                 continue;
             }
+            udpSender = remote;
             dispatch(null, msgType, new MemoryStream(data, NetPacketHead.HEAD_SIZE, len));
         }
+    }
+
+    // an answer to the datagram being handled, to the address it came from
+    public void sendUdp(object msg, MSGType msgType)
+    {
+        new NetPacketUdpAsynService(udpClient, udpSender).SendObject(msg, msgType);
     }
     #endregion
 

@@ -1,4 +1,4 @@
-// Stands in for Unity's Application: a desktop player's platform and folders, and level loading.
+// Stands in for Unity's Application: a desktop player's platform and folders, level loading, and opening an address.
 namespace UnityEngine
 {
     public static class Application
@@ -22,6 +22,11 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             return PlayerLoop.requestLoad(levelName, true);
+        }
+
+        public static void OpenURL(string url)
+        {
+            PlayerLoop.urlOpened(url);
         }
     }
 }

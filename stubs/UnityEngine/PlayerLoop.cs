@@ -58,6 +58,15 @@ namespace UnityEngine
                 SoundPlayed(source, clip);
         }
 
+        // Raised by Application.OpenURL: a device would open the address, the start tells it.
+        public static event Action<string> URLOpened;
+
+        internal static void urlOpened(string url)
+        {
+            if (URLOpened != null)
+                URLOpened(url);
+        }
+
         // the fingers' screen points (one, or two for a pinch); the first is also the mouse
         public static void SetPointer(Vector3[] fingers, bool down)
         {
@@ -129,6 +138,7 @@ namespace UnityEngine
             Time.reset();
             AudioListener.volume = 1f;
             SoundPlayed = null;
+            URLOpened = null;
             RenderTexture.active = null;
         }
 

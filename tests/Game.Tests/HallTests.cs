@@ -255,6 +255,9 @@ public class HallTests
             createNew(p1, "room01");
             joinFromList(p2, "room01", true);
             Assert.True(p1.WaitFor("label_name: guest01"), p1.Output);
+            // the owner and the joiner both hear the joiner's entrance
+            foreach (Player p in new[] { p1, p2 })
+                Assert.True(SpinWait.SpinUntil(() => p.Output.Contains("~entrance_"), 20000), p.Output);
             p2.Send("click btn_begin");
             Assert.NotNull(p1.UiLine("seat2/sprite_prepare sprite prepare"));
             Assert.NotNull(p1.UiLine("inRoomPanel/btn_begin button enabled"));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -48,7 +49,9 @@ public class LoginTests
             string serverXml = Path.Combine(world.webRoot, "android", "server.xml");
             string xml = File.ReadAllText(serverXml);
             int from = xml.IndexOf("<ServerConfigModels>"), to = xml.IndexOf("</ServerConfigModels>") + "</ServerConfigModels>".Length;
-            File.WriteAllText(serverXml, xml.Insert(to, xml.Substring(from, to - from).Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器")));
+            // one player online makes a server of MaxNum 1 busy; the second entry's UDP port answers nothing
+            string second = Regex.Replace(xml.Substring(from, to - from).Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器"), "<UdpRemotePort>\\d+", "<UdpRemotePort>1");
+            File.WriteAllText(serverXml, xml.Insert(to, second).Replace("<MaxNum>1000</MaxNum>", "<MaxNum>1</MaxNum>"));
 
             Player p = boot(world, newSet: newSet);
             Assert.Contains("UI Root/showServerItem/label_serverName label \"备用服务器\"", p.Ui());
@@ -62,6 +65,14 @@ public class LoginTests
             }
             else
                 quickRegist(p);
+            Player other = boot(world, "p2", newSet);
+            other.Send("click showServerItem");
+            Assert.NotNull(other.UiLine("grid/serverItem(Clone)/sprite_busyState sprite server_busy"));
+            List<string> ui = other.Ui();
+            int busy = ui.FindIndex(l => l.EndsWith("grid/serverItem(Clone)/sprite_busyState sprite server_busy"));
+            Assert.EndsWith("label_index label \"1\"", ui[ui.FindLastIndex(busy, l => l.Contains("grid/serverItem(Clone)/label_index"))]);
+            Assert.Contains(ui, l => l.EndsWith("grid/serverItem(Clone)/sprite_busyState sprite server_fluent"));
+            other.Dispose();
             p.Dispose();
 
             p = boot(world, newSet: newSet);

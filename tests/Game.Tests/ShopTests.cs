@@ -270,6 +270,7 @@ public class ShopTests
             Player p = inHall(world, "rater", loginsBefore: Flag.loginNumShowRating - 1);
             Assert.NotNull(p.UiLine("btn_rate button enabled"));
             p.Send("click btn_rate");
+            Assert.True(p.WaitFor("url: " + new XmlSerializerUtils<VersionConfigs>().Deserialize(Path.Combine(world.webRoot, "android", "version.xml")).AppstoreUrl), p.Output);
             Assert.True(serverHas(world, "rater", a => a.rated), p.Output);
             Assert.Null(p.UiLine("btn_rate", 2));
             Assert.Contains(Flag.isRatingBefore + "\tS\t" + Flag.yes, File.ReadAllText(Path.Combine(p.home, "persistent", "playerprefs.txt")));
