@@ -235,10 +235,15 @@ public class NetManager : MonoBehaviour {
     public void SendUdpObject(string remoteIp, int udpRemotePort, object obj, MSGType msgType)
     {
         IPEndPoint udpRemoteEP = new IPEndPoint(IPAddress.Parse(remoteIp), udpRemotePort);
+        // the client's first service receives the answers of all; it starts once its send has bound the client
+        bool receiving = null != udpGetNumRemoteService;
         udpGetNumRemoteService = new NetPacketUdpAsynService(UdpGetNumRemoteClient, udpRemoteEP);
-        udpGetNumRemoteService.OnReceivedPacket += localRemoteService_OnReceivedPacket;
         udpGetNumRemoteService.SendObject(obj, msgType);
-        udpGetNumRemoteService.ReceivePacket();
+        if (!receiving)
+        {
+            udpGetNumRemoteService.OnReceivedPacket += localRemoteService_OnReceivedPacket;
+            udpGetNumRemoteService.ReceivePacket();
+        }
     }
 
     #endregion
