@@ -34,6 +34,7 @@ public class testGenerateFile : MonoBehaviour {
 	IEnumerator getRandomFemaleNames()
 	{
 		yield return null;
+		femaleNames = File.ReadAllText(Utils.getFilePath(Flag.secondNameFeMaleFileDir)).Split(new char[] { '\r', '\n', ',' }, System.StringSplitOptions.RemoveEmptyEntries);
 	}
 
 	/// <summary>
@@ -65,9 +66,9 @@ public class testGenerateFile : MonoBehaviour {
 		{
 			int index = 0;
 			var targetPath = Utils.getFilePath(Flag.secondNameFeMaleFileDir);
-			// Integer division sets the file count. With 95 names at 40 per file, two files are
-			// written and the last 15 names are not.
-			for (int num =0;num < femaleNames.Length / perNum; num ++)
+			// The file count is rounded up. With 95 names at 40 per file, three files are written,
+			// the last with 15 names.
+			for (int num =0;num < (femaleNames.Length + perNum - 1) / perNum; num ++)
 			{
 				int itemNum = perNum;
 				if ((index + perNum) > femaleNames.Length)
@@ -76,8 +77,8 @@ public class testGenerateFile : MonoBehaviour {
 				}
 				// A target of names.txt becomes names1.txt, names2.txt and so on, beside it.
 				string realpath = Path.Combine(Path.GetDirectoryName(targetPath), Path.GetFileNameWithoutExtension(targetPath) + (num + 1) + Path.GetExtension(targetPath));
-				// OpenOrCreate does not truncate, so a longer existing file keeps its old tail.
-				FileStream fs=new FileStream(realpath, FileMode.OpenOrCreate);
+				// Create truncates an existing file, so a longer old file keeps no tail.
+				FileStream fs=new FileStream(realpath, FileMode.Create);
 				
 				StreamWriter sw=new StreamWriter(fs);
 				for (int i = 0; i < itemNum; i++)
@@ -101,7 +102,7 @@ public class testGenerateFile : MonoBehaviour {
 				// Only CRLF breaks become commas, so LF-only files pass through unchanged.
 				string content2 = content.Replace("\r\n", ",");
 				// Writes to the root of drive D under the same file name.
-				FileStream fs2 = new FileStream("D:\\" + Path.GetFileName(subdir[i]), FileMode.OpenOrCreate);
+				FileStream fs2 = new FileStream("D:\\" + Path.GetFileName(subdir[i]), FileMode.Create);
 				StreamWriter sw = new StreamWriter(fs2);
 				sw.Write(content2);
 				sw.Close();

@@ -34,13 +34,13 @@ public class testaddblobshadow : MonoBehaviour {
             
         
         // Computed once, so moving the light after Start does not change the shadow direction.
-        dir =  (lightTranform.position - destpos).normalized;  
+        dir =  (destpos - lightTranform.position).normalized;  
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-        // Offset is in the direction of the light, scaled by whole units; scale 0 puts the shadow
+        // Offset is away from the light, scaled by whole units; scale 0 puts the shadow
         // on the target.
         blobshadow.transform.position = targetpos.position + dir * scale;
 

@@ -115,9 +115,9 @@ public class testcreateDir : MonoBehaviour {
         //获取路径
         if (GUI.Button(new Rect(100, 0, 100, 100), "获取合并目录"))
         {
-            // GetDirectoryName drops the last segment; a backslash counts as a separator only on
-            // platforms that treat it as one.
-            string filepath = Path.Combine(dir, "testdir\\testfile");
+            // GetDirectoryName drops the last segment; a forward slash is a separator on every
+            // platform.
+            string filepath = Path.Combine(dir, "testdir/testfile");
 
             directoryName = Path.GetDirectoryName(filepath);
 

@@ -35,6 +35,7 @@ public class testgetab : MonoBehaviour {
         // Unload(false) frees the bundle but keeps the loaded atlas, so the sprite keeps its
         // textures.
         bundle.Unload(false);
+        www.Dispose();
     }
 
    public string getMyMotionPath()

@@ -27,12 +27,17 @@ public class testgetatlas : MonoBehaviour {
             Destroy(spriteAni);
         }
 
-        // The new animation goes on this object, not on the sprite's object, so the check above
-        // finds it only when both are the same object.
-        spriteAni = this.gameObject.AddComponent<UISpriteAnimation>();
+        // The new animation goes on the sprite's object, where the check above finds it on the
+        // next event.
+        spriteAni = sprite.gameObject.AddComponent<UISpriteAnimation>();
         spriteAni.loop = true;
         // Two frames per second, looping.
         spriteAni.framesPerSecond = 2;
+    }
+
+    void OnDestroy()
+    {
+        atlasUtils.completeEvent -= new System.EventHandler<MotionEventArgs>(atlasUtils_completeEvent);
     }
 	
 	

@@ -23,8 +23,8 @@ public class testloadwww : MonoBehaviour {
         WWW www = new WWW(filepath);
         yield return www;
 
-        // After yielding on WWW it is always done, so this check passes on error too.
-        if (www.isDone)
+        // A failed or missing file gives an error and no bundle.
+        if (www.error == null)
         {
             AssetBundle bundle = www.assetBundle;
 
@@ -33,5 +33,6 @@ public class testloadwww : MonoBehaviour {
             UIAtlas altas = obj.GetComponent<UIAtlas>();
             bundle.Unload(false);
          }
+        www.Dispose();
     }
 }

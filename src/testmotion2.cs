@@ -25,11 +25,17 @@ public class testmotion2 : MonoBehaviour {
     {
         if (GUI.Button(new Rect(0, 100, 100, 100), "启动动画"))
         {
-            // Subscribes on every press, so repeated presses log each clip several times.
+            // Removed before being added, so repeated presses log each clip once.
+            motionUtils2.motion_completeEvent -= new MotionUtils.MotionDel(motionUtils1_motion_completeEvent);
             motionUtils2.motion_completeEvent += new MotionUtils.MotionDel(motionUtils1_motion_completeEvent);
             motionUtils2.setQueueMotion(new MotionEventArgs() { RoleId = "boy", PlayerId = "1", BundleName = "idle_0" });
             motionUtils2.setQueueMotion(new MotionEventArgs() { RoleId = "girl", PlayerId = "1", BundleName = "idle_0" });
         }
+    }
+
+    void OnDestroy()
+    {
+        motionUtils2.motion_completeEvent -= new MotionUtils.MotionDel(motionUtils1_motion_completeEvent);
     }
 
     void motionUtils1_motion_completeEvent(object sender, System.EventArgs e)

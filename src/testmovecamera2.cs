@@ -87,14 +87,15 @@ public class testmovecamera2 : MonoBehaviour
                 // both points minus the screen size is twice that offset.
                 var dir =this.transform.TransformDirection((Vector3)(((oldTouchPositions[0] + oldTouchPositions[1]) - screen) *
                     camera.orthographicSize / screen.y));
-                // Moves toward the pinch midpoint, changes the zoom, then moves back by the same
-                // offset, so the spot under the fingers stays roughly in place.
+                // Moves toward the pinch midpoint, changes the zoom, then moves back by that offset
+                // at the new size, so the spot under the fingers stays in place.
                 transform.position =getFormatVect(dir,true);
+                float oldSize = camera.orthographicSize;
                 // Size is scaled by old/new distance: fingers spreading from 100 to 200 pixels
                 // halve the size, which zooms in twice.
                 camera.orthographicSize *= oldTouchDistance / newTouchDistance;
                 camera.orthographicSize = Mathf.Clamp(camera.orthographicSize,minOrthSize,maxOrthSize);
-                transform.position =getFormatVect(dir,false);
+                transform.position =getFormatVect(dir * camera.orthographicSize / oldSize,false);
 
                 oldTouchPositions[0] = newTouchPositions[0];
                 oldTouchPositions[1] = newTouchPositions[1];

@@ -36,7 +36,7 @@ public class testpoplist : MonoBehaviour {
 				UnityEngine.Debug.Log("item-->"+item);
 			}
 		}
-		if(GUI.Button(new Rect(0,400,100,100),"移除值")){
+		if(GUI.Button(new Rect(0,400,100,100),"移除值") && popupList.itemData.Contains(2)){
 			// The data value 2 is found first so the matching label can be removed at the same
 			// index before the data entry is removed; this keeps the two lists in step.
 			int index = popupList.itemData.IndexOf(2);
@@ -51,13 +51,13 @@ public class testpoplist : MonoBehaviour {
 			UnityEngine.Debug.Log(popupList.data == null);
 		}
 
-		if (GUI.Button (new Rect (100, 0, 100, 100), "修改第二个值")) {
+		if (GUI.Button (new Rect (100, 0, 100, 100), "修改第二个值") && popupList.itemData.Contains (3)) {
 			int index = popupList.itemData.IndexOf (3);
 			// The bracket code is NGUI colour markup inside the label.
 			popupList.items [index] = "张三[E61200]  2";
 		}
 
-		if (GUI.Button (new Rect (200, 0, 100, 100), "还原第二个值")) {
+		if (GUI.Button (new Rect (200, 0, 100, 100), "还原第二个值") && popupList.itemData.Contains (3)) {
 			int index = popupList.itemData.IndexOf (3);
 			popupList.items [index] = "张三";
 			// Setting the value selects the restored label so data can be read back.

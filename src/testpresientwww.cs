@@ -105,12 +105,16 @@ public class testpresientwww : MonoBehaviour
 		if(www.error != null)
 		{
 			label_des.text = www.error;
+			www.Dispose();
 			yield break;
 		}
 		
 		// The cast gives null if the main asset is another type, and then the next line throws.
 		CharacterElementHolder ceh = www.assetBundle.mainAsset as CharacterElementHolder;
 		label_des.text = ceh.content[0].bundleName;
+		// The bundle is unloaded so a second press can load it again.
+		www.assetBundle.Unload(false);
+		www.Dispose();
 	}
 	
 }

@@ -30,9 +30,8 @@ public class testroomid : MonoBehaviour {
             dic_allRooms[channelId].Add(room.Id, room);
         }
 
-        if (GUI.Button(new Rect(0, 100, 100, 100), "leaveroom"))
+        if (GUI.Button(new Rect(0, 100, 100, 100), "leaveroom") && dic_allRooms[channelId].Count > 0)
         {
-            // With no rooms, Range(0, 0) returns 0 and ElementAt throws.
             int randomIndex = Random.Range(0, dic_allRooms[channelId].Count);
             int roomId = dic_allRooms[channelId].ElementAt(randomIndex).Key;
             dic_allRooms[channelId].Remove(roomId);

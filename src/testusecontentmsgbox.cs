@@ -18,9 +18,8 @@ public class testusecontentmsgbox : MonoBehaviour {
         {
             Vector2 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.lastTouchPosition);
             Debug.Log(pos);
-            // X is clamped after the offset is added, Y before, so the Y offset can push past its
-            // bound.
-            transform.position = new Vector3(Mathf.Clamp(pos.x + offset.x, ClampOffsetX.x, ClampOffsetX.y), Mathf.Clamp(pos.y, ClampOffsetY.x, ClampOffsetY.y) + offset.y, 0);
+            // Both offsets are added before clamping, so the box stays inside its bounds.
+            transform.position = new Vector3(Mathf.Clamp(pos.x + offset.x, ClampOffsetX.x, ClampOffsetX.y), Mathf.Clamp(pos.y + offset.y, ClampOffsetY.x, ClampOffsetY.y), 0);
 
             // Local z is forced to 0 so the box stays on its parent's plane.
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);

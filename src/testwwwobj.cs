@@ -14,9 +14,14 @@ public class testwwwobj : MonoBehaviour {
 
     private void objUtils_completeEvent(object sender, EventArgs e)
     {
-        // Gives null unless the loader raises the event with a GameObject as sender.
-        GameObject go = sender as GameObject;
+        // The loader raises the event with itself as sender and the loaded object in the args.
+        GameObject go = (e as PetEventArgs).obj;
         Instantiate(go);
+    }
+
+    void OnDestroy()
+    {
+        objUtils.completeEvent -= objUtils_completeEvent;
     }
 
     void Update () {
