@@ -49,6 +49,7 @@ public class MotionUtils : MonoBehaviour
 				// A failed download is logged and skipped so the rest of the queue still loads.
 				if (www.error != null) {
 						Debug.Log ("www.error   " + www.error);
+						www.Dispose ();
 						isDoing = false;
 						startSetMotion ();
 						yield break;
@@ -63,6 +64,7 @@ public class MotionUtils : MonoBehaviour
 				}
 				// Unload(false) frees the bundle but keeps the clip already handed to listeners.
 				bundle.Unload(false);
+				www.Dispose ();
 				startSetMotion ();
 		}
 }

@@ -85,6 +85,11 @@ public class ObjUtils : MonoBehaviour
         WWW www = new WWW(getBasePath() + bundleName);
 
         yield return www;
+        if (www.error != null)
+        {
+            this.isDoing = false;
+            yield break;
+        }
 
         AssetBundle bundle = www.assetBundle;
 

@@ -57,7 +57,9 @@ public class SoundUtils : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError("www.error  !!!!!!!!!!!!!!!!!! " + www.error);
-            // On error isDoing stays true, so every later load is blocked.
+            // A failed load is skipped so the rest of the queue still loads.
+            isDoing = false;
+            startSetSound();
             yield break;
         }
 
@@ -83,6 +85,11 @@ public class SoundUtils : MonoBehaviour
         // again.
         WWW www = WWW.LoadFromCacheOrDownload(Utils.getSoundPath() + bundleName, 5);
         yield return www;
+        if (www.error != null)
+        {
+            isDoing = false;
+            yield break;
+        }
 
         AssetBundle bundle = www.assetBundle;//每次播放声音的时加载的？
         AudioClip clip = bundle.mainAsset as AudioClip;

@@ -5,6 +5,7 @@ public class TakeScreenShot : MonoBehaviour
 	public void CaptureImage()
 	{
 		RenderTexture targetTexture = new RenderTexture(this.width, this.height, 24);
+		Destroy(this.image);
 		this.image = new Texture2D(this.width, this.height, TextureFormat.ARGB32, false);
 		// Aspect is forced to 1 to match the square 512x512 target.
 		this.RenderCam.aspect = 1f;
@@ -17,8 +18,9 @@ public class TakeScreenShot : MonoBehaviour
 		this.tex.mainTexture = this.image;
 		RenderTexture.active = null;
 		this.RenderCam.targetTexture = null;
+		Destroy(targetTexture);
 		// Camera.Render still draws a disabled camera, so later captures work. Each call allocates
-		// new textures.
+		// a new image and destroys the last one.
 		this.RenderCam.enabled = false;
 	}
 

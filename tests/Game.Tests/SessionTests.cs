@@ -147,6 +147,30 @@ public class SessionTests
     }
 
     [Fact]
+    public void aMissingSoundBundleStopsNoLaterSound()
+    {
+        using (World world = new World())
+        {
+            Player p = world.Player("p1", true);
+            Assert.True(p.WaitFor("scene: login", 60), p.Output);
+            string sounds = Path.Combine(p.home, "persistent", "sounds");
+            foreach (string f in Directory.GetFiles(sounds, "boy~choose_*").Append(Path.Combine(sounds, "hall.assetbundle")))
+                File.Delete(f);
+            p.Ui();
+            p.Send("click btn_login");
+            Assert.True(p.WaitFor("www.error", 60), p.Output);
+            p.Send("click btn_next");
+            Assert.True(p.WaitFor("sound: girl~choose_"), p.Output);
+            p.Send("click btn_random");
+            p.Send("click btn_enterhall");
+            Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+            p.Send("wait 2");
+            p.Ui();
+            Assert.DoesNotContain("Exception", p.Output);
+        }
+    }
+
+    [Fact]
     public void theMatchSettingsMuteTurnTheViewZoomAndCoolTheCardButtonDown()
     {
         using (World world = new World())
