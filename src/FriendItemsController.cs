@@ -120,12 +120,14 @@ public class FriendItemsController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Removes the item from the private chat list and the scene but not from ls_friends or
-    /// ls_roles, so lookups over ls_friends can still return this entry afterwards.
+    /// Removes the item from the private chat list, ls_friends, ls_roles and the scene, so lookups
+    /// by id no longer find it.
     /// </summary>
     public void delFriendItem(FriendItem friendItem)
     {
         chatController.removeAFriendFromPrivateList(friendItem.rolePlayerInfo);
+        this.ls_roles.Remove(friendItem.rolePlayerInfo);
+        this.ls_friends.Remove(friendItem);
         NGUITools.DestroyImmediate(friendItem.gameObject);
         this.resetPositionFriend();
     }
@@ -214,8 +216,8 @@ public class FriendItemsController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Builds items from ls_roles without adding them to ls_friends, so isMyFriend and the id
-    /// lookups do not see these items.
+    /// Builds items from ls_roles and adds them to ls_friends, so isMyFriend and the id lookups see
+    /// these items.
     /// </summary>
     public void initFriendItems()
     {
@@ -223,6 +225,7 @@ public class FriendItemsController : MonoBehaviour {
         {
             FriendItem friendItem = NGUITools.AddChild(this.uiGridFriend.gameObject, this.friendItemPrefab.gameObject).GetComponent<FriendItem>();
             friendItem.init(rolePlayerInfo, true);
+            ls_friends.Add(friendItem);
         }
         this.resetPositionFriend();
     }

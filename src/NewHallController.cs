@@ -55,9 +55,6 @@ public class NewHallController : MonoBehaviour
         // Re-enabled before parsing so a failed or malformed reply never leaves the create button
         // stuck disabled.
         btn_createRoom.isEnabled = true;
-        // Switches to the room panel even when the reply is a failure; only the success branch
-        // fills it.
-        toInRoom();
         // The network layer hands over a MemoryStream; disposing it here means the handler owns
         // the buffer.
         using (MemoryStream ms = (MemoryStream)obj)

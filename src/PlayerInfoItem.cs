@@ -33,7 +33,8 @@ public class PlayerInfoItem : MonoBehaviour
 
     void instance_moneyChangedEvent(object sender, System.EventArgs e)
     {
-        label_coin.text = GlobalController.myInfo.Money + string.Empty;
+        // Another player's card keeps its coin label empty.
+        label_coin.text = isMyself() ? GlobalController.myInfo.Money + string.Empty : string.Empty;
     }
 
     void OnDestroy()

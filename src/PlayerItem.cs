@@ -270,6 +270,12 @@ public class PlayerItem : MonoBehaviour
 
     private void addMotion()
     {
+        // Before the character is generated there is nothing to animate; mgr_generateCompleteEvent
+        // adds the idle motion kept in roleInfo once it is.
+        if (currentRole == null)
+        {
+            return;
+        }
         Animator animator = currentRole.GetComponent<Animator>();
         animator.applyRootMotion = false;
         // The base controller is reset before the new idle motion loads, so overrides never stack.

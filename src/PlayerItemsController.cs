@@ -86,7 +86,7 @@ public class PlayerItemsController : MonoBehaviour
     public void initReadyState(string playerId, bool isPrepare)
     {
         // Throws if no seat holds the given player, since the result is used without a check.
-        var playItem = playItems.Where(item=>item.roleInfo.PlayerID==playerId).FirstOrDefault();
+        var playItem = playItems.Where(item=>item.roleInfo != null && item.roleInfo.PlayerID==playerId).FirstOrDefault();
         playItem.initReadyState(isPrepare);
         initBtn();
     }
@@ -135,7 +135,7 @@ public class PlayerItemsController : MonoBehaviour
 
     public PlayerItem getPlayerItem(string playerId)
     {
-        var playItem = playItems.Where(item=>item.roleInfo.PlayerID==playerId).FirstOrDefault();
+        var playItem = playItems.Where(item=>item.roleInfo != null && item.roleInfo.PlayerID==playerId).FirstOrDefault();
         return playItem;
     }
 
