@@ -18,10 +18,10 @@ public class MeccartItemsController : MonoBehaviour {
     public UIPanel meccartPanel;
     public MeccartFly mf;
     /// <summary>
-    /// Static, so cart membership outlives this controller and is shared by every instance; the
-    /// value is not read back as a count anywhere here.
+    /// Cart membership of this controller's rows, so it goes with them; the value is not read back
+    /// as a count anywhere here.
     /// </summary>
-    public static Dictionary<MerchaniseConfigModel, int> dic_merchandises=new Dictionary<MerchaniseConfigModel, int>();
+    public Dictionary<MerchaniseConfigModel, int> dic_merchandises=new Dictionary<MerchaniseConfigModel, int>();
     private int diamond;
     private int coin;
 

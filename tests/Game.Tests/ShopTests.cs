@@ -84,6 +84,21 @@ public class ShopTests
             Assert.True(p.WaitFor("label_coin: 300"), p.Output);
             Assert.True(p.WaitFor("label_name: 刺猬头"), p.Output);
             Assert.True(p.WaitFor("label_name: 条纹衫"), p.Output);
+
+            // the cart goes with the hall: back in it, the same goods go into an empty cart
+            p.Send("click btn_closeMeccart");
+            p.Send("click 炸弹卡/btn_addToMeccart");
+            p.Send("click btn_closeShop");
+            p.Send("click btn_exitHall");
+            Assert.True(p.WaitFor("scene: chooseRole", 60), p.Output);
+            Assert.NotNull(p.UiLine("channel(Clone)"));
+            p.Send("click channel(Clone)");
+            Assert.True(p.WaitFor("scene: hall", 60), p.Output);
+            openShop(p);
+            p.Send("click 炸弹卡/btn_addToMeccart");
+            p.Send("click 条纹衫/btn_addToMeccart");
+            p.Send("click btn_meccart");
+            Assert.NotNull(p.UiLine("meccartPanel/label_coin label \"400\""));
         }
     }
 
