@@ -57,8 +57,11 @@ public class Package : MonoBehaviour
     /// <param name="dcm"></param>
     public void removeItem(MerchaniseConfigModel dcm)
     {
-        PackageItem packageItem = GetComponentsInChildren<PackageItem>().Where(item => item.mcm.Equals(dcm)).FirstOrDefault();
-        packageItem.clear();
+        PackageItem packageItem = GetComponentsInChildren<PackageItem>().Where(item => item.mcm != null && item.mcm.Equals(dcm)).FirstOrDefault();
+        if (packageItem != null)
+        {
+            packageItem.clear();
+        }
     }
 
     /// <summary>
@@ -67,8 +70,11 @@ public class Package : MonoBehaviour
     /// <param name="id"></param>
     public void removeItem(string id)
     {
-        PackageItem packageItem = GetComponentsInChildren<PackageItem>().Where(item => item.mcm.Id == id).FirstOrDefault();
-        packageItem.clear();
+        PackageItem packageItem = GetComponentsInChildren<PackageItem>().Where(item => item.mcm != null && item.mcm.Id == id).FirstOrDefault();
+        if (packageItem != null)
+        {
+            packageItem.clear();
+        }
     }
 
     public void init(List<Content> ls_content)
@@ -97,20 +103,24 @@ public class Package : MonoBehaviour
                 {
                     case "装扮":
                         goods = Utils.dressConfigs.DressConfigModels.Where(item2 => item2.Id == allContent[i]).FirstOrDefault();
-                        isUsed = !string.IsNullOrEmpty(content.Used) && content.Used.Contains(allContent[i]);
+                        isUsed = !string.IsNullOrEmpty(content.Used) && content.Used.Split(',').Contains(allContent[i]);
                         break;
                     case "动作":
                         goods = Utils.motionConfigs.MotionConfigModels.Where(item2 => item2.Id == allContent[i]).FirstOrDefault();
-                        isUsed = !string.IsNullOrEmpty(content.Equip) && content.Equip.Contains(allContent[i]);
+                        isUsed = !string.IsNullOrEmpty(content.Equip) && content.Equip.Split(',').Contains(allContent[i]);
                         break;
                     case "声音":
                         goods = Utils.soundConfigs.SoundConfigModels.Where(item2 => item2.Id == allContent[i]).FirstOrDefault();
-                        isUsed = !string.IsNullOrEmpty(content.Equip) && content.Equip.Contains(allContent[i]);
+                        isUsed = !string.IsNullOrEmpty(content.Equip) && content.Equip.Split(',').Contains(allContent[i]);
                         break;
                     case "宠物":
                         goods = Utils.petConfigs.PetConfigModels.Where(item2 => item2.Id == allContent[i]).FirstOrDefault();
-                        isUsed = !string.IsNullOrEmpty(content.Used) && content.Used.Contains(allContent[i]);
+                        isUsed = !string.IsNullOrEmpty(content.Used) && content.Used.Split(',').Contains(allContent[i]);
                         break;
+                }
+                if (goods == null)
+                {
+                    continue;
                 }
                 this.addItem(goods, isUsed);
             }
@@ -130,7 +140,7 @@ public class Package : MonoBehaviour
             return false;
         }
 
-        return content.All.Contains(mcm.Id);
+        return content.All.Split(',').Contains(mcm.Id);
     }
 
     private ShopController mshopController;

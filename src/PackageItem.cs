@@ -103,6 +103,7 @@ public class PackageItem : MonoBehaviour
     {
         mcm = null;
         sprite_motion.gameObject.SetActive(false);
+        MPackage.ls_dcm.Remove(this);
     }
 
     public UsedItem load()

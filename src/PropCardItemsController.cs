@@ -20,6 +20,9 @@ public class PropCardItemsController : MonoBehaviour {
 	/// isRefresh lets a batch of adds reposition the grid only once at the end, as init does.
 	/// </summary>
 	public void addItem (PropCardConfigModel propCardConfigModel, int num, bool isRefresh) {
+		if (propCardConfigModel == null) {
+			return;
+		}
 		PropCardItem existPropItem = ls_allProps.Where(item => item.propCardConfigModel.Id == propCardConfigModel.Id).FirstOrDefault();
 		if (existPropItem != null) {
 			existPropItem.updateNumber(num);
@@ -34,7 +37,7 @@ public class PropCardItemsController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A propid not in the config gives a null model to the other overload.
+	/// A propid not in the config gives a null model to the other overload, which adds nothing.
 	/// </summary>
 	public void addItem (string propid, int num, bool isRefresh) {
 		PropCardConfigModel propCardConfigModel = Utils.propCardConfigs.PropCardConfigModels.Where(item => item.Id == propid).FirstOrDefault();
