@@ -387,9 +387,9 @@ public class GameConfig {
             {
                 if (item.Contains(contentId))
                 {
-                    // Each removal starts again from the untouched string, so only the last
+                    // Each removal goes on from the string left by the one before, so every
                     // matching entry ends up removed.
-                    orginall = removeContent(orgin, item);
+                    orginall = removeContent(orginall, item);
                 }
             }
             

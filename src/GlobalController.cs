@@ -234,15 +234,15 @@ public class GlobalController : MonoBehaviour
                 if (!used)
                 {
                     // The id is removed together with its comma where possible, so "a,b," minus
-                    // "a" becomes "b,". Contains matches substrings, so the id can also match
-                    // inside a longer id.
+                    // "a" becomes "b,". Without a comma after it, only an id that ends the list
+                    // is cut off, so a longer id holding it stays whole.
                     if (rolePlayerInfo.CurrentDress.Contains(contentId + ","))
                     {
                         rolePlayerInfo.CurrentDress = rolePlayerInfo.CurrentDress.Replace(contentId + ",", string.Empty);
                     }
-                    else if (rolePlayerInfo.CurrentDress.Contains(contentId))
+                    else if (rolePlayerInfo.CurrentDress.EndsWith(contentId))
                     {
-                        rolePlayerInfo.CurrentDress = rolePlayerInfo.CurrentDress.Replace(contentId, string.Empty);
+                        rolePlayerInfo.CurrentDress = rolePlayerInfo.CurrentDress.Substring(0, rolePlayerInfo.CurrentDress.Length - contentId.Length);
                     }
                 }
                 else

@@ -82,8 +82,8 @@ public class MyGenerateRole : MonoBehaviour
     }
 
     /// <summary>
-    /// Attaches just one unhandled piece per call; each completed load calls this again, so pieces
-    /// loaded before the figure exists stay queued until Update calls it.
+    /// Attaches one unhandled piece and then calls itself for the next, so every loaded piece is
+    /// attached; pieces loaded before the figure exists stay queued until Update calls it.
     /// </summary>
     void addAniElement(){
         if (character == null)
@@ -116,6 +116,7 @@ public class MyGenerateRole : MonoBehaviour
         // bone's own orientation.
         copyObj.transform.rotation = character.transform.rotation;
         generateComplete();
+        addAniElement();
 
     }
 
@@ -174,8 +175,8 @@ public class MyGenerateRole : MonoBehaviour
     }
 
     /// <summary>
-    /// Complete means the figure exists and, when extra pieces are expected, every one of them has
-    /// an entry; the setter's value is never read here.
+    /// Complete means the figure exists and, when extra pieces are expected, every one of them is
+    /// attached to it; the setter's value is never read here.
     /// </summary>
     public bool IsGenerateAll
     {
@@ -185,7 +186,7 @@ public class MyGenerateRole : MonoBehaviour
             {
                 return character != null;
             }
-            return character != null && ls_allElement.Count == dic_currentAniElement.Count;
+            return character != null && ls_allElement.Count == dic_currentAniElement.Values.Count(item => item.isDeal);
         }
         set
         {

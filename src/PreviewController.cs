@@ -271,14 +271,12 @@ public class PreviewController : MonoBehaviour {
             if (dic_cp.ContainsValue(dn)) {//衣服
                 Dictionary<string, string> dic = GameConfig.getReplaceItems(dn, Utils.getDress(rolePlayerInfo.CurrentDress));
                 foreach (KeyValuePair<string, string> item in dic_cp) {
-                    foreach (KeyValuePair<string, string> item2 in dic) {
-                        // Current pieces that overlap a replacement entry, by key or value text,
-                        // are left out, so the replacement items take their places.
-                        if (item.Value.Contains(item2.Key) || item2.Value.Contains(item.Key)) {
-                            continue;
-                        }
-                        dic_ncp[item.Key] = item.Value;
+                    // Current pieces that overlap any replacement entry, by key or value text,
+                    // are left out, so the replacement items take their places.
+                    if (dic.Any(item2 => item.Value.Contains(item2.Key) || item2.Value.Contains(item.Key))) {
+                        continue;
                     }
+                    dic_ncp[item.Key] = item.Value;
 
                 }
                 foreach (KeyValuePair<string, string> item in dic) {

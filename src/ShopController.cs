@@ -138,6 +138,7 @@ public class ShopController : MonoBehaviour
 
     void OnDestroy()
     {
+        NetManager.getInstance().unRegistMsg(TcpLabCommon.MSGType.MSGResPurchase);
         GlobalController.instance.moneyChangedEvent -= instance_moneyChangedEvent;
     }
 
