@@ -62,6 +62,8 @@ public class NewHallController : MonoBehaviour
             MSGResCreateRoom msg = Serializer.Deserialize<MSGResCreateRoom>(ms);
             if (msg.msgFlag == "SUCCESS")
             {
+                // Only a created room switches to the room panel.
+                toInRoom();
                 createRoom(msg.roomInfo);
                 roomController.addARoom(msg.roomInfo,true,false);
             }
