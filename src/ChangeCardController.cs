@@ -65,7 +65,7 @@ public class ChangeCardController : MonoBehaviour
     {
         if (pauseStatus)
         {
-            curTime = Time.time;
+            curTime = Time.realtimeSinceStartup;
         }
         else
         {
@@ -73,8 +73,8 @@ public class ChangeCardController : MonoBehaviour
             {
                 return;
             }
-            // This subtracts Time.time since the pause began, measured across the pause.
-            curLeftTime -= Time.time - curTime;
+            // This subtracts the real time since the pause began, which game time does not count.
+            curLeftTime -= Time.realtimeSinceStartup - curTime;
             if (curLeftTime < 0)
             {
                 curLeftTime = 0;

@@ -79,7 +79,7 @@ public class CountDownButton : MonoBehaviour
     {
         if (pauseStatus == true)
         {//不活动状态pauseStatus=true; 记录时间        
-            curTime = Time.time;
+            curTime = Time.realtimeSinceStartup;
         }
         else
         {//活动状态 
@@ -89,7 +89,7 @@ public class CountDownButton : MonoBehaviour
             }
             else
             {
-                curLeftTime -= (Time.time - curTime);
+                curLeftTime -= (Time.realtimeSinceStartup - curTime);
                 if (curLeftTime < 0)
                 {
                     curLeftTime = 0;

@@ -42,7 +42,10 @@ public class FollowedExpression : MonoBehaviour
         // Without a "headpos" child the emote stays where it was made and still goes after
         // destoyTime.
         headpos = curGameObj.transform.Find("headpos");
-        setpos();
+        if (headpos != null)
+        {
+            setpos();
+        }
         Destroy(gameObject, destoyTime);
     }
 

@@ -138,9 +138,9 @@ public class GameTurorial : MonoBehaviour
     #region MyRegion
 
     /// <summary>
-    /// Unity never calls a method with this name, so the unsubscribes here do not run on destroy.
+    /// Unsubscribes from the managers and clears instance when the tutorial is destroyed.
     /// </summary>
-    void Destory()
+    void OnDestroy()
     {
         if (instance != null)
         {
@@ -339,9 +339,8 @@ public class GameTurorial : MonoBehaviour
     public void showRole(PropCardConfigModel mpccm)
     {
         resetTrigger();
-        // Only rivals closer than 100 world units count; with none, curRole keeps its earlier
-        // value.
-        float temp = 100;
+        // The nearest rival is the snail's target, however far it stands.
+        float temp = float.MaxValue;
         foreach (var item in MGameManager.dic_roles)
         {
             if (Utils.isMyself(item.Value.playerId))

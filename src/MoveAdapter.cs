@@ -62,11 +62,14 @@ public class MoveAdapter : MonoBehaviour
         // Cleared before the new step entries are added, so arrivals from an earlier move cannot
         // count toward this one. An empty dictionary never fires moveComplete.
         dic_roleSteps.Clear();
+        // Every -1 entry is written before any role is moved, so a role that finishes at once
+        // still finds its entry and cannot complete the move before the others are added.
         foreach (var item in dic_steps)
         {
-            // The -1 entry is written before move is called, so a role that finishes at once still
-            // finds its entry.
             dic_roleSteps[item.Key] = new StepInfo() { Step = -1 };
+        }
+        foreach (var item in dic_steps)
+        {
             // Every key must already be registered, or this throws KeyNotFoundException.
             dic_roles[item.Key].move(item.Value, msgType, moveId, circle);
         }

@@ -46,9 +46,10 @@ public class MyAniSprite : MonoBehaviour
 
 	public void animate ()
 	{
-		// Elapsed time picks the frame: at 10 fps and 0.35 s, index is 3.
+		// Elapsed time picks the frame: at 10 fps and 0.35 s, index is 3. A slow frame that
+		// passes the last frame shows the last frame, so the animation still ends.
 		int index = (int)(mytime * framesPerSeconds);
-		index = index % totalFrames;
+		index = Mathf.Min(index, totalFrames - 1);
 		
 		Vector2 size = new Vector2 (1f / coloumSize, 1f / rowSize);
 		

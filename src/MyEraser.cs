@@ -68,6 +68,7 @@ public class MyEraser : MonoBehaviour
 
 	public void resetTex()
 	{
+		Destroy(this.cloneTexture);
 		this.cloneTexture = null;
 		// Painting works on a copy, so orignTexture keeps its pixels and calling this again
 		// restores the image.

@@ -113,11 +113,12 @@ public class MyPropItemsController : MonoBehaviour
 
     public void removePropItem(string propId)
     {
-        // An unknown id is logged and then passed on as null, which makes removePropItem throw.
+        // An id that is not among the shown cards is logged and nothing is removed.
         MyPropItem mpi = ls_myProps.Where(item => item.pcc.Id == propId).FirstOrDefault<MyPropItem>();
         if (mpi == null)
         {
             GameDebug.Log("propId---->" + propId);
+            return;
         }
         removePropItem(mpi);
     }

@@ -91,8 +91,8 @@ public class NewCameraController : MonoBehaviour
 
     public void setView(ViewState viewState, GameObject curRole)
     {
-        MviewState = viewState;
         this.curRole = curRole;
+        MviewState = viewState;
     }
 
     public void setView(ViewState viewState)

@@ -217,17 +217,16 @@ public class RoleMoveController : MonoBehaviour
     }
 
     /// <summary>
-    /// The sign of num picks the direction and its magnitude the step count; a zero num goes
-    /// backwards one waypoint lookup and then walks until leftStep hits zero, which it passes below
-    /// zero.
+    /// The sign of num picks the direction and its magnitude the step count; a zero num does not
+    /// move and completes at once.
     /// </summary>
     private void mmove(int num,int moveCircle) 
     {
         this.moveCircle = moveCircle;
         bool next = num > 0;
-        // With no waypoint to go to, curMoveComplete still fires so callers waiting on the move
-        // are released.
-        if (!prepareMoveNext(next))
+        // With no step or no waypoint to go to, curMoveComplete still fires so callers waiting on
+        // the move are released.
+        if (num == 0 || !prepareMoveNext(next))
         {
             if (curMoveComplete != null)
             {

@@ -32,9 +32,9 @@ public class TimeManager : MonoBehaviour {
     /// </summary>
     void OnApplicationPause(bool pauseStatus) {
 		if (pauseStatus) {
-			curTime = Time.time;
+			curTime = Time.realtimeSinceStartup;
 		} else {
-			totalTime+=Time.time-curTime;
+			totalTime+=Time.realtimeSinceStartup-curTime;
 		}
 	}
 }

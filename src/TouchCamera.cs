@@ -33,7 +33,7 @@ public class TouchCamera : MonoBehaviour {
                 transform.position += transform.TransformDirection(((Vector2)(oldTouchPositions[0] - newTouchPosition)) * GetComponent<Camera>().orthographicSize / GetComponent<Camera>().pixelHeight * 2);
                 oldTouchPositions[0] = newTouchPosition;
             }
-        } else {                                      //    触屏操作
+        } else if (Input.touchCount >= 2) {           //    触屏操作
             if (oldTouchPositions[1] == null) {
                 oldTouchPositions[0] = Input.GetTouch(0).position;
                 oldTouchPositions[1] = Input.GetTouch(1).position;

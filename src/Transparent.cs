@@ -19,6 +19,13 @@ public class Transparent : MonoBehaviour {
         // Only the first collider on the line from hero to camera is faded.
         if(Physics.Linecast(hero.transform.position, transform.position, out hit))
         {
+            // Another object in the way: the one faded before is restored first.
+            if (last_obj != null && last_obj != hit.collider.gameObject)
+            {
+                Color last = last_obj.GetComponent<Renderer>().material.color;
+                last.a = 1f;
+                last_obj.GetComponent<Renderer>().material.SetColor("_Color", last);
+            }
             //变透明
             last_obj = hit.collider.gameObject;
             string tag = last_obj.tag;

@@ -52,7 +52,7 @@ public class UIManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The normal style forces a flat white colour. The other variants leave the colour as it was.
+    /// The normal style forces a flat white colour. The other variants apply their gradient colours.
     /// </summary>
     public void showNormalStateDes(string state, float keepTime = 2, int fontSize = 36) {
         label_state.fontSize = fontSize;
@@ -63,19 +63,25 @@ public class UIManager : MonoBehaviour {
 
     public void showTipStateDes(string state, float keepTime = 2, int fontSize = 36) {
         label_state.fontSize = fontSize;
-        label_state.applyGradient = false;
+        label_state.applyGradient = true;
+        label_state.gradientTop = tipColorTop;
+        label_state.gradientBottom = tipColorBottom;
         showStateDes(state, keepTime, fontSize);
     }
 
     void showPostiveState(string state,float keepTime=2,int fontSize=36) {
         label_state.fontSize = fontSize;
-        label_state.applyGradient=false;
+        label_state.applyGradient=true;
+        label_state.gradientTop=positiveColorTop;
+        label_state.gradientBottom=positiveColorBottom;
         showStateDes(state, keepTime, fontSize);
     }
 
     void showNegativeState(string state,float keepTime=2,int fontSize=36) {
         label_state.fontSize = fontSize;
-        label_state.applyGradient=false;
+        label_state.applyGradient=true;
+        label_state.gradientTop=negativeColorTop;
+        label_state.gradientBottom=negativeColorBottom;
         showStateDes(state, keepTime, fontSize);
     }
 

@@ -6,6 +6,8 @@ public class UILabel : UIWidget
     [SerializeField] string mText = "";
     [SerializeField] int mFontSize = 16;
     [SerializeField] bool mApplyGradient = false;
+    [SerializeField] Color mGradientTop = Color.white;
+    [SerializeField] Color mGradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
     public string text
     {
@@ -23,5 +25,17 @@ public class UILabel : UIWidget
     {
         get { return mApplyGradient; }
         set { mApplyGradient = value; }
+    }
+
+    public Color gradientTop
+    {
+        get { return mGradientTop; }
+        set { mGradientTop = value; }
+    }
+
+    public Color gradientBottom
+    {
+        get { return mGradientBottom; }
+        set { mGradientBottom = value; }
     }
 }

@@ -17,6 +17,8 @@ namespace UnityEngine
         static readonly List<GameObject> s_pendingSync = new List<GameObject>();
         static int s_buildDepth;
         static int s_assetDepth;
+        // while the app is in the background, as on a device, no frame runs and game time stands still
+        static bool s_paused;
         internal static string s_loadedLevelName = "";
 
         public static string DataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
@@ -76,6 +78,8 @@ namespace UnityEngine
         // One frame: time and input, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, destroys, level loads.
         public static void Frame()
         {
+            if (s_paused)
+                return;
             Time.advance();
             Input.advance();
             foreach (MonoBehaviour b in s_behaviours.ToArray())
@@ -101,6 +105,7 @@ namespace UnityEngine
 
         public static void Pause(bool paused)
         {
+            s_paused = paused;
             foreach (MonoBehaviour b in s_behaviours.ToArray())
                 if (!b.m_destroyed && b.gameObject.activeInHierarchy)
                     Messages.send(b, "OnApplicationPause", paused);

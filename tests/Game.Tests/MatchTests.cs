@@ -238,7 +238,15 @@ public class MatchTests
         {
             Player p = singleMatch(world, "tester01");
             order(p, 2);
+            // the match's time counts the seconds the app spends in the background
+            myTurn(p);
+            DateTime played = DateTime.Now;
+            p.Send("pause");
+            p.Send("wait 15");
+            p.Send("resume");
             Dictionary<string, string[]> scores = playToTheScores(p);
+            string usetime = p.Output.Split('\n').Last(l => l.StartsWith("label_usetime: "));
+            Assert.True(TimeSpan.ParseExact(usetime.Substring(15), "mm\\:ss", null) >= DateTime.Now - played - TimeSpan.FromSeconds(4), usetime);
             Assert.Equal(2, scores.Count);
             Assert.Single(scores.Values, s => s[0] == Flag.scoreItemVictName);
             int won = int.Parse(scores["tester01"][1]);
