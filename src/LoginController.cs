@@ -84,6 +84,11 @@ public class LoginController : MonoBehaviour
         else
         {
             GlobalController.instance.msgBoxUtils.show(null, null, Flag.connetToServerFail);
+            btn_login.isEnabled = true;
+            btn_regLogin.isEnabled = true;
+            btn_regReg.isEnabled = true;
+            btn_regQuickReg.isEnabled = true;
+            registController.watingresponse = false;
         }
     }
     void onMSGResLogin(object obj)

@@ -329,12 +329,10 @@ public class MSGReqRating : MSGBase
 {
 }
 
-/// <summary>
-/// url has no ProtoMember, so it is not carried over the wire.
-/// </summary>
 [ProtoContract]
 public class MSGResRating : MSGBase
 {
+    [ProtoMember(1)]
     public string url;
 }
 #endregion

@@ -132,6 +132,8 @@ public class NetManager : MonoBehaviour {
             }
             catch
             {
+                clientSocket.Close();
+                clientSocket = null;
                 return false;
             }
         }
@@ -147,6 +149,7 @@ public class NetManager : MonoBehaviour {
         {
             netStream.Close();
             netStream.Dispose();
+            netStream = null;
         }
         if (null != clientSocket)
         {

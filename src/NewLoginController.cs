@@ -34,6 +34,7 @@ public class NewLoginController : MonoBehaviour
             else
             {
                 MyUIToolTip.Show (msg.msgFlag);
+                btn_login.isEnabled = true;
             }
         }
     }
@@ -50,6 +51,11 @@ public class NewLoginController : MonoBehaviour
             if (NetManager.getInstance().beginConnect(serverConfigModel.RemoteTcpServerIp, serverConfigModel.RemoteUdpServerIp, serverConfigModel.RemoteServerPort, serverConfigModel.UdpRemotePort))
             {
                 MSGSend.sendMSGReqRegist(serverConfigModel.RemoteUdpServerIp, serverConfigModel.UdpRemotePort, account, password, true);
+            }
+            else
+            {
+                GlobalController.instance.msgBoxUtils.show(null, null, Flag.connetToServerFail);
+                btn_login.isEnabled = true;
             }
         }//登录
         else
@@ -70,6 +76,7 @@ public class NewLoginController : MonoBehaviour
         else
         {
             GlobalController.instance.msgBoxUtils.show(null, null, Flag.connetToServerFail);
+            btn_login.isEnabled = true;
         }
     }
     void onMSGResLogin(object obj)
@@ -95,6 +102,7 @@ public class NewLoginController : MonoBehaviour
             else
             {
                 MyUIToolTip.Show (msg.msgFlag);
+                btn_login.isEnabled = true;
             }
         }
     }
@@ -114,6 +122,11 @@ public class NewLoginController : MonoBehaviour
 
                 GlobalController.myInfo.RoleID = msg.roleId;
                 Utils.asyncToLevel(Flag.HallSceneName);
+            }
+            else
+            {
+                MyUIToolTip.Show (msg.msgFlag);
+                btn_login.isEnabled = true;
             }
         }
     }

@@ -167,6 +167,10 @@ public class RegistController : MonoBehaviour
 			{
                 MSGSend.sendMSGReqRegist(serverConfigModel.RemoteUdpServerIp, serverConfigModel.UdpRemotePort, input_account.value, input_password.value ,false);
 			}
+			else
+			{
+				connectFail();
+			}
         }
     }
 
@@ -192,9 +196,19 @@ public class RegistController : MonoBehaviour
 			loginController.initAccountPWD(input_account.value, input_password.value);
 			MSGSend.sendMSGReqLogin(input_account.value, input_password.value);
 		}else{
-			GlobalController.instance.msgBoxUtils.show(null, null, Flag.connetToServerFail);
+			connectFail();
 		}
     }
+
+	//连接服务器失败: 提示, 可再试
+	void connectFail()
+	{
+		GlobalController.instance.msgBoxUtils.show(null, null, Flag.connetToServerFail);
+		btn_regist.isEnabled = true;
+		btn_quiceRegist.isEnabled = true;
+		btn_login.isEnabled = true;
+		watingresponse = false;
+	}
 
 	public void quickRegist()
     {
@@ -211,6 +225,10 @@ public class RegistController : MonoBehaviour
         if (NetManager.getInstance().beginConnect(serverConfigModel.RemoteTcpServerIp, serverConfigModel.RemoteUdpServerIp, serverConfigModel.RemoteServerPort, serverConfigModel.UdpRemotePort))
         {
             MSGSend.sendMSGReqRegist(serverConfigModel.RemoteUdpServerIp, serverConfigModel.UdpRemotePort, input_account.value, input_password.value,true);
+        }
+        else
+        {
+            connectFail();
         }
     }
 

@@ -24,6 +24,11 @@ public class ServerItemsController : MonoBehaviour
         initAllCurNum();
     }
 
+    void OnDestroy()
+    {
+        NetManager.getInstance().unRegistMsg(MSGType.MSGResGetServerNum);
+    }
+
     void initAllCurNum()
     {
         foreach (ServerConfigModel serverConfigModel in Flag.serverConfigs.ServerConfigModel)
@@ -48,7 +53,7 @@ public class ServerItemsController : MonoBehaviour
         {
             curServerConfigModel = (from item in Flag.serverConfigs.ServerConfigModel
                                     where item.Id == PlayerPrefs.GetString(Flag.serverIdFlag)
-                                    select item).FirstOrDefault();
+                                    select item).FirstOrDefault() ?? Flag.serverConfigs.ServerConfigModel.LastOrDefault();
         }
         else
         {

@@ -190,6 +190,7 @@ public class WelcomeController : MonoBehaviour {
                     GlobalController.instance.msgBoxUtils.show(() => { return; },null, Flag.hasBigVersion);
                 }
 
+                verWWW.Dispose();
                 yield break;
             }
             else if(serverVersion > localVersion)
@@ -203,7 +204,7 @@ public class WelcomeController : MonoBehaviour {
                     for (int i = 0; i < item.Length; i++)
                     {
                         string fileName = item[i].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0];
-                        string result2 = (from item2 in ls_files where item2.Contains(fileName) select item2).FirstOrDefault();
+                        string result2 = (from item2 in ls_files where item2.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0] == fileName select item2).FirstOrDefault();
                         if (result2 != null)
                         {
                             ls_files.Remove(result2);
@@ -218,6 +219,7 @@ public class WelcomeController : MonoBehaviour {
                 }
 
                 MWelcomeState = WelcomeState.UpdateResources;
+                verWWW.Dispose();
                 yield break;
             }
         }
@@ -244,6 +246,7 @@ public class WelcomeController : MonoBehaviour {
             Flag.serverConfigs = s.Deserialize(XmlReader.Create(stream, safeXmlSettings())) as ServerConfigs;
             MWelcomeState = WelcomeState.LoadingLocalResources;
         }
+        www.Dispose();
     }
     IEnumerator toLoadingLocalResources()
     {

@@ -258,7 +258,7 @@ namespace TcpLabCommon
             try
             {
                 byte[] pathData = Encoding.Default.GetBytes(new FileInfo(filePath).Name);
-                fileStream = new FileStream(filePath, FileMode.Open);
+                fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
 
                 byte[] fileData = new byte[4 + pathData.Length + fileStream.Length];
 
@@ -438,6 +438,9 @@ namespace TcpLabCommon
 
                 //如果没有一个完整的网络封包，则继续等待网络数据，直到能组成一个封包返回
                 Int32 length = _netStream.Read(_tempBuffer, 0, BUFFER_SIZE);
+                //对方已关闭连接, 不会再有数据
+                if (length <= 0)
+                    return null;
                 if (length + _netDataOffset > _netDataBuffer.Length)
                 {
                     Array.Resize<byte>(ref this._netDataBuffer, _netDataBuffer.Length + 2048);
@@ -489,6 +492,9 @@ namespace TcpLabCommon
                     data = (byte[])packet.Data;
                     break;
                 case PacketType.COMPLEX:
+                    MemoryStream ms = new MemoryStream();
+                    Serializer.Serialize(ms, packet.Data);
+                    data = ms.ToArray();
                     break;
             }
             if(data!=null)

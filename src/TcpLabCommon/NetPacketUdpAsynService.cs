@@ -114,6 +114,12 @@ namespace TcpLabCommon
             catch (Exception Error)
             {
                 Console.WriteLine(Error.ToString());
+                //丢弃无法组包的数据, 继续接收 (连接已关闭时除外)
+                if (!(Error is ObjectDisposedException))
+                {
+                    this._netDataOffset = 0;
+                    this.ReceivePacket();
+                }
             }
         }
         //发送数据包
@@ -137,6 +143,7 @@ namespace TcpLabCommon
                         packet.PacketHead.Len = ((byte[])(packet.Data)).Length;
                         break;
                     case PacketType.COMPLEX:
+                        packet.PacketHead.Len = this.GetCanSerializableObjectSize(packet.Data);
                         break;
                 }
             }

@@ -17,7 +17,7 @@ namespace TcpLabCommon
         {
             if (IsFullNetPacket())
                 return PickNetPacket();
-            int length = _udpSocket.ReceiveFrom(_netDataBuffer, 32768, SocketFlags.None, ref _udpRemoteEndPoint);
+            int length = _udpSocket.ReceiveFrom(_netDataBuffer, _netDataOffset, _netDataBuffer.Length - _netDataOffset, SocketFlags.None, ref _udpRemoteEndPoint);
             _netDataOffset += length;
             if (IsFullNetPacket())
                 return PickNetPacket();
@@ -41,12 +41,14 @@ namespace TcpLabCommon
                         packet.PacketHead.Len = ((byte[])(packet.Data)).Length;
                         break;
                     case PacketType.COMPLEX:
+                        packet.PacketHead.Len = this.GetCanSerializableObjectSize(packet.Data);
                         break;
                 }
             }
             //组合数据报文
             buffer.Write(BitConverter.GetBytes(packet.PacketHead.Version), 0, Marshal.SizeOf(packet.PacketHead.Version));
             buffer.Write(BitConverter.GetBytes((int)packet.PacketHead.PType), 0, 4);
+            buffer.Write(BitConverter.GetBytes((int)packet.PacketHead.MType), 0, 4);
             buffer.Write(BitConverter.GetBytes(packet.PacketHead.Len), 0, Marshal.SizeOf(packet.PacketHead.Len));
             byte[] bufferTemp = null;
             switch (packet.PacketHead.PType)
@@ -58,6 +60,9 @@ namespace TcpLabCommon
                     bufferTemp = ((byte[])(packet.Data));
                     break;
                 case PacketType.COMPLEX:
+                    MemoryStream ms = new MemoryStream();
+                    ProtoBuf.Serializer.Serialize<object>(ms, packet.Data);
+                    bufferTemp = ms.ToArray();
                     break;
             }
             if (bufferTemp != null)

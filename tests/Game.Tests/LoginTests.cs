@@ -77,6 +77,65 @@ public class LoginTests
 
             p = boot(world, newSet: newSet);
             Assert.Contains("UI Root/showServerItem/label_serverName label \"本地服务器\"", p.Ui());
+            p.Dispose();
+
+            // the remembered server's id is no longer in the list: the default server is shown
+            File.WriteAllText(serverXml, xml.Replace("<Id>1</Id>", "<Id>3</Id>"));
+            p = boot(world, newSet: newSet);
+            Assert.Contains("UI Root/showServerItem/label_index label \"3\"", p.Ui());
+        }
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void aServerThatCannotBeReachedIsSaidSoAndAnotherCanBeTried(bool newSet)
+    {
+        using (World world = new World())
+        {
+            string serverXml = Path.Combine(world.webRoot, "android", "server.xml");
+            string xml = File.ReadAllText(serverXml);
+            int from = xml.IndexOf("<ServerConfigModels>"), to = xml.IndexOf("</ServerConfigModels>") + "</ServerConfigModels>".Length;
+            string one = xml.Substring(from, to - from), two = one.Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器");
+            string port = Regex.Match(one, "<RemoteServerPort>(\\d+)").Groups[1].Value;
+            Func<string, string> down = s => s.Replace("<RemoteServerPort>" + port, "<RemoteServerPort>1");
+            // the second server, shown first, answers nothing on its TCP port
+            File.WriteAllText(serverXml, xml.Replace(one, one + down(two)));
+
+            Player p = boot(world, newSet: newSet);
+            p.Send(newSet ? "click btn_login" : "click loginPanel/btn_login");
+            if (!newSet)
+                p.Send("click btn_quiceRegist");
+            Assert.True(p.WaitFor("label_title: " + Flag.connetToServerFail), p.Output);
+            p.Send("click msgBox/btn_confirm");
+            if (!newSet)
+                p.Send("click registPanel/btn_close");
+            p.Send("click showServerItem");
+            p.Send("click 本地服务器");
+            if (newSet)
+            {
+                p.Send("click btn_login");
+                arrive(p, "chooseRole");
+                return;
+            }
+            quickRegist(p);
+            p.Dispose();
+
+            // the saved server goes down: both logins say so, and the account logs in on the other server
+            File.WriteAllText(serverXml, xml.Replace(one, down(one) + two));
+            p = boot(world);
+            p.Send("click loginPanel/btn_login");
+            Assert.True(p.WaitFor("label_title: " + Flag.connetToServerFail), p.Output);
+            p.Send("click msgBox/btn_confirm");
+            p.Send("click btn_changeAccount");
+            p.Send("click registPanel/btn_login");
+            Assert.True(p.WaitFor("label_title: " + Flag.connetToServerFail), p.Output);
+            p.Send("click msgBox/btn_confirm");
+            p.Send("click registPanel/btn_close");
+            p.Send("click showServerItem");
+            p.Send("click 备用服务器");
+            p.Send("click loginPanel/btn_login");
+            arrive(p, "chooseRole");
         }
     }
 
