@@ -39,6 +39,14 @@ public class LoginTests
         arrive(p, "hall");
     }
 
+    /// <summary>server.xml's one server entry, and a copy of it as a second server, 备用服务器 with id 2.</summary>
+    private static string[] serverEntries(string xml)
+    {
+        int from = xml.IndexOf("<ServerConfigModels>"), to = xml.IndexOf("</ServerConfigModels>") + "</ServerConfigModels>".Length;
+        string one = xml.Substring(from, to - from);
+        return new[] { one, one.Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器") };
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -48,10 +56,10 @@ public class LoginTests
         {
             string serverXml = Path.Combine(world.webRoot, "android", "server.xml");
             string xml = File.ReadAllText(serverXml);
-            int from = xml.IndexOf("<ServerConfigModels>"), to = xml.IndexOf("</ServerConfigModels>") + "</ServerConfigModels>".Length;
+            string[] entries = serverEntries(xml);
             // one player online makes a server of MaxNum 1 busy; the second entry's UDP port answers nothing
-            string second = Regex.Replace(xml.Substring(from, to - from).Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器"), "<UdpRemotePort>\\d+", "<UdpRemotePort>1");
-            File.WriteAllText(serverXml, xml.Insert(to, second).Replace("<MaxNum>1000</MaxNum>", "<MaxNum>1</MaxNum>"));
+            string second = Regex.Replace(entries[1], "<UdpRemotePort>\\d+", "<UdpRemotePort>1");
+            File.WriteAllText(serverXml, xml.Replace(entries[0], entries[0] + second).Replace("<MaxNum>1000</MaxNum>", "<MaxNum>1</MaxNum>"));
 
             Player p = boot(world, newSet: newSet);
             Assert.Contains("UI Root/showServerItem/label_serverName label \"备用服务器\"", p.Ui());
@@ -95,8 +103,8 @@ public class LoginTests
         {
             string serverXml = Path.Combine(world.webRoot, "android", "server.xml");
             string xml = File.ReadAllText(serverXml);
-            int from = xml.IndexOf("<ServerConfigModels>"), to = xml.IndexOf("</ServerConfigModels>") + "</ServerConfigModels>".Length;
-            string one = xml.Substring(from, to - from), two = one.Replace("<Id>1</Id>", "<Id>2</Id>").Replace("本地服务器", "备用服务器");
+            string[] entries = serverEntries(xml);
+            string one = entries[0], two = entries[1];
             string port = Regex.Match(one, "<RemoteServerPort>(\\d+)").Groups[1].Value;
             Func<string, string> down = s => s.Replace("<RemoteServerPort>" + port, "<RemoteServerPort>1");
             // the second server, shown first, answers nothing on its TCP port
