@@ -38,9 +38,9 @@ public class MSGManager
 
                 return msg;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return null;
+                throw new InvalidOperationException("No message object for " + msgType, e);
             }
         }
     }
