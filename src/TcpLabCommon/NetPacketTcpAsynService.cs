@@ -9,21 +9,21 @@ namespace TcpLabCommon
     public class NetPacketTcpAsynService : NetPacketService
     {
         //事件
-        private TcpAsynHandler1 _tcpAsynHandler1;
+        private TcpAsynHandler1 _receivedPacketHandler;
         public event TcpAsynHandler1 OnReceivedPacket
         {
             add
             {
                 lock (this)
                 {
-                    this._tcpAsynHandler1 += value;
+                    this._receivedPacketHandler += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    this._tcpAsynHandler1 -= value;
+                    this._receivedPacketHandler -= value;
                 }
             }
         }
@@ -77,8 +77,8 @@ namespace TcpLabCommon
             while (this.IsFullNetPacket())
             {
                 NetPacket packet = this.PickNetPacket();
-                if (this._tcpAsynHandler1 != null)
-                    this._tcpAsynHandler1(packet, this);
+                if (this._receivedPacketHandler != null)
+                    this._receivedPacketHandler(packet, this);
             }
             this.ReceivePacket();
         }

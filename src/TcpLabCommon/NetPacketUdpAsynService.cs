@@ -10,59 +10,59 @@ namespace TcpLabCommon
     public class NetPacketUdpAsynService : NetPacketService
     {
         //事件
-        private UdpAsynHandler1 _udpAsynHandler1;
+        private UdpAsynHandler1 _beforeSendPacketHandler;
         public event UdpAsynHandler1 OnBeforeSendPacket
         {
             add
             {
                 lock (this)
                 {
-                    this._udpAsynHandler1 += value;
+                    this._beforeSendPacketHandler += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    this._udpAsynHandler1 -= value;
+                    this._beforeSendPacketHandler -= value;
                 }
             }
         }
 
-        private UdpAsynHandler2 _udpAsynHandler2;
+        private UdpAsynHandler2 _afterSendPacketHandler;
         public event UdpAsynHandler2 OnAfterSendPacket
         {
             add
             {
                 lock (this)
                 {
-                    this._udpAsynHandler2 += value;
+                    this._afterSendPacketHandler += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    this._udpAsynHandler2 -= value;
+                    this._afterSendPacketHandler -= value;
                 }
             }
         }
 
-        private UdpAsynHandler1 _udpAsynHandler11;
+        private UdpAsynHandler1 _receivedPacketHandler;
         public event UdpAsynHandler1 OnReceivedPacket
         {
             add
             {
                 lock (this)
                 {
-                    this._udpAsynHandler11 += value;
+                    this._receivedPacketHandler += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    this._udpAsynHandler11 -= value;
+                    this._receivedPacketHandler -= value;
                 }
             }
         }
@@ -74,17 +74,17 @@ namespace TcpLabCommon
         //接收数据包
         public override NetPacket ReceivePacket()
         {
-            NetPacket retVariable = null;
+            NetPacket packet = null;
             if (this.IsFullNetPacket())
             {
-                retVariable = this.PickNetPacket();
+                packet = this.PickNetPacket();
                 //触发收到数据包完成事件
-                if (this._udpAsynHandler11 != null)
-                    this._udpAsynHandler11(retVariable, this);
+                if (this._receivedPacketHandler != null)
+                    this._receivedPacketHandler(packet, this);
                 this.ReceivePacket();   //检测网络数据包余下字节是否还能拼装成1个以上的包。
-                return retVariable;
+                return packet;
             }
-            this._udpClient.BeginReceive(new AsyncCallback(this.ReceiveCallback), retVariable);
+            this._udpClient.BeginReceive(new AsyncCallback(this.ReceiveCallback), packet);
             return null;
         }
 
@@ -111,11 +111,11 @@ namespace TcpLabCommon
                     return;
                 }
             }
-            catch (Exception Error)
+            catch (Exception ex)
             {
-                Console.WriteLine(Error.ToString());
+                Console.WriteLine(ex.ToString());
                 //丢弃无法组包的数据, 继续接收 (连接已关闭时除外)
-                if (!(Error is ObjectDisposedException))
+                if (!(ex is ObjectDisposedException))
                 {
                     this._netDataOffset = 0;
                     this.ReceivePacket();
@@ -128,8 +128,8 @@ namespace TcpLabCommon
             if (packet == null || packet.Data == null || packet.PacketHead == null)
                 return;
             //触发发送网络数据前的事件
-            if (this._udpAsynHandler1 != null)
-                this._udpAsynHandler1(packet, this);
+            if (this._beforeSendPacketHandler != null)
+                this._beforeSendPacketHandler(packet, this);
             MemoryStream buffer = new MemoryStream();
             //校正发送数据的长度
             if (packet.PacketHead.Len == 0)
@@ -186,8 +186,8 @@ namespace TcpLabCommon
         private void SendCallback(IAsyncResult iar)
         {
             NetPacket state = iar.AsyncState as NetPacket;
-            if (this._udpAsynHandler2 != null)
-                this._udpAsynHandler2(state.PacketHead);
+            if (this._afterSendPacketHandler != null)
+                this._afterSendPacketHandler(state.PacketHead);
         }
     }
 }
