@@ -357,13 +357,10 @@ namespace TcpLabCommon
 
         protected int GetCanSerializableObjectSize(Object graph)
         {
-            int length = 0;
             using (MemoryStream memoryStream = new MemoryStream())
             {
                 Serializer.Serialize(memoryStream, graph);
-                length = (int)memoryStream.Length;
-                return length;
-
+                return (int)memoryStream.Length;
             }
         }
 
@@ -412,7 +409,7 @@ namespace TcpLabCommon
 
         public ISerializeHelper SerializeHelper<T>() where T : ISerializeHelper
         {
-            return (ISerializeHelper)Activator.CreateInstance<T>();
+            return Activator.CreateInstance<T>();
         }
 
         protected abstract void SendPacket(NetPacket packet);
@@ -460,7 +457,7 @@ namespace TcpLabCommon
             switch (packet.PacketHead.PType)
             {
                 case PacketType.STRING:
-                    packet.PacketHead.Len = Encoding.Default.GetBytes(Convert.ToString(packet.Data)).Length; ;
+                    packet.PacketHead.Len = Encoding.Default.GetBytes(Convert.ToString(packet.Data)).Length;
                     break;
                 case PacketType.BINARY:
                     packet.PacketHead.Len = ((byte[])packet.Data).Length;
