@@ -86,7 +86,7 @@ public class NetManager : MonoBehaviour {
         localRemoteService.ReceivePacket();
     }
 
-    void localRemoteService_OnReceivedPacket(NetPacket packet, NetPacketUdpAsynService netPacketTcpAsynService)
+    void localRemoteService_OnReceivedPacket(NetPacket packet, NetPacketUdpAsynService netPacketUdpAsynService)
     {
         switch (packet.PacketHead.PType)
         {
