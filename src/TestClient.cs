@@ -12,7 +12,7 @@ public class TestClient : MonoBehaviour
 	private void Start()
 	{
 		// The create-room reply is routed to onMSGResCreateRoom by message type.
-		NetManager.getInstance().registMsg(MSGType.MSGResCreateRoom, new NetManager.MsgHandler(this.onMSGResCreateRoom));
+		NetManager.getInstance().registMsg(MSGType.MSGResCreateRoom, onMSGResCreateRoom);
 	}
 
 	private void onMSGResCreateRoom(object obj)
@@ -20,15 +20,8 @@ public class TestClient : MonoBehaviour
 		// The payload is expected as a MemoryStream, and it is disposed once deserialized.
 		using (MemoryStream memoryStream = obj as MemoryStream)
 		{
-			MSGResCreateRoom mSGResCreateRoom = Serializer.Deserialize<MSGResCreateRoom>(memoryStream);
-			Debug.Log(string.Concat(new object[]
-			{
-				mSGResCreateRoom.roomInfo.Id,
-				" ",
-				mSGResCreateRoom.roomInfo.MapId,
-				"  ",
-				mSGResCreateRoom.roomInfo.Name
-			}));
+			MSGResCreateRoom msg = Serializer.Deserialize<MSGResCreateRoom>(memoryStream);
+			Debug.Log(msg.roomInfo.Id + " " + msg.roomInfo.MapId + "  " + msg.roomInfo.Name);
 		}
 	}
 
@@ -60,7 +53,7 @@ public class TestClient : MonoBehaviour
 		if (GUI.Button(new Rect(0f, 300f, 100f, 100f), "测试反射生成实例"))
 		{
 			// The cast yields null if the factory returns another type.
-			MSGReqCreateRoom mSGReqCreateRoom = MSGManager.getInstance().getMsgByType(MSGType.MSGReqCreateRoom) as MSGReqCreateRoom;
+			MSGReqCreateRoom msg = MSGManager.getInstance().getMsgByType(MSGType.MSGReqCreateRoom) as MSGReqCreateRoom;
 		}
 	}
 }
