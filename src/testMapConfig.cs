@@ -654,7 +654,7 @@ public class testMapConfig : MonoBehaviour {
         DressConfigs dress;
         // Reads from the local file path directly, with no URL branch. This works only where
         // streaming assets are a plain folder.
-        dress = (DressConfigs)xmlSerializer.Deserialize(dressfilePath);
+        dress = xmlSerializer.Deserialize(dressfilePath);
 
         foreach (DressConfigModel item in dress.DressConfigModels)
         {
@@ -666,7 +666,7 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<SoundConfigs> xmlSerializer = new XmlSerializerUtils<SoundConfigs>();
         SoundConfigs sound;
-        sound = (SoundConfigs)xmlSerializer.Deserialize(soundfilepath);
+        sound = xmlSerializer.Deserialize(soundfilepath);
 
         foreach (SoundConfigModel item in sound.SoundConfigModels)
         {
@@ -677,7 +677,7 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<MotionConfigs> xmlSerializer = new XmlSerializerUtils<MotionConfigs>();
         MotionConfigs motion;
-        motion = (MotionConfigs)xmlSerializer.Deserialize(motionfilepath);
+        motion = xmlSerializer.Deserialize(motionfilepath);
 
         foreach (MotionConfigModel item in motion.MotionConfigModels)
         {
@@ -744,7 +744,7 @@ public class testMapConfig : MonoBehaviour {
         PropCardConfigs propCard;
         // The result is kept in a local only. Pressing the button tests that the file parses,
         // without showing anything.
-        propCard = (PropCardConfigs)xmlSerializer.Deserialize(propcardfilepath);
+        propCard = xmlSerializer.Deserialize(propcardfilepath);
     }
 
 
@@ -839,7 +839,7 @@ public class testMapConfig : MonoBehaviour {
         XmlSerializerUtils<RoleConfigs> xmlSerializer = new XmlSerializerUtils<RoleConfigs>();
         RoleConfigs roleConfigs;
         // Parse check only. Nothing read here reaches the screen.
-        roleConfigs = (RoleConfigs)xmlSerializer.Deserialize(rolefilepath);
+        roleConfigs = xmlSerializer.Deserialize(rolefilepath);
     }
 
 }

@@ -41,7 +41,7 @@ public class testalignscreen : MonoBehaviour
 
         // Sprite size as a fraction of the screen, used to keep it inside the right and bottom
         // edges.
-        Vector2 scrPixelSize = new Vector2(resolution * sprite.width / (float)Screen.width, resolution * sprite.height / (float)Screen.height);
+        Vector2 scrPixelSize = new Vector2(resolution * sprite.width / Screen.width, resolution * sprite.height / Screen.height);
         // Clamp the mouse position
 
         mp.x = Mathf.Min(mp.x, 1f - scrPixelSize.x);
