@@ -311,20 +311,20 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<ChannelConfigs> xmlSerializer = new XmlSerializerUtils<ChannelConfigs>();
         int count = 10;
-        ChannelConfigs map = new ChannelConfigs();
-        map.ChannelConfigModel = new ChannelConfigModel[count];
+        ChannelConfigs channel = new ChannelConfigs();
+        channel.ChannelConfigModel = new ChannelConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            map.ChannelConfigModel[i] = new ChannelConfigModel();
+            channel.ChannelConfigModel[i] = new ChannelConfigModel();
             // Evaluated left to right: 1 + i is integer addition and only then turned into a
             // string. For example, i = 0 gives "1" and i = 9 gives "10", not "10" and "19" from
             // concatenation.
-            map.ChannelConfigModel[i].Id = 1 + i + "";
-            map.ChannelConfigModel[i].Name = "Name" + i;
-            map.ChannelConfigModel[i].Index = "index" + i;
-            map.ChannelConfigModel[i].MaxPlayerNums = 100;
+            channel.ChannelConfigModel[i].Id = 1 + i + "";
+            channel.ChannelConfigModel[i].Name = "Name" + i;
+            channel.ChannelConfigModel[i].Index = "index" + i;
+            channel.ChannelConfigModel[i].MaxPlayerNums = 100;
         }
-        xmlSerializer.Serialize(map, this.channelFilePath);
+        xmlSerializer.Serialize(channel, this.channelFilePath);
     }
 
     void testSeralizeMap()
@@ -357,19 +357,19 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<FaceConfigs> xmlSerializer = new XmlSerializerUtils<FaceConfigs>();
         int count = 10;
-        FaceConfigs map = new FaceConfigs();
-        map.FaceConfigModels = new FaceConfigModel[count];
+        FaceConfigs faces = new FaceConfigs();
+        faces.FaceConfigModels = new FaceConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            map.FaceConfigModels[i] = new FaceConfigModel();
-            map.FaceConfigModels[i].Id = "id" + i;
-            map.FaceConfigModels[i].ColoumSize = 3;
-            map.FaceConfigModels[i].RowSize = 3;
-            map.FaceConfigModels[i].FramesPerSecond = 4;
-            map.FaceConfigModels[i].TotalFrames = 9;
-            map.FaceConfigModels[i].TotalWaitTime = 3;
+            faces.FaceConfigModels[i] = new FaceConfigModel();
+            faces.FaceConfigModels[i].Id = "id" + i;
+            faces.FaceConfigModels[i].ColoumSize = 3;
+            faces.FaceConfigModels[i].RowSize = 3;
+            faces.FaceConfigModels[i].FramesPerSecond = 4;
+            faces.FaceConfigModels[i].TotalFrames = 9;
+            faces.FaceConfigModels[i].TotalWaitTime = 3;
         }
-        xmlSerializer.Serialize(map, this.facespath);
+        xmlSerializer.Serialize(faces, this.facespath);
     }
 
 
@@ -378,17 +378,17 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<VersionConfigs> xmlSerializer = new XmlSerializerUtils<VersionConfigs>();
         int count = 3;
-        VersionConfigs serverConfigs = new VersionConfigs();
-        serverConfigs.VersionConfigModel = new VersionConfigModel[count];
+        VersionConfigs versionConfigs = new VersionConfigs();
+        versionConfigs.VersionConfigModel = new VersionConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            serverConfigs.VersionConfigModel[i] = new VersionConfigModel();
-            serverConfigs.VersionConfigModel[i].CurVersion = i;
+            versionConfigs.VersionConfigModel[i] = new VersionConfigModel();
+            versionConfigs.VersionConfigModel[i].CurVersion = i;
             // Every version entry lists the same three bundle names. Only CurVersion differs,
             // running 0, 1, 2.
-            serverConfigs.VersionConfigModel[i].Files = new string[3] { "test1.assetbundle","test2.assetbundle","test3.assetbundle"};
+            versionConfigs.VersionConfigModel[i].Files = new string[3] { "test1.assetbundle","test2.assetbundle","test3.assetbundle"};
         }
-        xmlSerializer.Serialize(serverConfigs, this.versionpath);
+        xmlSerializer.Serialize(versionConfigs, this.versionpath);
     }
 
 
@@ -419,18 +419,18 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<ChooseConfigs> xmlSerializer = new XmlSerializerUtils<ChooseConfigs>();
         int count = 10;
-        ChooseConfigs map = new ChooseConfigs();
-        map.ChooseConfigModels = new ChooseConfigModel[count];
+        ChooseConfigs chooses = new ChooseConfigs();
+        chooses.ChooseConfigModels = new ChooseConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            map.ChooseConfigModels[i] = new ChooseConfigModel();
-            map.ChooseConfigModels[i].Id = "id" + i;
-            map.ChooseConfigModels[i].Name = "id" + i;
-            map.ChooseConfigModels[i].MProperty = "good";
-            map.ChooseConfigModels[i].Description = "des";
-            map.ChooseConfigModels[i].Target = 1;
+            chooses.ChooseConfigModels[i] = new ChooseConfigModel();
+            chooses.ChooseConfigModels[i].Id = "id" + i;
+            chooses.ChooseConfigModels[i].Name = "id" + i;
+            chooses.ChooseConfigModels[i].MProperty = "good";
+            chooses.ChooseConfigModels[i].Description = "des";
+            chooses.ChooseConfigModels[i].Target = 1;
         }
-        xmlSerializer.Serialize(map, this.choosespath);
+        xmlSerializer.Serialize(chooses, this.choosespath);
     }
 
 
@@ -439,22 +439,22 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<BuffConfigs> xmlSerializer = new XmlSerializerUtils<BuffConfigs>();
         int count = 10;
-        BuffConfigs map = new BuffConfigs();
-        map.MBuffConfigModels = new BuffConfigModel[count];
+        BuffConfigs buff = new BuffConfigs();
+        buff.MBuffConfigModels = new BuffConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            map.MBuffConfigModels[i] = new BuffConfigModel();
-            map.MBuffConfigModels[i].Id = "id" + i;
-            map.MBuffConfigModels[i].Name = "id" + i;
-            map.MBuffConfigModels[i].Category = "normal";
-            map.MBuffConfigModels[i].Index = 1;
-            map.MBuffConfigModels[i].MProperty = "good";
-            map.MBuffConfigModels[i].PicName = "id" + i;
-            map.MBuffConfigModels[i].Strength = 1;
-            map.MBuffConfigModels[i].Description = "des";
-            map.MBuffConfigModels[i].KeepTime = 1;
+            buff.MBuffConfigModels[i] = new BuffConfigModel();
+            buff.MBuffConfigModels[i].Id = "id" + i;
+            buff.MBuffConfigModels[i].Name = "id" + i;
+            buff.MBuffConfigModels[i].Category = "normal";
+            buff.MBuffConfigModels[i].Index = 1;
+            buff.MBuffConfigModels[i].MProperty = "good";
+            buff.MBuffConfigModels[i].PicName = "id" + i;
+            buff.MBuffConfigModels[i].Strength = 1;
+            buff.MBuffConfigModels[i].Description = "des";
+            buff.MBuffConfigModels[i].KeepTime = 1;
         }
-        xmlSerializer.Serialize(map, this.bufffilepath);
+        xmlSerializer.Serialize(buff, this.bufffilepath);
     }
 
     void testSeralizeDress()
@@ -487,25 +487,25 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<MotionConfigs> xmlSerializer = new XmlSerializerUtils<MotionConfigs>();
         int count = 10;
-        MotionConfigs dress = new MotionConfigs();
-        dress.MotionConfigModels = new MotionConfigModel[count];
+        MotionConfigs motion = new MotionConfigs();
+        motion.MotionConfigModels = new MotionConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            dress.MotionConfigModels[i] = new MotionConfigModel();
-            dress.MotionConfigModels[i].Id = "id" + i;
-            dress.MotionConfigModels[i].Role = "girl";
-            dress.MotionConfigModels[i].Name = "Name" + i;
-            dress.MotionConfigModels[i].Categroy = "Categroy";
-            dress.MotionConfigModels[i].DetailCategroy = "top";
-            dress.MotionConfigModels[i].Description = "Description";
-            dress.MotionConfigModels[i].PicName = "ScatchCoin";
+            motion.MotionConfigModels[i] = new MotionConfigModel();
+            motion.MotionConfigModels[i].Id = "id" + i;
+            motion.MotionConfigModels[i].Role = "girl";
+            motion.MotionConfigModels[i].Name = "Name" + i;
+            motion.MotionConfigModels[i].Categroy = "Categroy";
+            motion.MotionConfigModels[i].DetailCategroy = "top";
+            motion.MotionConfigModels[i].Description = "Description";
+            motion.MotionConfigModels[i].PicName = "ScatchCoin";
             // Same index pairing of price and days as for outfits. The four-entry arrays must stay
             // equal in length.
-            dress.MotionConfigModels[i].Prices = new int[4] { 3, 5, 15, 30 };
-            dress.MotionConfigModels[i].Days = new int[4] { 3, 7, 30, 10000 };
-            dress.MotionConfigModels[i].MPriceType = "RMB";
+            motion.MotionConfigModels[i].Prices = new int[4] { 3, 5, 15, 30 };
+            motion.MotionConfigModels[i].Days = new int[4] { 3, 7, 30, 10000 };
+            motion.MotionConfigModels[i].MPriceType = "RMB";
         }
-        xmlSerializer.Serialize(dress, this.motionfilepath);
+        xmlSerializer.Serialize(motion, this.motionfilepath);
     }
 
 
@@ -541,31 +541,31 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<PetConfigs> xmlSerializer = new XmlSerializerUtils<PetConfigs>();
         int count = 2;
-        PetConfigs sound = new PetConfigs();
-        sound.PetConfigModels = new PetConfigModel[count];
+        PetConfigs pet = new PetConfigs();
+        pet.PetConfigModels = new PetConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            sound.PetConfigModels[i] = new PetConfigModel();
-            sound.PetConfigModels[i].Id = "id" + i;
-            sound.PetConfigModels[i].Role = "girl";
-            sound.PetConfigModels[i].Name = "Name" + i;
-            sound.PetConfigModels[i].Categroy = "Categroy";
-            sound.PetConfigModels[i].DetailCategroy = "walk";
-            sound.PetConfigModels[i].Description = "Description";
-            sound.PetConfigModels[i].PicName = "ScatchCoin";
+            pet.PetConfigModels[i] = new PetConfigModel();
+            pet.PetConfigModels[i].Id = "id" + i;
+            pet.PetConfigModels[i].Role = "girl";
+            pet.PetConfigModels[i].Name = "Name" + i;
+            pet.PetConfigModels[i].Categroy = "Categroy";
+            pet.PetConfigModels[i].DetailCategroy = "walk";
+            pet.PetConfigModels[i].Description = "Description";
+            pet.PetConfigModels[i].PicName = "ScatchCoin";
             // Same index pairing of price and days as the other shop items.
-            sound.PetConfigModels[i].Prices = new int[4] { 3, 5, 15, 30 };
-            sound.PetConfigModels[i].Days = new int[4] { 3, 7, 30, 10000 };
-            sound.PetConfigModels[i].MPriceType = "RMB";
+            pet.PetConfigModels[i].Prices = new int[4] { 3, 5, 15, 30 };
+            pet.PetConfigModels[i].Days = new int[4] { 3, 7, 30, 10000 };
+            pet.PetConfigModels[i].MPriceType = "RMB";
             // The shop, room and game offsets each get a separate MyVector3 instance, so changing
             // one entry's offset in code does not touch the others.
-            sound.PetConfigModels[i].ShopOffset = new MyVector3() { X = 1f, Y = 1f, Z = 1f };
-            sound.PetConfigModels[i].RoomOffset = new MyVector3() { X = 1f, Y = 1f, Z = 1f };
-            sound.PetConfigModels[i].GameOffset = new MyVector3() { X = 1f, Y = 1f, Z = 1f };
-            sound.PetConfigModels[i].ShopScale = 1.0f;
-            sound.PetConfigModels[i].RoomScale = 1.0f;
+            pet.PetConfigModels[i].ShopOffset = new MyVector3() { X = 1f, Y = 1f, Z = 1f };
+            pet.PetConfigModels[i].RoomOffset = new MyVector3() { X = 1f, Y = 1f, Z = 1f };
+            pet.PetConfigModels[i].GameOffset = new MyVector3() { X = 1f, Y = 1f, Z = 1f };
+            pet.PetConfigModels[i].ShopScale = 1.0f;
+            pet.PetConfigModels[i].RoomScale = 1.0f;
         }
-        xmlSerializer.Serialize(sound, petpath);
+        xmlSerializer.Serialize(pet, petpath);
     }
 
 
@@ -574,17 +574,17 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<BoneConfigs> xmlSerializer = new XmlSerializerUtils<BoneConfigs>();
         int count = 10;
-        BoneConfigs sound = new BoneConfigs();
-        sound.BoneConfigModels = new BoneConfigModel[count];
+        BoneConfigs bone = new BoneConfigs();
+        bone.BoneConfigModels = new BoneConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            sound.BoneConfigModels[i] = new BoneConfigModel();
-            sound.BoneConfigModels[i].ElementId = "ss" + i;
+            bone.BoneConfigModels[i] = new BoneConfigModel();
+            bone.BoneConfigModels[i].ElementId = "ss" + i;
             // The bone name is a slash-separated hierarchy path, from the root bone down to the
             // spine bone. Each segment must match a child name exactly, including spaces.
-            sound.BoneConfigModels[i].BoneName = "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1";
+            bone.BoneConfigModels[i].BoneName = "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1";
         }
-        xmlSerializer.Serialize(sound, bonePath);
+        xmlSerializer.Serialize(bone, bonePath);
     }
 
 
@@ -592,15 +592,15 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<TipConfigs> xmlSerializer = new XmlSerializerUtils<TipConfigs>();
         int count = 10;
-        TipConfigs sound = new TipConfigs();
-        sound.TipConfigModels = new TipConfigModel[count];
+        TipConfigs tips = new TipConfigs();
+        tips.TipConfigModels = new TipConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            sound.TipConfigModels[i] = new TipConfigModel();
+            tips.TipConfigModels[i] = new TipConfigModel();
             // All ten tips carry the same text.
-            sound.TipConfigModels[i].Tip = "1111111";
+            tips.TipConfigModels[i].Tip = "1111111";
         }
-        xmlSerializer.Serialize(sound, tipPath);
+        xmlSerializer.Serialize(tips, tipPath);
     }
 
 
@@ -608,19 +608,19 @@ public class testMapConfig : MonoBehaviour {
     {
         XmlSerializerUtils<SkillConfigs> xmlSerializer = new XmlSerializerUtils<SkillConfigs>();
         int count = 4;
-        SkillConfigs sound = new SkillConfigs();
-        sound.SkillConfigModels = new SkillConfigModel[count];
+        SkillConfigs skills = new SkillConfigs();
+        skills.SkillConfigModels = new SkillConfigModel[count];
         for (int i = 0; i < count; i++)
         {
-            sound.SkillConfigModels[i] = new SkillConfigModel();
+            skills.SkillConfigModels[i] = new SkillConfigModel();
             // All four skill entries get identical values, including Id.
-            sound.SkillConfigModels[i].Id = "girl";
-            sound.SkillConfigModels[i].MyselfFx = "girl";
-            sound.SkillConfigModels[i].TrailFx = "girl";
-            sound.SkillConfigModels[i].BehurtFx = "girl";
-            sound.SkillConfigModels[i].RoadFx = "girl";
+            skills.SkillConfigModels[i].Id = "girl";
+            skills.SkillConfigModels[i].MyselfFx = "girl";
+            skills.SkillConfigModels[i].TrailFx = "girl";
+            skills.SkillConfigModels[i].BehurtFx = "girl";
+            skills.SkillConfigModels[i].RoadFx = "girl";
         }
-        xmlSerializer.Serialize(sound, skillPath);
+        xmlSerializer.Serialize(skills, skillPath);
     }
 
 
