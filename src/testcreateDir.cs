@@ -50,9 +50,9 @@ public class testcreateDir : MonoBehaviour {
 
             // Closing right away releases the handle so later delete or open calls can reach the
             // file.
-            FileStream Create = File.Create(filepath);
+            FileStream fileStream = File.Create(filepath);
 
-            Create.Close();
+            fileStream.Close();
         }
 
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class testsort : MonoBehaviour
 {
-    int[] str = { 1, 3, 5, 7, 9, 12, 14, 16, 18, 20, 22, 26, 31 };
+    int[] roomIds = { 1, 3, 5, 7, 9, 12, 14, 16, 18, 20, 22, 26, 31 };
     private int currentCount;
     private int sortFrame = 3;
     // Use this for initialization
@@ -33,10 +33,10 @@ public class testsort : MonoBehaviour
         // "32".
         if (currentCount % sortFrame != 0)
         {
-            int item = str.ElementAt(str.Length - 1);
+            int item = roomIds.ElementAt(roomIds.Length - 1);
             return (item + 1) + string.Empty;
         }
-        int[] ints = str.OrderBy(item =>
+        int[] ints = roomIds.OrderBy(item =>
         {
             return item;
         }).ToArray();
