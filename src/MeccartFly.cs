@@ -9,7 +9,7 @@ public class MeccartFly : MonoBehaviour {
 	/// and destroys the clone when the tween ends.
 	/// </summary>
 	public void startMeccartAni(GameObject origin) {
-        GameObject obj = (GameObject)NGUITools.AddChild(gameObject, origin);
+        GameObject obj = NGUITools.AddChild(gameObject, origin);
         obj.transform.position = origin.transform.position;
         TweenPosition.Begin(obj, dur, meccartObg.transform.position, true);
         TweenScale.Begin(obj, dur, Vector3.zero);

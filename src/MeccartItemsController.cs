@@ -26,7 +26,7 @@ public class MeccartItemsController : MonoBehaviour {
     private int coin;
 
     public void addItem(MerchaniseConfigModel mcm) {
-        MeccartItem mi = ((GameObject)NGUITools.AddChild(grid.gameObject, meccartItemPrefab.gameObject)).GetComponent<MeccartItem>();
+        MeccartItem mi = NGUITools.AddChild(grid.gameObject, meccartItemPrefab.gameObject).GetComponent<MeccartItem>();
         mi.init(mcm);
         ls_mrccartItems.Add(mi);
         dic_merchandises[mcm]=1;
