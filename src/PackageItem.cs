@@ -202,15 +202,15 @@ public class PackageItem : MonoBehaviour
                 List<string> ls_unUseId = new List<string>();
                 foreach(string id in curDress)
                 {
-                    string detailCategory1 = id.Split(new char[] { '_' },
+                    string curDetailCategory = id.Split(new char[] { '_' },
                   StringSplitOptions.RemoveEmptyEntries)[0];
                     // An old item clashes when its id contains this item's detail category, or
                     // this id contains its prefix before the first '_'.
-                    if (id.Contains(mcm.DetailCategroy) || mcm.Id.Contains(detailCategory1))
+                    if (id.Contains(mcm.DetailCategroy) || mcm.Id.Contains(curDetailCategory))
                     {
                         // A clashing item with a different prefix is un-equipped on the server;
                         // items sharing the prefix get no separate message.
-                        if (mcm.DetailCategroy != detailCategory1)
+                        if (mcm.DetailCategroy != curDetailCategory)
                         {
                             MSGSend.sendMSGReqUseContent("装扮",
                                 Utils.getMyDressCategoryById(id), id, false);
