@@ -4,7 +4,7 @@ public class RenderQueueController : MonoBehaviour
 {
 	private void Start()
 	{
-		this.render = base.GetComponent<Renderer>();
+		this.render = GetComponent<Renderer>();
 	}
 
 	/// <summary>

@@ -13,7 +13,7 @@ public class TakeScreenShot : MonoBehaviour
 		this.RenderCam.Render();
 		// ReadPixels reads from the active RenderTexture, so this must be set before reading.
 		RenderTexture.active = targetTexture;
-		this.image.ReadPixels(new Rect(0f, 0f, (float)this.width, (float)this.height), 0, 0);
+		this.image.ReadPixels(new Rect(0f, 0f, this.width, this.height), 0, 0);
 		this.image.Apply();
 		this.tex.mainTexture = this.image;
 		RenderTexture.active = null;
