@@ -533,7 +533,7 @@ public class GameConfig {
         }
         // Keeps one buff per Index: an existing buff with the same Index is replaced, and the list
         // passed in is changed and returned.
-        BuffConfigModel getBuff = currentBuffs.Where((BuffConfigModel item) => { return item.Index == buff.Index; }).FirstOrDefault();
+        BuffConfigModel getBuff = currentBuffs.Where(item => item.Index == buff.Index).FirstOrDefault();
         if (getBuff != null)
         {
             currentBuffs.Remove(getBuff);
