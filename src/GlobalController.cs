@@ -65,7 +65,7 @@ public class GlobalController : MonoBehaviour
         // Money updates from the server go through this handler no matter which scene is open.
         netManager.registUnDesMsg(TcpLabCommon.MSGType.MSGUpdateMoney, onMSGUpdateMoney);
         // Keeps the device screen from dimming during play.
-        Screen.sleepTimeout = (int)UnityEngine.SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             IAPPay.InitIAPManager();
