@@ -197,8 +197,6 @@ public class GlobalController : MonoBehaviour
 
     public static GameObject instantiateAttackRange()
     {
-        // Which prefab is loaded depends on whatever Flag.attackrangeName is set to when this is
-        // called.
         GameObject go_attackrange = Instantiate(Resources.Load(attackrangePath + Flag.attackrangeName)) as GameObject;
         return go_attackrange;
     }
