@@ -836,7 +836,7 @@ public class Utils : MonoBehaviour
     {
         if (null == mapThumbAltas)
         {
-            string filePath = Path.Combine(getPlatformPath("thumbAltas"), "MapThumbAltas.assetbundle"); ;
+            string filePath = Path.Combine(getPlatformPath("thumbAltas"), "MapThumbAltas.assetbundle");
             WWW www = new WWW(filePath);
             yield return www;
             AssetBundle bundle = www.assetBundle;
@@ -850,7 +850,7 @@ public class Utils : MonoBehaviour
     {
         if (null == mapAltas)
         {
-            string filePath = Path.Combine(getPlatformPath("thumbAltas"), "MapAltas.assetbundle"); ;
+            string filePath = Path.Combine(getPlatformPath("thumbAltas"), "MapAltas.assetbundle");
             WWW www = new WWW(filePath);
             yield return www;
             AssetBundle bundle = www.assetBundle;
