@@ -23,9 +23,9 @@ public class NewRoomController : MonoBehaviour
     void Start()
     {
         //注册事件
-        NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResJoinRoom, new NetManager.MsgHandler(onMSGResJoinRoom));
-        NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResRoomsInfo, new NetManager.MsgHandler(onMSGResRoomsInfo));
-        NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResSearchRoom, new NetManager.MsgHandler(onMSGResSearchRoom));
+        NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResJoinRoom, onMSGResJoinRoom);
+        NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResRoomsInfo, onMSGResRoomsInfo);
+        NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResSearchRoom, onMSGResSearchRoom);
         
         //初始化房间
         int requestRoomNum = Flag.requestRoomNum;
