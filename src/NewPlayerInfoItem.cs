@@ -70,7 +70,7 @@ public class NewPlayerInfoItem : MonoBehaviour {
         else
         {
             // E.g. 3 wins in 4 games shows "75%"; the format keeps at most two decimals.
-            label_Winningpercentage.text = ((float)currentRole.VictoryNum / (float)sumNum).ToString("0.##%");
+            label_Winningpercentage.text = ((float)currentRole.VictoryNum / sumNum).ToString("0.##%");
         }
     }  
 

@@ -119,7 +119,7 @@ public class PlayerItemsController : MonoBehaviour
     public bool isPrepare()
     {
         
-        var role = roleInfos.Where(item=>item.PlayerID==GlobalController.myInfo.Id).FirstOrDefault() as RolePlayerInfo;
+        var role = roleInfos.Where(item=>item.PlayerID==GlobalController.myInfo.Id).FirstOrDefault();
         return role.IsPrepare;
     }
 
