@@ -240,8 +240,7 @@ public class NewInRoomController : MonoBehaviour {
 
     public NewPlayerItem getMyRoleItem()
     {
-        NewPlayerItem item = playerItemsController.playItems.Where(item1 => Utils.isMyself(item1.roleInfo.PlayerID)).FirstOrDefault();
-        return item;
+        return playerItemsController.playItems.Where(item1 => Utils.isMyself(item1.roleInfo.PlayerID)).FirstOrDefault();
     }
 
     

@@ -196,8 +196,7 @@ public class NewPlayerItemsController : MonoBehaviour {
 
     public NewPlayerItem getPlayerItem(string playerId)
     {
-      NewPlayerItem item=  playItems.Where(item1 => item1.roleInfo.PlayerID == playerId).FirstOrDefault();
-      return item;
+      return playItems.Where(item1 => item1.roleInfo.PlayerID == playerId).FirstOrDefault();
     }
 
     public UIGrid gird;

@@ -28,10 +28,9 @@ public class NewRoomController : MonoBehaviour
         NetManager.getInstance().registMsg(TcpLabCommon.MSGType.MSGResSearchRoom, onMSGResSearchRoom);
         
         //初始化房间
-        int requestRoomNum = Flag.requestRoomNum;
         List<int> lastRooms = new List<int>();
         lastRooms.Add(-1);
-        MSGSend.sendMSGReqRoomsInfo(requestRoomNum, lastRooms,true);
+        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, lastRooms,true);
     }
 
     public void updateRoom(Room room)

@@ -135,8 +135,7 @@ public class PlayerItemsController : MonoBehaviour
 
     public PlayerItem getPlayerItem(string playerId)
     {
-        var playItem = playItems.Where(item=>item.roleInfo != null && item.roleInfo.PlayerID==playerId).FirstOrDefault();
-        return playItem;
+        return playItems.Where(item=>item.roleInfo != null && item.roleInfo.PlayerID==playerId).FirstOrDefault();
     }
 
     public void initBtn()

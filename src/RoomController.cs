@@ -31,10 +31,9 @@ public class RoomController : MonoBehaviour
         NetManager.getInstance().registMsg(MSGType.MSGResRoomsInfo, onMSGResRoomsInfo);
 
         // The first request sends -1 as the only known room id, because no rooms are shown yet.
-        int requestRoomNum = Flag.requestRoomNum;
         List<int> ints = new List<int>();
         ints.Add(-1);
-        MSGSend.sendMSGReqRoomsInfo(requestRoomNum, ints, true);
+        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, ints, true);
     }
 
     /// <summary>
@@ -221,8 +220,7 @@ public class RoomController : MonoBehaviour
                     // sound are stored in GlobalController for the new scene to pick up.
                     if (GlobalController.channelConfigModel.Id != mrjr.channelId)
                     {
-                        ChannelConfigs mccs = Utils.channelConfigs;
-                        ChannelConfigModel nextChannel = mccs.ChannelConfigModel.Where(item => item.Id == mrjr.channelId).FirstOrDefault();
+                        ChannelConfigModel nextChannel = Utils.channelConfigs.ChannelConfigModel.Where(item => item.Id == mrjr.channelId).FirstOrDefault();
                         GlobalController.channelConfigModel = nextChannel;
                         GlobalController.curRoom = mrjr.roomInfo;
                         GlobalController.joinSound = mrjr.joinSound;

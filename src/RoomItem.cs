@@ -81,8 +81,7 @@ public class RoomItem : MonoBehaviour
 
     public void updateRoomPlayingMode(Room.RoomState roomState)
     {
-        Room.RoomState curRoomState = roomState;
-        switch (curRoomState)
+        switch (roomState)
         {
             case Room.RoomState.Waiting:
                 break;
