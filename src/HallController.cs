@@ -165,17 +165,17 @@ public class HallController : MonoBehaviour {
         this.hideAndStopAni();
         using (MemoryStream ms = (MemoryStream)obj)
         {
-            MSGResCreateRoom mrjr = ProtoBuf.Serializer.Deserialize<MSGResCreateRoom>(ms);
+            MSGResCreateRoom msg = ProtoBuf.Serializer.Deserialize<MSGResCreateRoom>(ms);
             // On anything but SUCCESS, msgFlag is shown to the player as the error text.
-            if (mrjr.msgFlag == "SUCCESS")
+            if (msg.msgFlag == "SUCCESS")
             {
                 // Enters the room view before the room is added to the room list.
-                this.createRoom(mrjr.roomInfo);
-                this.roomController.addARoom(mrjr.roomInfo, false);
+                this.createRoom(msg.roomInfo);
+                this.roomController.addARoom(msg.roomInfo, false);
             }
             else
             {
-                MyUIToolTip.Show(mrjr.msgFlag);
+                MyUIToolTip.Show(msg.msgFlag);
             }
         }
     }

@@ -66,7 +66,7 @@ public class InRoomController : MonoBehaviour {
     {
         using (MemoryStream ms = (MemoryStream)obj)
         {
-            MSGReqKickPlayer mrbk = ProtoBuf.Serializer.Deserialize<MSGReqKickPlayer>(ms);
+            MSGReqKickPlayer msg = ProtoBuf.Serializer.Deserialize<MSGReqKickPlayer>(ms);
             // Being kicked drops the chat back to hall mode and returns to room selection.
             if (this.chatController.MChatMode == ChatController.ChatMode.Room)
             {
@@ -158,16 +158,16 @@ public class InRoomController : MonoBehaviour {
     {
         using (MemoryStream ms = (MemoryStream)obj)
         {
-            MSGRefreshRoom mrjr = ProtoBuf.Serializer.Deserialize<MSGRefreshRoom>(ms);
-            this.roomInfo = mrjr.room;
+            MSGRefreshRoom msg = ProtoBuf.Serializer.Deserialize<MSGRefreshRoom>(ms);
+            this.roomInfo = msg.room;
             this.roomController.updateRoom(roomInfo);
-            this.playerItemsController.init(mrjr.room.PlayInfos);
-            if (mrjr.isjoin)
+            this.playerItemsController.init(msg.room.PlayInfos);
+            if (msg.isjoin)
             {
                 // Finds the joining player in the refreshed room. If they are missing, rpi is null
                 // and the next line throws.
-                RolePlayerInfo rpi = this.roomInfo.PlayInfos.Where(item => item.PlayerID == mrjr.operatePlayerId).FirstOrDefault();
-                this.setEntranceSound(mrjr.operatePlayerId, rpi.RoleID, mrjr.joinSound);
+                RolePlayerInfo rpi = this.roomInfo.PlayInfos.Where(item => item.PlayerID == msg.operatePlayerId).FirstOrDefault();
+                this.setEntranceSound(msg.operatePlayerId, rpi.RoleID, msg.joinSound);
             }
         }
     }

@@ -31,9 +31,9 @@ public class RoomController : MonoBehaviour
         NetManager.getInstance().registMsg(MSGType.MSGResRoomsInfo, onMSGResRoomsInfo);
 
         // The first request sends -1 as the only known room id, because no rooms are shown yet.
-        List<int> ints = new List<int>();
-        ints.Add(-1);
-        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, ints, true);
+        List<int> lastRooms = new List<int>();
+        lastRooms.Add(-1);
+        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, lastRooms, true);
     }
 
     /// <summary>
@@ -128,10 +128,10 @@ public class RoomController : MonoBehaviour
     /// </summary>
     public void getNextRooms()
     {
-        List<int> ints = new List<int>();
+        List<int> ls_currentRooms = new List<int>();
         foreach (var item in ls_roomItems)
         {
-            ints.Add(item.currentRoomInfo.Id);
+            ls_currentRooms.Add(item.currentRoomInfo.Id);
         }
 
         // Both paging buttons stay disabled until onMSGResRoomsInfo re-enables them, so only one
@@ -139,21 +139,21 @@ public class RoomController : MonoBehaviour
         btn_next.isEnabled = false;
         btn_preview.isEnabled = false;
         hallController.showAndBeginAni();
-        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, ints, true);
+        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, ls_currentRooms, true);
     }
 
     public void getPreviewRooms()
     {
-        List<int> ints = new List<int>();
+        List<int> ls_currentRooms = new List<int>();
         foreach (var item in ls_roomItems)
         {
-            ints.Add(item.currentRoomInfo.Id);
+            ls_currentRooms.Add(item.currentRoomInfo.Id);
         }
 
         btn_next.isEnabled = false;
         btn_preview.isEnabled = false;
         hallController.showAndBeginAni();
-        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, ints, false);
+        MSGSend.sendMSGReqRoomsInfo(Flag.requestRoomNum, ls_currentRooms, false);
     }
 
     public void clearRoom()
