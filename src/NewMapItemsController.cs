@@ -34,8 +34,8 @@ public class NewMapItemsController : MonoBehaviour {
     {
         for (int i = 0; i < Utils.mapConfigs.MapConfigModel.Length; i++)
         {
-            NewMapItem go = NGUITools.AddChild(grid.gameObject, mapItemPrefab.gameObject).GetComponent<NewMapItem>();
-            go.init(Utils.mapConfigs.MapConfigModel[i]);
+            NewMapItem mapItem = NGUITools.AddChild(grid.gameObject, mapItemPrefab.gameObject).GetComponent<NewMapItem>();
+            mapItem.init(Utils.mapConfigs.MapConfigModel[i]);
         }
         grid.Reposition();
     }
