@@ -93,9 +93,9 @@ public class LoginController : MonoBehaviour
     }
     void onMSGResLogin(object obj)
     {
-        using (MemoryStream ms1 = obj as MemoryStream)
+        using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResLogin msg = ProtoBuf.Serializer.Deserialize<MSGResLogin>(ms1);
+            MSGResLogin msg = ProtoBuf.Serializer.Deserialize<MSGResLogin>(ms);
             if (msg.msgFlag == "SUCCESS")
             {
                 GlobalController.myInfo = msg.myInfo;

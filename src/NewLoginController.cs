@@ -23,9 +23,9 @@ public class NewLoginController : MonoBehaviour
     }
     void onMSGResRegist(object obj)
     {
-        using (MemoryStream ms1 = obj as MemoryStream)
+        using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResRegist msg = ProtoBuf.Serializer.Deserialize<MSGResRegist>(ms1);
+            MSGResRegist msg = ProtoBuf.Serializer.Deserialize<MSGResRegist>(ms);
             if (msg.msgFlag == "SUCCESS")
             {
                 GameDebug.Log(msg.msgFlag);
@@ -81,9 +81,9 @@ public class NewLoginController : MonoBehaviour
     }
     void onMSGResLogin(object obj)
     {
-        using (MemoryStream ms1 = obj as MemoryStream)
+        using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResLogin msg = ProtoBuf.Serializer.Deserialize<MSGResLogin>(ms1);
+            MSGResLogin msg = ProtoBuf.Serializer.Deserialize<MSGResLogin>(ms);
             if (msg.msgFlag == "SUCCESS")
             {
                 GlobalController.myInfo = msg.myInfo;
@@ -108,9 +108,9 @@ public class NewLoginController : MonoBehaviour
     }
     void onMSGResEnterHall(object obj)
     {
-        using (MemoryStream ms1 = obj as MemoryStream)
+        using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResEnterHall msg = ProtoBuf.Serializer.Deserialize<MSGResEnterHall>(ms1);
+            MSGResEnterHall msg = ProtoBuf.Serializer.Deserialize<MSGResEnterHall>(ms);
             if (msg.msgFlag == "SUCCESS")
             {
                 if (!GlobalController.myInfo.Dic_allRolesInfo.ContainsKey(msg.roleId))

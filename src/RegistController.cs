@@ -100,9 +100,9 @@ public class RegistController : MonoBehaviour
 
     void onMSGResRegist(object obj)
     {
-        using (MemoryStream ms1 = obj as MemoryStream)
+        using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResRegist msg = ProtoBuf.Serializer.Deserialize<MSGResRegist>(ms1);
+            MSGResRegist msg = ProtoBuf.Serializer.Deserialize<MSGResRegist>(ms);
             if (msg.msgFlag == "SUCCESS")
             {
                 Debug.Log(msg.msgFlag);

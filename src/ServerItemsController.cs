@@ -39,9 +39,9 @@ public class ServerItemsController : MonoBehaviour
 
     void onMSGResGetServerNum(object obj)
     {
-        using (MemoryStream ms1 = obj as MemoryStream)
+        using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResGetServerNum msg = ProtoBuf.Serializer.Deserialize<MSGResGetServerNum>(ms1);
+            MSGResGetServerNum msg = ProtoBuf.Serializer.Deserialize<MSGResGetServerNum>(ms);
             dic_allServers[msg.serverId].initBusyState(msg.currentNum);
         }
     }
