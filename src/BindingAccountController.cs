@@ -33,8 +33,8 @@ public class BindingAccountController : MonoBehaviour
     {
         using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResBinding msgresregister = ProtoBuf.Serializer.Deserialize<MSGResBinding>(ms);
-            if (msgresregister.msgFlag == "SUCCESS")
+            MSGResBinding msg = ProtoBuf.Serializer.Deserialize<MSGResBinding>(ms);
+            if (msg.msgFlag == "SUCCESS")
             {
                 hideBindingPanel();
                 // Saves the trimmed values that were sent; they could not be edited while the
@@ -45,7 +45,7 @@ public class BindingAccountController : MonoBehaviour
             }
             else
             {
-                MyUIToolTip.Show(msgresregister.msgFlag);
+                MyUIToolTip.Show(msg.msgFlag);
                 btn_binding.isEnabled = true;
                 input_account.enabled = true;
                 input_password.enabled = true;

@@ -35,24 +35,24 @@ public class ChangeNameController : MonoBehaviour
         btn_createRole.isEnabled = true;
         using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResCreateRole msgresregister = ProtoBuf.Serializer.Deserialize<MSGResCreateRole>(ms);
-            if (msgresregister.msgFlag == "SUCCESS")
+            MSGResCreateRole msg = ProtoBuf.Serializer.Deserialize<MSGResCreateRole>(ms);
+            if (msg.msgFlag == "SUCCESS")
             {
                 // The role is looked up by the id in the reply, not by the current selection.
-                RoleItem roleItem = chooseRoleController.getCurrentRoleByID(msgresregister.roleId);
+                RoleItem roleItem = chooseRoleController.getCurrentRoleByID(msg.roleId);
                 roleItem.IsActive = true;
-                roleItem.rolePlayerInfo.Name = msgresregister.name;
+                roleItem.rolePlayerInfo.Name = msg.name;
                 roleItem.rolePlayerInfo.PlayerID = GlobalController.myInfo.Id;
                 // Overwrites any stored entry for this role id, then refreshes the shown role from
                 // that entry.
-                GlobalController.myInfo.Dic_allRolesInfo[msgresregister.roleId] = roleItem.rolePlayerInfo;
-                roleShowController.updateRole(GlobalController.myInfo.Dic_allRolesInfo[msgresregister.roleId]);
+                GlobalController.myInfo.Dic_allRolesInfo[msg.roleId] = roleItem.rolePlayerInfo;
+                roleShowController.updateRole(GlobalController.myInfo.Dic_allRolesInfo[msg.roleId]);
                 // Moves to channel choice only after the role data is stored.
                 roleChannelController.MState = RoleChannelController.State.ChooseChannel;
             }
             else
             {
-                MyUIToolTip.Show(msgresregister.msgFlag);
+                MyUIToolTip.Show(msg.msgFlag);
             }
         }
     }
