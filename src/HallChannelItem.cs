@@ -29,9 +29,9 @@ public class HallChannelItem : MonoBehaviour {
     {
         using (MemoryStream ms = obj as MemoryStream)
         {
-            MSGResGetAChannelNum mrgacn = ProtoBuf.Serializer.Deserialize<MSGResGetAChannelNum>(ms);
+            MSGResGetAChannelNum msg = ProtoBuf.Serializer.Deserialize<MSGResGetAChannelNum>(ms);
 
-            GlobalController.channelConfigModel.CurrentPlayerNums = mrgacn.number;
+            GlobalController.channelConfigModel.CurrentPlayerNums = msg.number;
             this.initBusyState();
         }
     }
@@ -46,10 +46,10 @@ public class HallChannelItem : MonoBehaviour {
         // Maps the fill ratio onto six stars, rounding up. For example, 25 of 100 players gives
         // ceil(1.5) = 2 bright stars, and any non-zero count lights at least one. Stars beyond the
         // list count are ignored.
-        int num = Mathf.CeilToInt(GlobalController.channelConfigModel.CurrentPlayerNums / (float)GlobalController.channelConfigModel.MaxPlayerNums * 6);
+        int busyNum = Mathf.CeilToInt(GlobalController.channelConfigModel.CurrentPlayerNums / (float)GlobalController.channelConfigModel.MaxPlayerNums * 6);
         for(int i = 0; i < this.ls_stars.Count; i++)
         {
-            if(i < num)
+            if(i < busyNum)
             {
                 ls_stars[i].spriteName = this.brightStarName;
             }
