@@ -38,7 +38,7 @@ public class ChannelItem : MonoBehaviour
     {
         // Load is scaled to 6 steps, rounded up: 30 of 100 players gives 1.8, so 2 bright stars.
         // Unclamped here, so a full channel can exceed 6.
-        int busyNum = Mathf.CeilToInt(((float)(channelConfigModel.CurrentPlayerNums)) / ((float)(channelConfigModel.MaxPlayerNums)) * 6);
+        int busyNum = Mathf.CeilToInt(channelConfigModel.CurrentPlayerNums / (float)channelConfigModel.MaxPlayerNums * 6);
 
         for (int i = 0; i < ls_stars.Count; i++)
         {
@@ -61,7 +61,7 @@ public class ChannelItem : MonoBehaviour
         // Stores the new count in the shared model before redrawing.
         channelConfigModel.CurrentPlayerNums = currentPlayerNums;
         // The ratio is clamped to 0–1, so an overfull channel shows 6 stars.
-        int busyNum = Mathf.CeilToInt(Mathf.Clamp01(((float)(channelConfigModel.CurrentPlayerNums)) / ((float)(channelConfigModel.MaxPlayerNums))) * 6); 
+        int busyNum = Mathf.CeilToInt(Mathf.Clamp01(channelConfigModel.CurrentPlayerNums / (float)channelConfigModel.MaxPlayerNums) * 6); 
         Debug.Log("num--->" + busyNum);
         for (int i = 0; i < ls_stars.Count; i++)
         {

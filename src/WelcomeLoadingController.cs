@@ -42,8 +42,8 @@ public class WelcomeLoadingController : MonoBehaviour {
     {
         curWWWProgress = Utils.currentInitProgress;
         currentProgress = curWWWProgress + curAsyncProgress;
-        loading_Texture.fillAmount = ((float)currentProgress/ (float)totalAllProgress);
-        float curDis = (float)loading_Texture.width * loading_Texture.fillAmount;
+        loading_Texture.fillAmount = (float)currentProgress / totalAllProgress;
+        float curDis = loading_Texture.width * loading_Texture.fillAmount;
         if (curDis < minDis)
         {
             return;
