@@ -16,15 +16,15 @@ public class RoleRotationController : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = base.transform.forward;
+		Vector3 forward = base.transform.forward;
 		// Forward is flattened to XZ, so dir should be horizontal for the angle to reach zero.
-		vector = new Vector3(vector.x, 0f, base.transform.forward.z);
-		float num = Vector3.Angle(this.dir, vector);
-		if (num > 0f)
+		forward = new Vector3(forward.x, 0f, base.transform.forward.z);
+		float angle = Vector3.Angle(this.dir, forward);
+		if (angle > 0f)
 		{
 			this.rotateDir = ((Vector3.Cross(base.transform.forward, this.dir).y > 0f) ? 1 : -1);
 			// For example, 90 degrees at speed 6 over 1/60 s turns 9 degrees.
-			base.transform.Rotate(base.transform.up, num * (float)this.rotateDir * Time.deltaTime * this.rotateSpeed, Space.Self);
+			base.transform.Rotate(base.transform.up, angle * this.rotateDir * Time.deltaTime * this.rotateSpeed, Space.Self);
 			// Stops when the rotation no longer changes between frames.
 			if (this.lastquat == base.transform.rotation)
 			{
