@@ -204,10 +204,10 @@ public class WelcomeController : MonoBehaviour {
                     for (int i = 0; i < item.Length; i++)
                     {
                         string fileName = item[i].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0];
-                        string result2 = (from item2 in ls_files where item2.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0] == fileName select item2).FirstOrDefault();
-                        if (result2 != null)
+                        string listedFile = (from listed in ls_files where listed.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)[0] == fileName select listed).FirstOrDefault();
+                        if (listedFile != null)
                         {
-                            ls_files.Remove(result2);
+                            ls_files.Remove(listedFile);
                         }
                         ls_files.Add(item[i]);
                     }
