@@ -91,8 +91,7 @@ public class LoadingController : MonoBehaviour {
         }
         if (download.isDone)
         {
-            AssetBundle mbundle = download.assetBundle;
-            Utils.bundle = mbundle;
+            Utils.bundle = download.assetBundle;
             load();
         }
     }
