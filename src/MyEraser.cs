@@ -81,12 +81,12 @@ public class MyEraser : MonoBehaviour
 
 	private void Update()
 	{
-		Vector2 vector = Input.mousePosition;
-		vector = new Vector2(vector.x, (float)Screen.height - Input.mousePosition.y);
-		vector -= this.originScreenPoint;
-		if (Input.GetKeyDown("mouse 0") && this.isEnable && this.imgRect.Contains(vector))
+		Vector2 point = Input.mousePosition;
+		point = new Vector2(point.x, (float)Screen.height - Input.mousePosition.y);
+		point -= this.originScreenPoint;
+		if (Input.GetKeyDown("mouse 0") && this.isEnable && this.imgRect.Contains(point))
 		{
-			this.tmpPoint = vector;
+			this.tmpPoint = point;
 			// Texture rows count from the bottom, so y is flipped back before scaling to texture
 			// pixels.
 			this.tmpPoint.y = this.scaleH - this.tmpPoint.y;
@@ -102,10 +102,10 @@ public class MyEraser : MonoBehaviour
 		}
 		if (Input.GetKey("mouse 0") && this.isdown)
 		{
-			vector.y = this.scaleH - vector.y;
-			vector.x = (float)Mathf.RoundToInt(vector.x / this.zoomX);
-			vector.y = (float)Mathf.RoundToInt(vector.y / this.zoomY);
-			base.StartCoroutine(this.Eraser(vector, this.dragEnd));
+			point.y = this.scaleH - point.y;
+			point.x = (float)Mathf.RoundToInt(point.x / this.zoomX);
+			point.y = (float)Mathf.RoundToInt(point.y / this.zoomY);
+			base.StartCoroutine(this.Eraser(point, this.dragEnd));
 		}
 		if (Input.GetKeyUp("mouse 0"))
 		{
@@ -179,9 +179,9 @@ public class MyEraser : MonoBehaviour
 			}
 			else
 			{
-				float num = Mathf.Abs((mousePoint - this.allCornerPoint[this.allCornerPoint.Count - 1]).x);
-				float num2 = Mathf.Abs((mousePoint - this.allCornerPoint[this.allCornerPoint.Count - 1]).y);
-				if (num > this.offsetX || num2 > this.offsetY)
+				float distX = Mathf.Abs((mousePoint - this.allCornerPoint[this.allCornerPoint.Count - 1]).x);
+				float distY = Mathf.Abs((mousePoint - this.allCornerPoint[this.allCornerPoint.Count - 1]).y);
+				if (distX > this.offsetX || distY > this.offsetY)
 				{
 					this.allCornerPoint.Add(mousePoint);
 					// With activeCount 2, the second corner far enough from the first sets
@@ -214,12 +214,12 @@ public class MyEraser : MonoBehaviour
 	/// </summary>
 	private Vector2 getReleativePoint(Vector2 screenPoint)
 	{
-		Vector2 vector = new Vector2(screenPoint.x, (float)Screen.height - screenPoint.y);
-		vector -= this.originScreenPoint;
-		vector.y = this.scaleH - vector.y;
-		vector.x = Mathf.RoundToInt(vector.x / this.zoomX);
-		vector.y = Mathf.RoundToInt(vector.y / this.zoomY);
-		return vector;
+		Vector2 point = new Vector2(screenPoint.x, (float)Screen.height - screenPoint.y);
+		point -= this.originScreenPoint;
+		point.y = this.scaleH - point.y;
+		point.x = Mathf.RoundToInt(point.x / this.zoomX);
+		point.y = Mathf.RoundToInt(point.y / this.zoomY);
+		return point;
 	}
 
 	public Texture2D cloneTexture;

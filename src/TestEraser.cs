@@ -36,23 +36,23 @@ public class TestEraser : MonoBehaviour
 	private void Update()
 	{
 		Rect rect = new Rect(100f, 0f, (float)(this.baseTex.width * this.zoom), (float)(this.baseTex.height * this.zoom));
-		Vector2 vector = Input.mousePosition;
+		Vector2 mouse = Input.mousePosition;
 		// Mouse y is flipped to GUI's top-down y so it can be tested against the same rect OnGUI
 		// draws.
-		vector.y = (float)Screen.height - vector.y;
+		mouse.y = (float)Screen.height - mouse.y;
 		if (Input.GetKeyDown("mouse 0"))
 		{
 			Debug.Log("Input.mousePosition--->" + Input.mousePosition);
-			Debug.Log("mouse--->" + vector);
-			if (rect.Contains(vector))
+			Debug.Log("mouse--->" + mouse);
+			if (rect.Contains(mouse))
 			{
 				// Vector2.zero means no drag, so a press landing exactly on pixel (0,0) counts as
 				// outside.
-				this.dragStart = vector - new Vector2(rect.x, rect.y);
+				this.dragStart = mouse - new Vector2(rect.x, rect.y);
 				this.dragStart.y = rect.height - this.dragStart.y;
 				this.dragStart.x = Mathf.Round(this.dragStart.x / (float)this.zoom);
 				this.dragStart.y = Mathf.Round(this.dragStart.y / (float)this.zoom);
-				this.dragEnd = vector - new Vector2(rect.x, rect.y);
+				this.dragEnd = mouse - new Vector2(rect.x, rect.y);
 				// Clamping keeps dragged points on the image when the pointer leaves it.
 				this.dragEnd.x = Mathf.Clamp(this.dragEnd.x, 0f, rect.width);
 				this.dragEnd.y = rect.height - Mathf.Clamp(this.dragEnd.y, 0f, rect.height);
@@ -70,7 +70,7 @@ public class TestEraser : MonoBehaviour
 			{
 				return;
 			}
-			this.dragEnd = vector - new Vector2(rect.x, rect.y);
+			this.dragEnd = mouse - new Vector2(rect.x, rect.y);
 			this.dragEnd.x = Mathf.Clamp(this.dragEnd.x, 0f, rect.width);
 			// Flipped to bottom-up texture rows, then divided by zoom. For example, zoom 2 and 100
 			// px from the bottom gives row 50.
