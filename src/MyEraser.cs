@@ -52,14 +52,14 @@ public class MyEraser : MonoBehaviour
 		this.orignTexture = (this.texture.mainTexture as Texture2D);
 		this.originScreenPoint = UICamera.mainCamera.WorldToScreenPoint(this.texture.transform.position);
 		// Flips y to a top-down origin to match the flipped mouse position in Update.
-		this.originScreenPoint = new Vector2(this.originScreenPoint.x, (float)Screen.height - this.originScreenPoint.y);
+		this.originScreenPoint = new Vector2(this.originScreenPoint.x, Screen.height - this.originScreenPoint.y);
 		// Divides by the pixel size adjustment to turn widget units into screen pixels.
-		this.scaleW = (float)this.texture.width / UIRoot.GetPixelSizeAdjustment(this.texture.gameObject);
-		this.scaleH = (float)this.texture.height / UIRoot.GetPixelSizeAdjustment(this.texture.gameObject);
+		this.scaleW = this.texture.width / UIRoot.GetPixelSizeAdjustment(this.texture.gameObject);
+		this.scaleH = this.texture.height / UIRoot.GetPixelSizeAdjustment(this.texture.gameObject);
 		// Rounded to one decimal. For example, 300 screen px over a 256 px texture gives 1.17,
 		// which becomes 1.2.
-		this.zoomX = (float)Math.Round((double)(this.scaleW / (float)this.texture.mainTexture.width), 1);
-		this.zoomY = (float)Math.Round((double)(this.scaleH / (float)this.texture.mainTexture.height), 1);
+		this.zoomX = (float)Math.Round(this.scaleW / this.texture.mainTexture.width, 1);
+		this.zoomY = (float)Math.Round(this.scaleH / this.texture.mainTexture.height, 1);
 		// The hit rect starts at the widget's transform position, so it covers the image only when
 		// the pivot is the top-left corner.
 		this.imgRect = new Rect(0f, 0f, this.scaleW, this.scaleH);
@@ -82,7 +82,7 @@ public class MyEraser : MonoBehaviour
 	private void Update()
 	{
 		Vector2 point = Input.mousePosition;
-		point = new Vector2(point.x, (float)Screen.height - Input.mousePosition.y);
+		point = new Vector2(point.x, Screen.height - Input.mousePosition.y);
 		point -= this.originScreenPoint;
 		if (Input.GetKeyDown("mouse 0") && this.isEnable && this.imgRect.Contains(point))
 		{
@@ -103,8 +103,8 @@ public class MyEraser : MonoBehaviour
 		if (Input.GetKey("mouse 0") && this.isdown)
 		{
 			point.y = this.scaleH - point.y;
-			point.x = (float)Mathf.RoundToInt(point.x / this.zoomX);
-			point.y = (float)Mathf.RoundToInt(point.y / this.zoomY);
+			point.x = Mathf.RoundToInt(point.x / this.zoomX);
+			point.y = Mathf.RoundToInt(point.y / this.zoomY);
 			base.StartCoroutine(this.Eraser(point, this.dragEnd));
 		}
 		if (Input.GetKeyUp("mouse 0"))
@@ -214,7 +214,7 @@ public class MyEraser : MonoBehaviour
 	/// </summary>
 	private Vector2 getReleativePoint(Vector2 screenPoint)
 	{
-		Vector2 point = new Vector2(screenPoint.x, (float)Screen.height - screenPoint.y);
+		Vector2 point = new Vector2(screenPoint.x, Screen.height - screenPoint.y);
 		point -= this.originScreenPoint;
 		point.y = this.scaleH - point.y;
 		point.x = Mathf.RoundToInt(point.x / this.zoomX);

@@ -25,8 +25,8 @@ public class TestEraser : MonoBehaviour
 		GUI.skin = this.gskin;
 		// Both images share one rect, bottom first, so erased pixels show bottomTex. The size is
 		// scaled by zoom.
-		GUI.DrawTexture(new Rect(100f, 0f, (float)(this.baseTex.width * this.zoom), (float)(this.baseTex.height * this.zoom)), this.bottomTex);
-		GUI.DrawTexture(new Rect(100f, 0f, (float)(this.baseTex.width * this.zoom), (float)(this.baseTex.height * this.zoom)), this.baseTex);
+		GUI.DrawTexture(new Rect(100f, 0f, this.baseTex.width * this.zoom, this.baseTex.height * this.zoom), this.bottomTex);
+		GUI.DrawTexture(new Rect(100f, 0f, this.baseTex.width * this.zoom, this.baseTex.height * this.zoom), this.baseTex);
 		if (GUI.Button(new Rect(100f, 0f, 40f, 40f), "重置"))
 		{
 			this.resetTex();
@@ -35,11 +35,11 @@ public class TestEraser : MonoBehaviour
 
 	private void Update()
 	{
-		Rect rect = new Rect(100f, 0f, (float)(this.baseTex.width * this.zoom), (float)(this.baseTex.height * this.zoom));
+		Rect rect = new Rect(100f, 0f, this.baseTex.width * this.zoom, this.baseTex.height * this.zoom);
 		Vector2 mouse = Input.mousePosition;
 		// Mouse y is flipped to GUI's top-down y so it can be tested against the same rect OnGUI
 		// draws.
-		mouse.y = (float)Screen.height - mouse.y;
+		mouse.y = Screen.height - mouse.y;
 		if (Input.GetKeyDown("mouse 0"))
 		{
 			Debug.Log("Input.mousePosition--->" + Input.mousePosition);
@@ -50,14 +50,14 @@ public class TestEraser : MonoBehaviour
 				// outside.
 				this.dragStart = mouse - new Vector2(rect.x, rect.y);
 				this.dragStart.y = rect.height - this.dragStart.y;
-				this.dragStart.x = Mathf.Round(this.dragStart.x / (float)this.zoom);
-				this.dragStart.y = Mathf.Round(this.dragStart.y / (float)this.zoom);
+				this.dragStart.x = Mathf.Round(this.dragStart.x / this.zoom);
+				this.dragStart.y = Mathf.Round(this.dragStart.y / this.zoom);
 				this.dragEnd = mouse - new Vector2(rect.x, rect.y);
 				// Clamping keeps dragged points on the image when the pointer leaves it.
 				this.dragEnd.x = Mathf.Clamp(this.dragEnd.x, 0f, rect.width);
 				this.dragEnd.y = rect.height - Mathf.Clamp(this.dragEnd.y, 0f, rect.height);
-				this.dragEnd.x = Mathf.Round(this.dragEnd.x / (float)this.zoom);
-				this.dragEnd.y = Mathf.Round(this.dragEnd.y / (float)this.zoom);
+				this.dragEnd.x = Mathf.Round(this.dragEnd.x / this.zoom);
+				this.dragEnd.y = Mathf.Round(this.dragEnd.y / this.zoom);
 			}
 			else
 			{
@@ -75,8 +75,8 @@ public class TestEraser : MonoBehaviour
 			// Flipped to bottom-up texture rows, then divided by zoom. For example, zoom 2 and 100
 			// px from the bottom gives row 50.
 			this.dragEnd.y = rect.height - Mathf.Clamp(this.dragEnd.y, 0f, rect.height);
-			this.dragEnd.x = Mathf.Round(this.dragEnd.x / (float)this.zoom);
-			this.dragEnd.y = Mathf.Round(this.dragEnd.y / (float)this.zoom);
+			this.dragEnd.x = Mathf.Round(this.dragEnd.x / this.zoom);
+			this.dragEnd.y = Mathf.Round(this.dragEnd.y / this.zoom);
 			// preDrag is the previous frame's point. It is zero on a press frame, so the stroke
 			// starts as a dot.
 			this.Eraser(this.dragEnd, this.preDrag);
