@@ -418,10 +418,12 @@ public class MatchTests
                 return;
             }
             see(p, "踩到炸弹");
+            Assert.True(server(world, m => m.hasBuff(me, "stop", false)));
             // the multiplier's label may print before the bomb's line, in the same frame
             if (target.isTimeSphere)
                 Assert.True(SpinWait.SpinUntil(() => p.Output.Contains("label_times: " + server(world, m => m.curTime)), 10000), p.Output);
-            see(p, "睡着了", 40);
+            // the sleep shows at the player's next turn, unless an AI reaches the end before it
+            Assert.True(next(p, 40, "睡着了", "label_victory1: ") != null, p.Output);
         }
     }
 
